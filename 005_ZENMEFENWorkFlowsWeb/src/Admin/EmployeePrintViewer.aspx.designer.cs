@@ -1,0 +1,7 @@
+namespace ZENMEFEN.WorkFlows.Web.Admin
+{
+    public partial class EmployeePrintViewer
+    {
+        protected global::ZENMEFEN.WorkFlows.Web.Admin.UC.EmployeePrintViewer EmployeePrintViewer1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENMEFEN.WorkFlows.Web.Admin
+{
+    public partial class InsertPrintViewer
+    {
+        protected global::ZENMEFEN.WorkFlows.Web.Admin.UC.InsertPrintViewer InsertPrintViewer1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZENMEFEN.WorkFlows.Web.Admin
+{
+    public partial class InsertUsers
+    {
+        protected global::ZENMEFEN.WorkFlows.Web.Admin.UC.InsertUsers InsertUsers1;
+    }
+}

@@ -1,0 +1,20 @@
+namespace ZENMEFEN.WorkFlows.Web.Admin.UC
+{
+    public partial class InsertPrintViewer
+    {
+        protected global::System.Web.UI.WebControls.TextBox EditEmNo;
+        protected global::System.Web.UI.WebControls.TextBox EditEmFamily;
+        protected global::System.Web.UI.WebControls.TextBox EditEmName;
+        protected global::System.Web.UI.WebControls.TextBox EditEmSection;
+        protected global::System.Web.UI.WebControls.ImageButton BtnSearchEmp;
+        protected global::System.Web.UI.WebControls.TextBox EditSupervisorNo;
+        protected global::System.Web.UI.WebControls.TextBox EditSupervisorFamily;
+        protected global::System.Web.UI.WebControls.TextBox EditSupervisorName;
+        protected global::System.Web.UI.WebControls.TextBox EditEmSection1;
+        protected global::System.Web.UI.WebControls.ImageButton BtnSearchSupervisor;
+        protected global::ZENMEFEN.Tools.Component.GridViewEx GrdEmployee;
+        protected global::System.Web.UI.WebControls.ImageButton btnAdd;
+        protected global::System.Web.UI.WebControls.ImageButton btnDel;
+        protected global::ZENMEFEN.Tools.Component.GridViewEx GrdPrintViewer;
+    }
+}

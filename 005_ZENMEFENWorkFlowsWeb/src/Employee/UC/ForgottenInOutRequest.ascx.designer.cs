@@ -1,0 +1,42 @@
+namespace ZENMEFEN.WorkFlows.Web.Employee.UC
+{
+
+    public partial class ForgottenInOutRequest
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlTable TBL_ShowHours;
+        protected global::System.Web.UI.WebControls.ImageButton BtnOkHours;
+        protected global::System.Web.UI.WebControls.PlaceHolder PHShowHours;
+        protected global::System.Web.UI.HtmlControls.HtmlTable TBL_MSG;
+        protected global::System.Web.UI.WebControls.Image Image1;
+        protected global::System.Web.UI.WebControls.Label lblConfirm;
+        protected global::System.Web.UI.WebControls.Button btn_okMSG;
+        protected global::System.Web.UI.WebControls.Label lblParallelApprove;
+        protected global::ZENMEFEN.WorkFlows.Web.UC.DatePicker EditForgetDate;
+        protected global::System.Web.UI.WebControls.Label lbl_SubmittedDate;
+        protected global::System.Web.UI.WebControls.TextBox EditTime;
+        protected global::AjaxControlToolkit.MaskedEditExtender EditTime_MaskedEditExtender;
+        protected global::AjaxControlToolkit.MaskedEditValidator MaskedEditValidator5;
+        protected global::System.Web.UI.WebControls.Button BtnSowHours;
+        protected global::System.Web.UI.WebControls.DropDownList EditCards;
+        protected global::System.Web.UI.WebControls.TextBox Edit_Description;
+        protected global::System.Web.UI.WebControls.Label lblEmpNo;
+        protected global::System.Web.UI.WebControls.DropDownList EditEmpNo;
+        protected global::System.Web.UI.WebControls.LinkButton showModalPopup;
+        protected global::System.Web.UI.WebControls.Button hiddenTargetControlForModalPopup;
+        protected global::AjaxControlToolkit.ModalPopupExtender programmaticModalPopup;
+        protected global::System.Web.UI.WebControls.Panel programmaticPopup;
+        protected global::System.Web.UI.WebControls.Panel programmaticPopupDragHandle;
+        protected global::System.Web.UI.WebControls.LinkButton btnCheckAll;
+        protected global::System.Web.UI.WebControls.LinkButton btnRevers;
+        protected global::System.Web.UI.WebControls.Panel Container;
+        protected global::System.Web.UI.WebControls.CheckBoxList EditGroupEmpNo;
+        protected global::System.Web.UI.WebControls.LinkButton BtnGroupOk;
+        protected global::System.Web.UI.WebControls.LinkButton BtnGroupCancel;
+        protected global::System.Web.UI.WebControls.Button BtnDelete;
+        protected global::System.Web.UI.WebControls.Button BtnOk;
+        protected global::System.Web.UI.WebControls.Button BtnCancel;
+        protected global::System.Web.UI.WebControls.Label lblErr;
+        protected global::System.Web.UI.WebControls.Label lblCountInfo;
+        protected global::System.Web.UI.WebControls.Label lblCountMonthInfo;
+    }
+}

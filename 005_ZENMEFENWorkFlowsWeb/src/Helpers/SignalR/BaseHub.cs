@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Concurrent;
+using ZENMEFEN.Tools.Tools;
+using Microsoft.AspNet.SignalR;
+
+namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
+{
+	/// <summary>
+	/// Keeps one SignalR connection id per employee number, shared by every hub instance in the
+	/// process.
+	/// </summary>
+	public class BaseHub : Hub
+	{
+		/// <summary>
+		/// Static so it outlives each per-call hub instance. Keyed by employee number, so a second
+		/// tab or device for the same employee does not replace the first entry.
+		/// </summary>
+		public static ConcurrentDictionary<double, string> EmpNoAndConnectionId = new ConcurrentDictionary<double, string>();
+		/// <summary>
+		/// An identity name that does not convert to an int yields 0, so all such connections share
+		/// key 0.
+		/// </summary>
+		private int GetCurrentEmpNo()
+		{
+			try
+			{
+				return Context.User.Identity.Name.CastInt();
+			}
+			catch
+			{
+				return 0;
+			}
+		}
+		/// <summary>
+		/// After Connecting
+		/// </summary>
+		protected virtual void AfterConnecting()
+		{
+			Clients.All.logMessage(Context.ConnectionId + " -- AfterConnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
+		}
+		/// <summary>
+		/// After Reconnecting
+		/// </summary>
+		protected virtual void AfterReconnecting()
+		{
+			Clients.All.logMessage(Context.ConnectionId + " -- AfterReconnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
+		}
+		/// <summary>
+		/// After Disconnecting
+		/// </summary>
+		protected virtual void AfterDisconnecting()
+		{
+			Clients.All.logMessage(Context.ConnectionId + " -- AfterDisconnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
+		}
+		public override System.Threading.Tasks.Task OnConnected()
+		{
+			// TryAdd leaves an existing entry for this employee untouched, so the first connection
+			// id is kept.
+			EmpNoAndConnectionId.TryAdd(GetCurrentEmpNo(), Context.ConnectionId);
+			AfterConnecting();
+			return base.OnConnected();
+		}
+		public override System.Threading.Tasks.Task OnReconnected()
+		{
+			// The update delegate returns the old value, so a reconnect under a new id keeps the
+			// stored id when the key already exists.
+			EmpNoAndConnectionId.AddOrUpdate(GetCurrentEmpNo(), Context.ConnectionId, (key, oldValue) => oldValue);
+			AfterReconnecting();
+			return base.OnReconnected();
+		}
+		public override System.Threading.Tasks.Task OnDisconnected(bool stopCalled)
+		{
+			string x;
+			// Removes the entry by employee number, regardless of which connection id is stored
+			// for it.
+			EmpNoAndConnectionId.TryRemove(GetCurrentEmpNo(), out x);
+			AfterDisconnecting();
+			return base.OnDisconnected(stopCalled);
+		}
+	}
+}

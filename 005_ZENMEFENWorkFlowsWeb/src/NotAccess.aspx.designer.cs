@@ -1,0 +1,8 @@
+namespace ZENMEFEN.WorkFlows.Web {
+    
+    
+    public partial class NotAccess {
+        
+        protected global::System.Web.UI.WebControls.Label lblMSG;
+    }
+}

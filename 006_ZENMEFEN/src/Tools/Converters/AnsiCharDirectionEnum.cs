@@ -1,0 +1,8 @@
+namespace ZENMEFEN.Tools.Converters
+{
+    public enum AnsiCharDirectionEnum
+    {
+        LetfToRight,
+        RightToLeft
+    }
+}
