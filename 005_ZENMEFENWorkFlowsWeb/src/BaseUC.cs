@@ -1,3 +1,4 @@
+global using ActionEventArgs = ZENMEFEN.WorkFlows.Web.Employee.ActionEventArgs;
 using System;
 
 /// <summary>
@@ -169,6 +170,7 @@ public class BaseUC : System.Web.UI.UserControl
     }
 }
 
+namespace ZENMEFEN.WorkFlows.Web.Employee {
 public class ActionEventArgs : EventArgs
 {
     public readonly ZENMEFEN.WorkFlows.Model.RequestRow RequestInfo;
@@ -181,4 +183,5 @@ public class ActionEventArgs : EventArgs
         this.IdRequest = IdRequest;
         this.PgMode = PgMode;
     }
+}
 }

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using ZENMEFEN.Tools;
 using ZENMEFEN.Tools.Component;
 using ZENMEFEN.WorkFlows.SqlDal;
-using ZENMEFEN.WorkFlows.SqlDal.Core;
 
 namespace ZENMEFEN.WorkFlows.Web.Admin
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ZENMEFEN.Tools;
-using ZENMEFEN.WorkFlows.IBll;
 using ZENMEFEN.WorkFlows.Model;
 using ZENMEFEN.WorkFlows.Web;
 using ZENMEFEN.WorkFlows.SqlDal;

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using ZENMEFEN.Tools;
-using ZENMEFEN.WorkFlows.IBll;
 using ZENMEFEN.WorkFlows.Model;
 using ZENMEFEN.WorkFlows.Web;
 using ZENMEFEN.WorkFlows.SqlDal;

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using ZENMEFEN.DataAccess;
 using ZENMEFEN.Tools.Tools;
 using ZENMEFEN.WorkFlows.SqlDal;
 

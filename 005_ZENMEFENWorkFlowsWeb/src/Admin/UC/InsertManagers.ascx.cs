@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using ZENMEFEN.DataAccess;
 using ZENMEFEN.Tools;
 using ZENMEFEN.Tools.Component;
 using ZENMEFEN.Tools.Tools;

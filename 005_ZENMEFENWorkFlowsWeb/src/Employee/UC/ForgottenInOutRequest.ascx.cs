@@ -12,7 +12,6 @@ using Stimulsoft.Report.Web;
 using ZENMEFEN.WorkFlows.Model;
 using ZENMEFEN.WorkFlows.SqlDal;
 using ZENMEFEN.Tools;
-using ZENMEFEN.WorkFlows.Core;
 using AjaxControlToolkit;
 using System.Collections.Generic;
 

@@ -4,9 +4,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using ZENMEFEN.WorkFlows.Model;
 using ZENMEFEN.WorkFlows.SqlDal;
-using ZENMEFEN.WorkFlows.Model.Ext;
 using ZENMEFEN.Tools;
-using ZENMEFEN.WorkFlows.SqlDal.Ext;
 using ZENMEFEN.WorkFlows.Web.UC;
 
 namespace ZENMEFEN.WorkFlows.Web.Employee.UC

@@ -296,7 +296,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 }
                 else if (btn.CommandName.Contains("OnRevoking"))
                 {
-                    WorkFlowsDatabase.Instance.Requests.UpdateAcceptCode(RequestID, (short)ConfirmStatus.OnRevoking);
+                    WorkFlowsDatabase.Instance.Requests.UpdateAcceptCode(RequestID, (short)AcceptCodeEnum.OnRevoking);
                 }
             }
             SearchWithOperationStatus();
@@ -394,18 +394,18 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 button.ToolTip = "";
                 short revokingStatus;
                 short.TryParse(dr["AcceptCode"].ToString(),out revokingStatus);
-                if(revokingStatus==(short)ConfirmStatus.OnRevoking)
+                if(revokingStatus==(short)AcceptCodeEnum.OnRevoking)
                 {
                     button.ToolTip = "برای انصراف از درخواست دکمه را فشار دهید";
                     button.Text = "منتظر تایید درخواست ابطال";
                     button.Attributes.Add("onclick", "javascript:return confirm('آیا با انصراف از درخواست ابطال موافقید؟');");
                     button.CommandName = "CancleRevoke";
-                }else if (revokingStatus == (short)ConfirmStatus.Revoked)
+                }else if (revokingStatus == (short)AcceptCodeEnum.Revoke)
                 {
                     button.Enabled = false;
                     button.Text = "ابطال شده";
 
-                }else if (revokingStatus == (short)ConfirmStatus.CanceledRevoking)
+                }else if (revokingStatus == (short)AcceptCodeEnum.RejectRevoke)
                 {
                     button.Enabled = false;
                     button.Text = "درخواست ابطال تایید نشد";

@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using ZENMEFEN.WorkFlows.Model;
-using ZENMEFEN.Script;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;

@@ -3,7 +3,6 @@ using System.Web.UI.WebControls;
 using AjaxControlToolkit;
 using ZENMEFEN.WorkFlows.Model;
 using ZENMEFEN.WorkFlows.SqlDal;
-using ZENMEFEN.WorkFlows.Web.Tools;
 using ZENMEFEN.Tools;
 using ZENMEFEN.Tools.Tools;
 
@@ -109,13 +108,13 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
             if (PageMode == PageModeEnum.New)
             {
-                result = Mc.RequestInsert(CurrentEmpNo, EditCards.SelectedValue.CastShort(), ActionEnum.TimeRequest, EditRequestDate.Date, Mc.UserData.EmpNo, Convert.ToInt16(WorkFlow.Hourly), strDuration, null, Edit_Description.Text, startHour, endTime, StatusEnum.NewRequest, IoStatusEnum.None, null, null, deviceWent, deviceBack, null, transferCost, chbIsFirstTimeShift.Checked);
+                result = Mc.RequestInsert(CurrentEmpNo, EditCards.SelectedValue.CastShort(), ActionEnum.TimeRequest, EditRequestDate.Date, Mc.UserData.EmpNo, Convert.ToInt16(CardTypeEnum.Duty), strDuration, null, Edit_Description.Text, startHour, endTime, StatusEnum.NewRequest, IoStatusEnum.None, null, null, deviceWent, deviceBack, null, transferCost, chbIsFirstTimeShift.Checked);
 
             }
             else if (PageMode == PageModeEnum.Edit)
             {
 
-                result = WorkFlowsDatabase.Instance.Requests.Update(RequestID, CurrentEmpNo, DateTime.Now, Convert.ToInt16(EditCards.SelectedValue), EditRequestDate.Date, null, startHour, endTime, strDuration, Mc.UserData.EmpNo, Convert.ToInt16(WorkFlow.Hourly), Edit_Description.Text, ActionEnum.TimeRequest, null, null, deviceWent, deviceBack, null, transferCost, chbIsFirstTimeShift.Checked);
+                result = WorkFlowsDatabase.Instance.Requests.Update(RequestID, CurrentEmpNo, DateTime.Now, Convert.ToInt16(EditCards.SelectedValue), EditRequestDate.Date, null, startHour, endTime, strDuration, Mc.UserData.EmpNo, Convert.ToInt16(CardTypeEnum.Duty), Edit_Description.Text, ActionEnum.TimeRequest, null, null, deviceWent, deviceBack, null, transferCost, chbIsFirstTimeShift.Checked);
             }
 
             switch (result)
@@ -405,7 +404,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         }
         void LoadEditCards()
         {
-            EditCards.DataSource = WorkFlowsDatabase.Instance.Cards.GetAccessData((short)WorkFlow.Hourly, false, Mc.UserData.EmpNo);
+            EditCards.DataSource = WorkFlowsDatabase.Instance.Cards.GetAccessData((short)CardTypeEnum.Duty, false, Mc.UserData.EmpNo);
             if (CurrentRequest != null)
             {
                 var dt = EditCards.DataSource as System.Data.DataTable;
@@ -736,7 +735,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
 
                     var empNo = Convert.ToDouble(li.Value);
-                    if (Mc.RequestInsert(empNo, EditCards.SelectedValue.CastShort(), ActionEnum.TimeRequest, EditRequestDate.Date, Mc.UserData.EmpNo, Convert.ToInt16(WorkFlow.Hourly), strDuration, null, Edit_Description.Text, startHour, endTime, StatusEnum.NewRequest, IoStatusEnum.None, null, null, deviceWent, deviceBack, null, transferCost, chbIsFirstTimeShift.Checked) > 0)
+                    if (Mc.RequestInsert(empNo, EditCards.SelectedValue.CastShort(), ActionEnum.TimeRequest, EditRequestDate.Date, Mc.UserData.EmpNo, Convert.ToInt16(CardTypeEnum.Duty), strDuration, null, Edit_Description.Text, startHour, endTime, StatusEnum.NewRequest, IoStatusEnum.None, null, null, deviceWent, deviceBack, null, transferCost, chbIsFirstTimeShift.Checked) > 0)
                     {
                         succesRequestCount++;
                     }
