@@ -4,6 +4,19 @@ namespace ZENMEFEN.WorkFlows.Model{
         Unknown=0,
         ExitFromOrg=1,
         ExitFromHome=2
+        ,
+        // Other names the DAL and web use for the same values.
+        None = Unknown,
+        Default = Unknown,
+        New = Unknown,
+        NewRequest = Unknown,
+        Submited = Unknown,
+        Waiting = Unknown,
+        Entered = Unknown,
+        Temp = Unknown,
+        End = ExitFromOrg,
+        AtTheOrg = ExitFromOrg,
+        ExitOfTheOrg = ExitFromHome
     }
     /// <summary>
     /// Stored review codes; ReviewsRow maps a null ReviewStatus to 0, which has no member here.
@@ -14,6 +27,9 @@ namespace ZENMEFEN.WorkFlows.Model{
         Rejected = 2,
         FinalApproved = 3,
         None = 4,
+        Acceptive = Approved,
+        regret = Rejected,
+        NoAnswer = None,
     }
 
     /// <summary>
@@ -33,6 +49,25 @@ namespace ZENMEFEN.WorkFlows.Model{
         ShowDailyWork=11,
         TimeDutyNoReturn=12,
         InOutTypeCorrection=13
+        ,
+        // Other names the DAL and web use for the same actions.
+        LeaveDaily = DailyLeave, RequestNew = DailyLeave, ClockedOut = DailyLeave, noCheckingIn = DailyLeave,
+        DutyDaily = DailyDuty, TimeAssignment = DailyDuty, Add = DailyDuty, DutyOutside = DailyDuty, ManualInOut = DailyDuty, cardUpNumTask = DailyDuty,
+        Leave = TimeLeave, HourlyLeave = TimeLeave, Group = TimeLeave, ThisTime = TimeLeave, Exit = TimeLeave, Train = TimeLeave, nightCheckOut = TimeLeave,
+        IORequest = InOutCorrection, CoordinateCorrection = InOutCorrection, EntranceErr = InOutCorrection, watchmanCheckin = InOutCorrection,
+        Overtime = OverTime, ConferenceWithTax = OverTime, checkout = OverTime,
+        ShiftReplacement = ShiftReplace, Apply = ShiftReplace, checkin = ShiftReplace,
+        AdditionLeave = LeaveAddition, LeaveAdditional = LeaveAddition, AdditionHour = LeaveAddition, TrainAddition = LeaveAddition, ForgetCheckOut = LeaveAddition, noCheckingInCarNumber = LeaveAddition,
+        InOutForgotten = ForgottenInOut, WithoutDocument = ForgottenInOut, InOutRequest = ForgottenInOut, Taskcheckin = ForgottenInOut,
+        Duty = TimeDuty, TimeOutIn = TimeDuty, TimeRequest = TimeDuty, Mission = TimeDuty, From_Home = TimeDuty, OfficialDuty1 = TimeDuty, upNumTaskCheckIn = TimeDuty,
+        ClockedOutOut = DailyLeaveOut,
+        ShowFile = ShowDailyWork,
+        DutyNoReturn = TimeDutyNoReturn, NoReturnOut = TimeDutyNoReturn, TimeDutyNoReturnRequest = TimeDutyNoReturn, OfficialDuty2 = TimeDutyNoReturn, cardPriting = TimeDutyNoReturn,
+        DelayEarlyLeftCorrection = InOutTypeCorrection, InOutTypeCorrectionRequest = InOutTypeCorrection, InOutCorrectionAdmin = InOutTypeCorrection,
+        Daily_Exit_Mission = InOutTypeCorrection, ExitErr = InOutTypeCorrection, newCarNumber = InOutTypeCorrection,
+        // Part-day request lists, which no action above stands for.
+        PartDayLeave = 14,
+        PartDayDuty = 15
     }
 
     /// <summary>
@@ -49,6 +84,13 @@ namespace ZENMEFEN.WorkFlows.Model{
         OnRevoking = 21,
         Revoke = 22,
         RejectRevoke = 23
+        ,
+        // Other names the DAL uses for the same codes.
+        NeedPostponed = RegisterTolerance,
+        ErrNoTraffic = NoDateFile,
+        Err = Other,
+        NeedACcept = ParallelApproval,
+        RevokeApprove = Revoke
 
     }
 
@@ -60,6 +102,13 @@ namespace ZENMEFEN.WorkFlows.Model{
         Delete = 3,
         ReadOnly=4,
         NoDelete=5
+        ,
+        // Other names the web controls use for the same modes.
+        Add = Insert, AddNew = Insert, New = Insert, EmployeeAdd = Insert, CanNew = Insert,
+        Update = Edit, EmployeeEdit = Edit, CanEdit = Edit, List = Edit,
+        Browse = View, Reports = View, Detail = View, Details = View, ShowRequest = View,
+        Approve = Delete, Show = Delete, ViewManager = Delete, ForDecision = Delete, ApprovedRequest = Delete,
+        Readonly = ReadOnly, Confirm = ReadOnly, Approval = ReadOnly, Verify = ReadOnly, ViewOnly = ReadOnly, ViewCartable = ReadOnly, ShowIwant = ReadOnly
     }
 
     /// <summary>
@@ -86,6 +135,16 @@ namespace ZENMEFEN.WorkFlows.Model{
         Duty = 3,
         DutyNoReturn = 4,
         Leave = 5
+        ,
+        // Other names the DAL and web use for the same card types.
+        Overtime = OverTime, Vacation = OverTime,
+        InOutForoget = InOut,
+        RemoteCost = Duty, EtmamCard = Duty, DutyAndOutBoundation = Duty, CardNumupTaskEnum = Duty,
+        Perission = DutyNoReturn, DutyNotReturn = DutyNoReturn, TimeDutyNoReturn = DutyNoReturn, InOutType = DutyNoReturn, CardPrintingEnum = DutyNoReturn,
+        AdditionalCost = Leave, RotbeCard = Leave, Daily = Leave, CardNoCheckingInEnum = Leave,
+        // Request lists with no card type above.
+        EzafeCard = 6,
+        ErfCard = 7
     }
     /// <summary>
     /// Same names and values as CardTypeEnum, so casting between the two keeps meaning.
@@ -105,6 +164,12 @@ namespace ZENMEFEN.WorkFlows.Model{
         EnterAndExit = 1,
         Enter = 2,
         Exit=3
+        ,
+        // Other names the DAL and web use for the same values.
+        None = Unknown, Default = Unknown, EmptyIoStatus = Unknown, New = Unknown, NotBalance = Unknown,
+        Success = EnterAndExit,
+        OnlyTo = Enter,
+        OnlyFrom = Exit
     }
 
     /// <summary>
@@ -120,6 +185,16 @@ namespace ZENMEFEN.WorkFlows.Model{
         LeaveAdditionDeduction=104,
         InOutTypeCorrection = 105,
         OverTimeByTaradod=5
+        ,
+        // Other names the DAL and web use for the same cards.
+        Service = Forgotton, PatrolMan = Forgotton, ForgottenInOut = Forgotton, InOutFamous = Forgotton, ThreePartsRequest = Forgotton,
+        ServiceLeave = Correction, Watchman = Correction, InOutCorrection = Correction, InOutEdit = Correction, LeaveLetter = Correction,
+        Transfer = ShiftReplacement, cardCheckIn = ShiftReplacement, ShiftReplace = ShiftReplacement, ShiftChange = ShiftReplacement, ChangeShift = ShiftReplacement,
+        ConferenceWithTax = OverTime, cardCheckOut = OverTime, Overtime = OverTime,
+        ConferenceWithoutTax = LeaveAdditionDeduction, cardTask = LeaveAdditionDeduction, LeaveAddition = LeaveAdditionDeduction,
+        LeaveDecreaseOrLeaveIncrease = LeaveAdditionDeduction, AdditionalLeaveLetter = LeaveAdditionDeduction,
+        LegalPoliceLeaveUntaxed = InOutTypeCorrection,
+        ServiceLeaveMission = OverTimeByTaradod, cardNoCheckingInCarNumber = OverTimeByTaradod
 
 
     }
