@@ -1,8 +1,6 @@
-using PWTools;
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using ZENMEFEN.WorkFlows.Utility;
 using ZENMEFEN.WorkFlows.Model;
 
 namespace ZENMEFEN.WorkFlows.SqlDal

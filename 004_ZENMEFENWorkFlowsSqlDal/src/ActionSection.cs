@@ -2,7 +2,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
 using Microsoft.ApplicationBlocks.Data;
-using ZENMEFEN.Common;
 using ZENMEFEN.WorkFlows.Model;
 
 namespace ZENMEFEN.WorkFlows.SqlDal

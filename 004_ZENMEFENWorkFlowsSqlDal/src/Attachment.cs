@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 using Microsoft.ApplicationBlocks.Data;
-using ZENMEFEN.Common;
 using ZENMEFEN.WorkFlows.Model;
 using System.IO;
 

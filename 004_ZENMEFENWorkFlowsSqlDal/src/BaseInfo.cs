@@ -1,9 +1,7 @@
-using PWTools;
 using System;
 
 using System.Data;
 using System.Data.SqlClient;
-using ZENMEFEN.WorkFlows.Utility;
 using ZENMEFEN.WorkFlows.Model;
 
 namespace ZENMEFEN.WorkFlows.SqlDal

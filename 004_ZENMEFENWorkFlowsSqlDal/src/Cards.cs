@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Globalization;
 using Microsoft.ApplicationBlocks.Data;
-using ZENMEFEN.Common;
 using ZENMEFEN.WorkFlows.Model;
 using ZENMEFEN.Tools;
 
@@ -13,7 +12,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
     /// <summary>
     /// كلاس كارت‌ها
     /// </summary>
-    public class Cards : ZENMEFEN.WorkFlows.BaseDAL
+    public class Cards : ZENMEFEN.WorkFlows.SqlDal.BaseDAL
     {
         #region Constructor
 

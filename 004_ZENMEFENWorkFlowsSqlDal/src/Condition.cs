@@ -1,6 +1,4 @@
-using PWTools;
 using System.Data.SqlClient;
-using ZENMEFEN.WorkFlows.Utility;
 using ZENMEFEN.WorkFlows.Model;
 
 namespace ZENMEFEN.WorkFlows.SqlDal

@@ -11,7 +11,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
     /// <summary>
     ///  رابط جرای گزارش اختیارات تفویضی به دیگران
     /// </summary>
-    public class Conferment : ZENMEFEN.WorkFlows.BaseDAL
+    public class Conferment : ZENMEFEN.WorkFlows.SqlDal.BaseDAL
     {
 
         public Conferment(WorkFlowsDatabase owner) : base(owner) { }

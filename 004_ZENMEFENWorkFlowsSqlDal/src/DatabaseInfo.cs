@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
 using Microsoft.ApplicationBlocks.Data;
-using ZENMEFEN.Common;
 using ZENMEFEN.WorkFlows.Model;
 
 namespace ZENMEFEN.WorkFlows.SqlDal

@@ -231,7 +231,7 @@ e.FAMILY+' - '+e.[NAME]+' - '+LTRIM(str(e.EMP_NO)) FullName FROM EMPLOYEE e WHER
             return empRow;
         }
 
-        public UserActiveRow GetZaltavelUsers(string usersId, string usersPassword)
+        public UserActiveRow GetPwkaraUsers(string usersId, string usersPassword)
         {
             usersPassword = UtilitiesTools.EncryptPassword(usersPassword, usersId, 12);
             UserActiveRow empRow = null;
