@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace ZENMEFEN.Tools
 {
-    public class UtilitiesTools
+    public static class UtilitiesTools
     {
         public static string ClearString(string UnClearedString)
         {
@@ -125,7 +125,7 @@ namespace ZENMEFEN.Tools
             return Convert.ToInt32(ParsStrNumber(StringNumber, 0)).ToString("N", nfi);
         }
 
-        public static string MakeTimeFormat(string Time)
+        public static string MakeTimeFormat(this string Time)
         {
             if (Time.Length >= 4)
                 Time = Time.Insert(Time.Length - 2, ":");
@@ -177,6 +177,24 @@ namespace ZENMEFEN.Tools
 
         }
 
+        public static string RemoveDateSeparator(this string date)
+        {
+            return date.Replace(ShDate.DateSeparator, "");
+        }
+
+        public static string DateToStr(this DateTime date)
+        {
+            return ShDate.DateToStr(date);
+        }
+
+        /// <summary>
+        /// تعداد روز میان دو تاریخ، بدون علامت
+        /// </summary>
+        public static int DifDays(this DateTime date1, DateTime date2)
+        {
+            return Math.Abs((date1.Date - date2.Date).Days);
+        }
+
         #region Encript Password
 
         public static string EncryptPassword(string Password, string UserName, int key)
@@ -226,7 +244,7 @@ namespace ZENMEFEN.Tools
                 return ""; ;
             }
         }
-        public static string ConvertXorToString(string name)
+        public static string ConvertXorToString(this string name)
         {
             Encoding ascii = Encoding.Default;
             byte[] password = ascii.GetBytes(name);
@@ -246,7 +264,7 @@ namespace ZENMEFEN.Tools
             return ConvToString;
         }
 
-        public static string ConvertToTimeFormat(string strHour)
+        public static string ConvertToTimeFormat(this string strHour)
         {
             if (String.IsNullOrEmpty(strHour) || strHour.Contains(":"))
                 return strHour;
@@ -266,8 +284,8 @@ namespace ZENMEFEN.Tools
             if (dayCount > 0)
                 time = dayCount.ToString() + " روز ";
 
-            if (dayMinCount < DayTotalMin)
-                time = string.Format(" و {0}:{1}", ConvertToTowDigitNumber((TotalMin - dayMinCount) / 60) , ConvertToTowDigitNumber((TotalMin - dayMinCount) % 60));
+            if (dayMinCount < TotalMin)
+                time += string.Format(" و {0}:{1}", ConvertToTowDigitNumber((TotalMin - dayMinCount) / 60) , ConvertToTowDigitNumber((TotalMin - dayMinCount) % 60));
 
             return time;
 
@@ -275,7 +293,7 @@ namespace ZENMEFEN.Tools
         }
 
 
-        public static string ConvertToFourDigitNumber(string strHour)
+        public static string ConvertToFourDigitNumber(this string strHour)
         {
             if (strHour.Length == 1)
                 strHour = strHour.Insert(0, "000");
@@ -287,7 +305,7 @@ namespace ZENMEFEN.Tools
             return strHour;
         }
 
-        public static string ConvertToFiveDigitNumber(string strHour)
+        public static string ConvertToFiveDigitNumber(this string strHour)
         {
             if (strHour.Length == 1)
                 strHour = strHour.Insert(0, "0000");
@@ -311,14 +329,14 @@ namespace ZENMEFEN.Tools
             return strHour;
         }
 
-        public static string ConvertToTowDigitNumber(string strHour)
+        public static string ConvertToTowDigitNumber(this string strHour)
         {
             if (strHour.Length == 1)
                 strHour = strHour.Insert(0, "0");
 
             return strHour;
         }
-        public static string ConvertToTowDigitNumber(int strHour)
+        public static string ConvertToTowDigitNumber(this int strHour)
         {
             string returnstr = strHour.ToString();
             if (strHour.ToString().Length == 1)
@@ -362,7 +380,7 @@ namespace ZENMEFEN.Tools
             return Alternates.ToArray();
         }
 
-        public static string GetFarsiAlternatesFiletr(string Keyword, string Operation, string FieldName, Type DataType)
+        public static string GetFarsiAlternatesFiletr(this string Keyword, string Operation, string FieldName, Type DataType = null)
         {
             string[] Alternates = { Keyword };
             string Result = "";
