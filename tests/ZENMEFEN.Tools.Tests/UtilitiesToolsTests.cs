@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using Xunit;
+
+namespace ZENMEFEN.Tools.Tests
+{
+    public class UtilitiesToolsTests
+    {
+        [Theory]
+        [InlineData("", "00:00")]
+        [InlineData("5", "00:05")]
+        [InlineData("45", "00:45")]
+        [InlineData("930", "09:30")]
+        [InlineData("1230", "12:30")]
+        [InlineData("12345", "123:45")]
+        public void MakeTimeFormat(string hhmm, string shown)
+        {
+            Assert.Equal(shown, hhmm.MakeTimeFormat());
+        }
+
+        [Theory]
+        [InlineData("930", "09:30")]
+        [InlineData("12:30", "12:30")]
+        [InlineData("", "")]
+        [InlineData("00930", "009:30")]
+        public void ConvertToTimeFormat(string hhmm, string shown)
+        {
+            Assert.Equal(shown, hhmm.ConvertToTimeFormat());
+        }
+
+        [Fact]
+        public void DigitPadding()
+        {
+            Assert.Equal("0045", "45".ConvertToFourDigitNumber());
+            Assert.Equal("07", 7.ConvertToTowDigitNumber());
+            Assert.Equal("00930", "930".ConvertToFiveDigitNumber());
+            Assert.Equal("14030512", "1403/05/12".RemoveDateSeparator());
+            Assert.Equal("1404/01/01", new DateTime(2025, 3, 21).DateToStr());
+        }
+
+        [Theory]
+        [InlineData(540, "1 روز  و 01:30")]
+        [InlineData(900, "2 روز ")]
+        [InlineData(90, " و 01:30")]
+        public void ConvertMinToTimeFormatKeepsDaysAndRemainder(int minutes, string shown)
+        {
+            Assert.Equal(shown, UtilitiesTools.ConvertMinToTimeFormat(minutes, 450));
+        }
+
+        [Fact]
+        public void FarsiFilterWithThreeArgumentsFiltersATable()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name", typeof(string));
+            table.Rows.Add("علی رضایی");
+            table.Rows.Add("مریم");
+            table.Rows.Add("O'Neil");
+            Assert.Single(table.Select("علی".GetFarsiAlternatesFiletr("like", "Name")));
+            Assert.Single(table.Select("O'Ne".GetFarsiAlternatesFiletr("like", "Name")));
+        }
+    }
+}
