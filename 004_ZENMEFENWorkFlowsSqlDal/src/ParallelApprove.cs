@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using ZENMEFEN.Tools;
 using ZENMEFEN.WorkFlows.Model;
 
 namespace ZENMEFEN.WorkFlows.SqlDal
