@@ -294,7 +294,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                 : SqlHelper.ExecuteDataset(ConnectionString, spName, parameterValues);
 
             if (ds == null || ds.Tables.Count <= 0) return new DataTable();
-            if (!string.IsNullOrEmpty(Condition.ExperesionSection) && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Columns.IndexOf("SEC_NO") > 0)
+            if (!string.IsNullOrEmpty(Condition.ExperesionSection) && ds.Tables[0].Rows.Count > 0 && ds.Tables[0].Columns.IndexOf("SEC_NO") >= 0)
             {
                 var dr = ds.Tables[0].Select(Condition.ExperesionSection);
                 return dr.Length > 0 ? dr.CopyToDataTable() : new DataTable();
@@ -317,7 +317,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
             if (ds == null || ds.Tables.Count <= 0) return new DataTable();
 
             if (!string.IsNullOrEmpty(Condition.ExperesionSection) && ds.Tables[0].Rows.Count > 0 &&
-                ds.Tables[0].Columns.IndexOf("SEC_NO") > 0)
+                ds.Tables[0].Columns.IndexOf("SEC_NO") >= 0)
             {
                 var dr = ds.Tables[0].Select(Condition.ExperesionSection);
                 return dr.Length > 0 ? dr.CopyToDataTable() : new DataTable();

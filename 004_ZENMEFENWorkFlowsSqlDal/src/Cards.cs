@@ -501,7 +501,7 @@ GROUP BY r.IsFinalApproved";
             tooltips = string.Format("تایید شده :{0} \n رد شده :{1}  \n بررسی نشده :{2}", approval, noapproval, noexam);
             List<DateTime> period = ShDate.GetCurrentStartAndEndPeriod(persianStartDay);
             sql = @"SELECT r.IsFinalApproved ,COUNT(1) cnt 
-  FROM Requests r WHERE TYPE=" + cardNo + @" AND r.EMP_NO=" + empNo + @"  AND r.StartDate BETWEEN " + period[0].ToOADate() + " AND " + period[1].ToOADate() + @" 
+  FROM Requests r WHERE TYPE=" + cardNo + @" AND r.EMP_NO=" + empNo + @"  AND r.StartDate BETWEEN '" + period[0].ToString("yyyy-MM-dd", ciEN) + "' AND '" + period[1].ToString("yyyy-MM-dd", ciEN) + @"' 
 GROUP BY r.IsFinalApproved";
             dt = ExecuteDataTable(CommandType.Text, sql);
             try

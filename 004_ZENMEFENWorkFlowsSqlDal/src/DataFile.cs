@@ -280,9 +280,8 @@ namespace ZENMEFEN.WorkFlows.SqlDal
         public DataTable GetDataByDate(double date, string empNo, string secNo, out int maxCol)
         {
             maxCol = 0;
-            // If secNo is empty, the condition is only an open parenthesis, so the filter becomes
-            // DATE_ and (EMP_NO match). Otherwise, rows from the listed sections or from the one
-            // employee are kept.
+            // If secNo is empty, the filter becomes DATE_ and (EMP_NO match). Otherwise, rows from
+            // the listed sections or from the one employee are kept.
             string sql = @"SELECT DISTINCT
             df.[STATUS],
             df.DATE_,
@@ -295,7 +294,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
 JOIN CARDS c ON df.[STATUS]=c.CARD_NO 
 JOIN EMPLOYEE e ON df.EMP_NO=e.EMP_NO 
 WHERE " + string.Format(@"          df.DATE_={0} 
-", date) + @"          " + (!string.IsNullOrEmpty(secNo) ? "AND (e.SEC_NO IN(" + ToSqlList(secNo) + ")" : "(") +
+", date) + @"          " + (!string.IsNullOrEmpty(secNo) ? "AND (e.SEC_NO IN(" + ToSqlList(secNo) + ")" : "AND (1=0") +
                 @" 
           OR e.EMP_NO=" + ToSqlValue(empNo) +
                 @") 
@@ -306,7 +305,7 @@ SELECT
            FROM DataFile df  
           JOIN EMPLOYEE e ON df.EMP_NO=e.EMP_NO 
 " + string.Format(@"          WHERE df.DATE_={0} 
-", date) + @"              " + (!string.IsNullOrEmpty(secNo) ? "AND ( e.SEC_NO IN(" + ToSqlList(secNo) + ")" : "(") +
+", date) + @"              " + (!string.IsNullOrEmpty(secNo) ? "AND ( e.SEC_NO IN(" + ToSqlList(secNo) + ")" : "AND (1=0") +
                 @" 
               OR e.EMP_NO=" + ToSqlValue(empNo) +
                        @") 

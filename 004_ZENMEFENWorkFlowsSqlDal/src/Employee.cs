@@ -519,7 +519,7 @@ WHERE  (e.IsCut = 0) AND (e.END_DATE >= GETDATE()) AND e.AccessTimeGroupID = " +
             double isOverlap =
                     Math.Max(startDate.ToOADate(), sDate) -
                     Math.Min(endDate.ToOADate(), eDate);
-            if (isOverlap >= 0)
+            if (isOverlap <= 0)
             {
                 ExecuteNonQuery(CommandType.Text, "UPDATE EMPLOYEE SET KVCurrentMonth = 0 WHERE EMP_NO=" + empNo);
             }

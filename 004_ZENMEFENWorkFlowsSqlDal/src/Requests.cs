@@ -972,12 +972,12 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                        // the days up to the period end. The second check covers the rest, measured
                        // against usage in the following period (the same bounds shifted one
                        // month).
-                       int remainDayUse = startDate.DifDays(enddate);
+                       int remainDayUse = startDate.DifDays(enddate) + 1;
                        double myDayUse = WorkFlowsDatabase.Instance.MorMam.UsedMorMam(empNo, 60, startDate.ToOADate(),
                                                                                         enddate.ToOADate());
                        if (rowParam.EmpEste >= myDayUse + remainDayUse)
                        {
-                           int remainDayUse2 = startdate.DifDays(endDate);
+                           int remainDayUse2 = enddate.DifDays(endDate);
                            double myDayUse2 = WorkFlowsDatabase.Instance.MorMam.UsedMorMam(empNo, 60,
                                                                                          startdate.AddMonths(1).ToOADate(),
                                                                                          enddate.AddMonths(1).ToOADate());
@@ -999,9 +999,9 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                    msg = "مدت در خواست استعلاجی بیشتر از سقف مجاز است";
                    result = false;
                }
-               // remain is always set once the caps exist. It is computed from EmpEste and the
-               // yearly usage plus the requested days, so it can be negative.
-               remain = string.Format("مانده مرخصی استعلاجی برابر {0} روز می باشد.", (rowParam.EmpEste - (dayUse + reqDay)));
+               // remain is always set once the caps exist. It is computed from the yearly cap MyEste
+               // and the yearly usage plus the requested days, so it can be negative.
+               remain = string.Format("مانده مرخصی استعلاجی برابر {0} روز می باشد.", (rowParam.MyEste - (dayUse + reqDay)));
                return result;
            }
        }
@@ -1015,8 +1015,8 @@ namespace ZENMEFEN.WorkFlows.SqlDal
         DataTable result = this.ExecuteDataTable("WF_RequestsIsExist", startDate1.Date, endDate1.Date, empNo);
         RequestExistCountRow row = new RequestExistCountRow();
         // The result is grouped by IsFinalApproved. A missing group makes the Select return no
-        // rows, and the resulting exception leaves that count at 0. NullTrueCount reads the first
-        // row matching either pending or approved.
+        // rows, and the resulting exception leaves that count at 0. NullTrueCount is pending plus
+        // approved.
         try
         {
             row.NullCount = System.Convert.ToInt32(result.Select("IsFinalApproved is null")[0]["cnt"]);
@@ -1034,7 +1034,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
         catch { row.FalseCount = 0; }
         try
         {
-            row.NullTrueCount = System.Convert.ToInt32(result.Select("IsFinalApproved is null or IsFinalApproved=1")[0]["cnt"]);
+            row.NullTrueCount = row.NullCount + row.TrueCount;
         }
         catch { row.NullTrueCount = 0; }
         return row;
@@ -1066,7 +1066,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
            catch { row.FalseCount = 0; }
            try
            {
-               row.NullTrueCount = System.Convert.ToInt32(result.Select("IsFinalApproved is null or IsFinalApproved=1")[0]["cnt"]);
+               row.NullTrueCount = row.NullCount + row.TrueCount;
            }
            catch { row.NullTrueCount = 0; }
            return row;
@@ -1097,7 +1097,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
            catch { row.FalseCount = 0; }
            try
            {
-               row.NullTrueCount = System.Convert.ToInt32(result.Select("IsFinalApproved is null or IsFinalApproved=1")[0]["cnt"]);
+               row.NullTrueCount = row.NullCount + row.TrueCount;
            }
            catch { row.NullTrueCount = 0; }
            return row;

@@ -111,6 +111,8 @@ namespace ZENMEFEN.WorkFlows.SqlDal
             var dt = GetData();
             if (dt.Rows.Count > 0)
             {
+                _mgrEmpNo = 0;
+                _curSec = secNo;
                 GetEmpManager(dt, secNo, empNo);
                 secNo = _curSec;
                 return _mgrEmpNo;
@@ -124,8 +126,8 @@ namespace ZENMEFEN.WorkFlows.SqlDal
         /// Climbs TMFather links from secNo. It stops at the first section whose EmpManager is
         /// positive and different from empNo. A section managed by empNo itself is recorded, and
         /// the climb goes on above it. The climb ends when the section is missing or EmpManager is
-        /// null. Results go into fields that are not reset, so a walk that finds nothing leaves the
-        /// values from an earlier call.
+        /// null. Results go into fields that GetManagerOfSection resets first, so a walk that finds
+        /// nothing gives manager 0 and the starting section.
         /// </summary>
         void GetEmpManager(DataTable dt, int secNo, double empNo)
         {

@@ -178,11 +178,10 @@ WHERE  e.AccessTimeGroupID IS NOT NULL AND e.EMP_NO=" + empNo.ToString() ;
                     }
                     break;
                 case "2":
-                    // This reads the column for the current hour, DateTime.Now.Hour, which runs
-                    // from 0 to 23, while the columns are H1 to H24. At hour 0 the query asks for
-                    // H0. The row is returned only when that flag is 1, so when no row comes back
-                    // the result stays false.
-                    object value = ExecuteScalar(CommandType.Text, "SELECT H" + DateTime.Now.Hour.ToString() + " FROM WFUserAccessTime wat WHERE  wat.AccessTimeGroupID = " + getDataUserAccess["AccessTimeGroupID"] + " AND wat.H" + DateTime.Now.Hour.ToString() + " = 1 AND wat.DayNo=" + ShDate.CurrentDayOfWeek().ToString());
+                    // This reads the column for the current hour: DateTime.Now.Hour runs from 0 to
+                    // 23 and the columns are H1 to H24, so hour 0 reads H1. The row is returned
+                    // only when that flag is 1, so when no row comes back the result stays false.
+                    object value = ExecuteScalar(CommandType.Text, "SELECT H" + (DateTime.Now.Hour + 1).ToString() + " FROM WFUserAccessTime wat WHERE  wat.AccessTimeGroupID = " + getDataUserAccess["AccessTimeGroupID"] + " AND wat.H" + (DateTime.Now.Hour + 1).ToString() + " = 1 AND wat.DayNo=" + ShDate.CurrentDayOfWeek().ToString());
                     if (value == null) break;
                     result = Convert.ToBoolean(value);
                     break;
