@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Globalization;
 using Microsoft.ApplicationBlocks.Data;
-using ZENMEFEN.Common;
 using ZENMEFEN.WorkFlows.Model;
 using ZENMEFEN.Tools;
 
@@ -13,7 +12,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
     /// <summary>
     /// كلاس كارت‌ها
     /// </summary>
-    public class Cards : ZENMEFEN.WorkFlows.BaseDAL
+    public class Cards : ZENMEFEN.WorkFlows.SqlDal.BaseDAL
     {
         #region Constructor
 
@@ -502,7 +501,7 @@ GROUP BY r.IsFinalApproved";
             tooltips = string.Format("تایید شده :{0} \n رد شده :{1}  \n بررسی نشده :{2}", approval, noapproval, noexam);
             List<DateTime> period = ShDate.GetCurrentStartAndEndPeriod(persianStartDay);
             sql = @"SELECT r.IsFinalApproved ,COUNT(1) cnt 
-  FROM Requests r WHERE TYPE=" + cardNo + @" AND r.EMP_NO=" + empNo + @"  AND r.StartDate BETWEEN " + period[0].ToOADate() + " AND " + period[1].ToOADate() + @" 
+  FROM Requests r WHERE TYPE=" + cardNo + @" AND r.EMP_NO=" + empNo + @"  AND r.StartDate BETWEEN '" + period[0].ToString("yyyy-MM-dd", ciEN) + "' AND '" + period[1].ToString("yyyy-MM-dd", ciEN) + @"' 
 GROUP BY r.IsFinalApproved";
             dt = ExecuteDataTable(CommandType.Text, sql);
             try
