@@ -106,9 +106,12 @@ namespace ZENMEFEN.WorkFlows.Model{
         // Other names the web controls use for the same modes.
         Add = Insert, AddNew = Insert, New = Insert, EmployeeAdd = Insert, CanNew = Insert,
         Update = Edit, EmployeeEdit = Edit, CanEdit = Edit, List = Edit,
-        Browse = View, Reports = View, Detail = View, Details = View, ShowRequest = View,
-        Approve = Delete, Show = Delete, ViewManager = Delete, ForDecision = Delete, ApprovedRequest = Delete,
-        Readonly = ReadOnly, Confirm = ReadOnly, Approval = ReadOnly, Verify = ReadOnly, ViewOnly = ReadOnly, ViewCartable = ReadOnly, ShowIwant = ReadOnly
+        Show = Edit,
+        // Shown inside the decision page, which has its own buttons: the request forms show no button.
+        ForDecision = View, ApprovedRequest = View, Detail = View, ShowIwant = View, Confirm = View, Readonly = View, ViewManager = View,
+        // Shown alone from a request list: read only, with the close button.
+        Reports = ReadOnly, Browse = ReadOnly, Approve = ReadOnly, ShowRequest = ReadOnly, Details = ReadOnly, ViewOnly = ReadOnly,
+        Verify = ReadOnly, ViewCartable = ReadOnly, Approval = ReadOnly
     }
 
     /// <summary>
@@ -188,8 +191,8 @@ namespace ZENMEFEN.WorkFlows.Model{
         ,
         // Other names the DAL and web use for the same cards.
         Service = Forgotton, PatrolMan = Forgotton, ForgottenInOut = Forgotton, InOutFamous = Forgotton, ThreePartsRequest = Forgotton,
-        ServiceLeave = Correction, Watchman = Correction, InOutCorrection = Correction, InOutEdit = Correction, LeaveLetter = Correction,
-        Transfer = ShiftReplacement, cardCheckIn = ShiftReplacement, ShiftReplace = ShiftReplacement, ShiftChange = ShiftReplacement, ChangeShift = ShiftReplacement,
+        ServiceLeave = Correction, Watchman = Correction, InOutCorrection = Correction, InOutEdit = Correction, ChangeShift = Correction,
+        Transfer = ShiftReplacement, cardCheckIn = ShiftReplacement, ShiftReplace = ShiftReplacement, ShiftChange = ShiftReplacement, LeaveLetter = ShiftReplacement,
         ConferenceWithTax = OverTime, cardCheckOut = OverTime, Overtime = OverTime,
         ConferenceWithoutTax = LeaveAdditionDeduction, cardTask = LeaveAdditionDeduction, LeaveAddition = LeaveAdditionDeduction,
         LeaveDecreaseOrLeaveIncrease = LeaveAdditionDeduction, AdditionalLeaveLetter = LeaveAdditionDeduction,

@@ -89,9 +89,12 @@ public class BaseUC : System.Web.UI.UserControl
         {
             if (Session["PageMode"] != null && Session["PageMode"].ToString() != "")
             {
-                // Stored as the enum name by the setter, so the names matched below must stay in
-                // sync with PageModeEnum.
+                // Stored as the enum name by the setter; several names share one value, so the
+                // name is parsed back to its value.
                 var pm = Session["PageMode"].ToString();
+                ZENMEFEN.WorkFlows.Model.PageModeEnum mode;
+                if (Enum.TryParse(pm, out mode))
+                    return mode;
                 switch (pm)
                 {
                     case "View":

@@ -149,6 +149,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
                     break;
                 case PageModeEnum.Delete:
+                case PageModeEnum.View:
                     EditCards.Enabled = false;
                     EditNewTime.Enabled = false;
                     EditOldTime.Enabled = false;
@@ -161,7 +162,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     Edit_Description.Enabled = false;
 
                     break;
-                case PageModeEnum.View:
+                case PageModeEnum.ReadOnly:
                     EditCards.Enabled = false;
                     EditNewTime.Enabled = false;
                     EditOldTime.Enabled = false;

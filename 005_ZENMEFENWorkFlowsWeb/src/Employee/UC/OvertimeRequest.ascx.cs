@@ -171,6 +171,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     EditDescription.Enabled = true;
                     break;
                 case PageModeEnum.Delete:
+                case PageModeEnum.View:
                     EditDescription.Enabled = false;
                     showModalPopup.Visible = false;
                     EditStartDate.Enabled = false;
@@ -181,7 +182,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     BtnDelete.Visible = false;
                     EditEmpNo.Enabled = false;
                     break;
-                case PageModeEnum.Confirm:
+                case PageModeEnum.ReadOnly:
                     showModalPopup.Visible = false;
                     EditStartDate.Enabled = false;
                     EditOverTime.Enabled = false;

@@ -410,7 +410,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 					chbIsFirstTimeShift.Enabled = true;
 					this.Edit_Description.Enabled = true;
 					break;
-				case PageModeEnum.Show:
+				case PageModeEnum.View:
 					showModalPopup.Visible = false;
 					this.EditCards.Enabled = false;
 					this.EditDuration.Enabled = false;
