@@ -101,7 +101,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     res = Mc.RequestInsert(CurrentEmpNo, EditCards.SelectedValue.CastShort(),
                         ActionEnum.RequestNew, EditStartDate.Date, Mc.UserData.EmpNo,
-                        CommonPageMode.PostTypes.Requests.ToInt(), dayinc, EditEndDate.Date,
+                        (int)CardTypeEnum.Leave, dayinc, EditEndDate.Date,
                         EditDescription.Text);
                     if (res > 0) SaveAttachments(res);
                 }
@@ -110,7 +110,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     res = WorkFlowsDatabase.Instance.Requests.Update(RequestID, CurrentEmpNo, DateTime.Now,
                         Convert.ToInt16(EditCards.SelectedValue), EditStartDate.Date, EditEndDate.Date, null, null,
                         dayinc,
-                        Mc.UserData.EmpNo, CommonPageMode.PostTypes.Requests.ToInt(),
+                        Mc.UserData.EmpNo, (int)CardTypeEnum.Leave,
                         EditDescription.Text, ActionEnum.RequestNew, false);
                     if (res > 0) SaveAttachments(RequestID);
                 }
@@ -356,7 +356,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
         private void LoadEditCards()
         {
-            EditCards.DataSource = WorkFlowsDatabase.Instance.Cards.GetAccessData((short)CommonPageMode.PostTypes.Requests.ToInt(), true, Mc.UserData.EmpNo);
+            EditCards.DataSource = WorkFlowsDatabase.Instance.Cards.GetAccessData((short)(int)CardTypeEnum.Leave, true, Mc.UserData.EmpNo);
             if (CurrentRequest != null)
             {
                 var card = EditCards.DataSource as DataTable;
@@ -715,7 +715,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                         if (ValidForGroup(itemEmpNo,ref errCount))
                             if (Mc.RequestInsert(itemEmpNo, EditCards.SelectedValue.CastShort(),
                                 ActionEnum.RequestNew, EditStartDate.Date, Mc.UserData.EmpNo,
-                                CommonPageMode.PostTypes.Requests.ToInt(), dayInc.ToString(), EditEndDate.Date,
+                                (int)CardTypeEnum.Leave, dayInc.ToString(), EditEndDate.Date,
                                 EditDescription.Text) > 0)
                                 sussess++;
                             else

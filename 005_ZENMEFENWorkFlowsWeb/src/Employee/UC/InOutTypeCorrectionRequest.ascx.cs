@@ -238,7 +238,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             {
                 // The same time is passed as both start and end hour, since a correction refers to
                 // a single punch.
-                c = this.Mc.RequestInsert(CurrentEmpNo, (short)RequestTypeEnum.InOutTypeCorrectionRequest,
+                c = this.Mc.RequestInsert(CurrentEmpNo, (short)WFCardNoEnum.InOutTypeCorrection,
                     ActionEnum.InOutTypeCorrectionRequest, EditRequestDate.Date,
                     Mc.UserData.EmpNo, 1, "0", null, Edit_Description.Text,
                     OldTime, OldTime, StatusEnum.New, IoStatusEnum.New);
@@ -246,7 +246,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             else if (PageMode == PageModeEnum.Edit)
             {
                 c = WorkFlowsDatabase.Instance.Requests.Update(RequestID, CurrentEmpNo, DateTime.Now,
-                    (short)RequestTypeEnum.InOutTypeCorrectionRequest, EditRequestDate.Date, null,
+                    (short)WFCardNoEnum.InOutTypeCorrection, EditRequestDate.Date, null,
                     OldTime, OldTime, "0", Mc.UserData.EmpNo,
                     1, Edit_Description.Text,
                     ActionEnum.InOutTypeCorrectionRequest, false);
@@ -438,7 +438,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     foreach (System.Web.UI.WebControls.ListItem itm in Mc.SelectEmp)
                     {
                         EmpNo = Convert.ToDouble(itm.Value);
-                        if (Mc.RequestInsert(EmpNo, (short)RequestTypeEnum.InOutTypeCorrectionRequest,
+                        if (Mc.RequestInsert(EmpNo, (short)WFCardNoEnum.InOutTypeCorrection,
                             ActionEnum.InOutTypeCorrectionRequest,
                             EditRequestDate.Date, Mc.UserData.EmpNo, 1, "0", null,
                             Edit_Description.Text, OldTime, OldTime,

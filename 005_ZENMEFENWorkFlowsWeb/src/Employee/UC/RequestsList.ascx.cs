@@ -295,7 +295,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     GrdList.Columns[0].Visible = false;
                     break;
                 case 5:
-                    filterExpression += "IsFinalApproved = True AND AcceptCode=" + (short)ShAcceptCode.Removed;
+                    filterExpression += "IsFinalApproved = True AND AcceptCode=" + (short)AcceptCodeEnum.OnRevoking;
                     GrdList.Columns[0].Visible = true;
                     break;
                 case 6:
@@ -643,9 +643,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                         RequestRow rr = WorkFlowsDatabase.Instance.Requests.GetDataById(reqid);
                         // Rejecting a cancellation request uses the RejectRemoved code instead of
                         // a plain rejection.
-                        if (rr.AcceptCode == (short)ShAcceptCode.Removed)
+                        if (rr.AcceptCode == (short)AcceptCodeEnum.OnRevoking)
                         {
-                            flag = WorkFlowsDatabase.Instance.Requests.AcceptRequest(true, Mc.UserData.EmpNo, rr.RequestsId, "", (short)ShAcceptCode.RejectRemoved);
+                            flag = WorkFlowsDatabase.Instance.Requests.AcceptRequest(true, Mc.UserData.EmpNo, rr.RequestsId, "", (short)AcceptCodeEnum.RejectRevoke);
                         }
                         else
                         {
@@ -689,7 +689,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                         if (rr.RequestsId >= 1)
                         {
                             // Cancellation requests cannot be passed up and count as failures.
-                            if (rr.AcceptCode == (short)ShAcceptCode.Removed)
+                            if (rr.AcceptCode == (short)AcceptCodeEnum.OnRevoking)
                             {
                                 unsuccess++;
                                 continue;
