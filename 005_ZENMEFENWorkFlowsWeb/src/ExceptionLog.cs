@@ -16,7 +16,7 @@ namespace ZENMEFEN.WorkFlows.Web
                 ex = ex.InnerException;
             if (ex.InnerException != null)
                 ex = ex.InnerException;
-            string datePart = DateTime.Now.ToString("yyyy-MM-dd")+" "+ DateTime.Now.ToString("hh:mm");
+            string datePart = DateTime.Now.ToString("yyyy-MM-dd")+" "+ DateTime.Now.ToString("HH:mm");
             using (var streamWriter = new StreamWriter(filePath, true))
             {
                 streamWriter.WriteLine("Date       :" + "   " + datePart);

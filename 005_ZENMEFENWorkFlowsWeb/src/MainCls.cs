@@ -145,8 +145,7 @@ public class MainCls : Page
         {
             if (Session["PwkaraSerial"] != null && Session["PwkaraSerial"].ToString() != "")
             {
-                // Convert.ToInt32 limits values to the Int32 range although the property is long.
-                return Convert.ToInt32(Session["PwkaraSerial"]);
+                return Convert.ToInt64(Session["PwkaraSerial"]);
             }
             else
             {
@@ -167,8 +166,7 @@ public class MainCls : Page
         {
             if (Session["WorFlowSerial"] != null && Session["WorFlowSerial"].ToString() != "")
             {
-                // Convert.ToInt32 limits values to the Int32 range although the property is long.
-                return Convert.ToInt32(Session["WorFlowSerial"]);
+                return Convert.ToInt64(Session["WorFlowSerial"]);
             }
             else
             {

@@ -32,7 +32,7 @@ namespace ZENMEFEN.WorkFlows.Web
                 lblDateTime.Attributes["dir"] = "ltr";
                 tdExit.Visible = MC.UserData.FullName != "";
                 tdChangePass.Visible = tdExit.Visible;
-                if ((bool)MC.IsSessionActive)
+                if (MC.IsAdmin)
                 {
                     tdChangePass.Visible = false;
                 }

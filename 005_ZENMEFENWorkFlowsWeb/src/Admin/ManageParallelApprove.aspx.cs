@@ -347,7 +347,7 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
                 int days = WorkFlowsDatabase.Instance.ParallelApprove.GetDataByEmpNo(empNo, true);
                 if (days > 0)
                 {
-                    lblError.Text = $"\\nکارشناس انتخابی ، {days} درخواست بی پاسخ دارد";
+                    lblError.Text = $"کارشناس انتخابی ، {days} درخواست بی پاسخ دارد";
                     return;
                 }
                 int.TryParse(key.Values["CardNo"].ToString(), out int cardNo);
@@ -532,7 +532,7 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
                 int days = WorkFlowsDatabase.Instance.ParallelApprove.GetDataByEmpNo(empNo, true);
                 if (days > 0)
                 {
-                    lblError2.Text = $"\\nکارشناس انتخابی ، {days} درخواست بی پاسخ دارد";
+                    lblError2.Text = $"کارشناس انتخابی ، {days} درخواست بی پاسخ دارد";
                     return;
                 }
                 int.TryParse(key.Values["Sec_No"].ToString(), out int secNo);

@@ -37,9 +37,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
                                         TimeSpan.FromMinutes(mc.Parmfile.Tolerance) +
                                         " دقیقه قبل و یا بعد از ساعت درخواست تردد نمایید";
 
-                    // The doubled backslash makes the text contain a literal backslash followed by
-                    // n, not a line break.
-                    lblTolerance.Text += "\\n ساعت بصورت 24 ساعته (ساعت 14 به جای 2 ب ظ)";
+                    lblTolerance.Text += "<br /> ساعت بصورت 24 ساعته (ساعت 14 به جای 2 ب ظ)";
                 }
 
                 Requests1.CaptionRequest = "لیست مجوزهای مرخصی ساعتی";

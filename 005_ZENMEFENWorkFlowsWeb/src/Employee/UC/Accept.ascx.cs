@@ -85,7 +85,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 if (!(r["FromDate"] is DBNull) && r["FromDate"] != null)
                 {
                     EditSDate.DateSelect = ShDate.DateToStr(Convert.ToDateTime(r["FromDate"]), true);
-                    EditEDate.DateSelect = ShDate.DateToStr(Convert.ToDateTime(r["FromDate"]).AddDays(Convert.ToInt32(r["RequestDuration"])), true);
+                    EditEDate.DateSelect = ShDate.DateToStr(Convert.ToDateTime(r["FromDate"]).AddDays(Convert.ToInt32(r["RequestDuration"]) - 1), true);
                 }
             }
             else

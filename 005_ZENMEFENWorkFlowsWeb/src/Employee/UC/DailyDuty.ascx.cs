@@ -368,8 +368,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     FindByValue(CurrentRequest.EmpNo.ToString(CultureInfo.InvariantCulture)));
 
                 DateTime dtSubmittedDate = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                // The "hh" format gives a 12-hour clock with no AM or PM marker.
-                lbl_SubmittedDate.Text = ShDate.DateToStr(dtSubmittedDate) + " " + dtSubmittedDate.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(dtSubmittedDate) + " " + dtSubmittedDate.ToString("HH:mm");
                 string toolTip = String.Empty;
                 lblParallelApprove.Visible = false;
                 int count = WorkFlowsDatabase.Instance.ParallelApprove.GetTooltip(CurrentRequest.RequestsId,
@@ -401,7 +400,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     // saved value is computed again from the dates on OK.
                     EditDuration.ReadOnly = true;
                     EditDuration.Text = "1";
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     Edit_Source.Enabled = true;
                     Edit_Distination.Enabled = true;
                     EditDeviceBack.Enabled = true;

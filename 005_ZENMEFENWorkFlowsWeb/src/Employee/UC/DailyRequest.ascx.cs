@@ -279,9 +279,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                         EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString(CultureInfo.InvariantCulture)));
                 // DeleteClick reads this value back to decide whether deletion is allowed.
                 BtnDelete.CommandArgument = CurrentRequest.IsFinalApproved.ToString();
-                // "hh" is the 12-hour clock with no AM/PM marker, so 14:30 shows as 02:30.
                 var dateSetted = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr(dateSetted) + " " + dateSetted.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(dateSetted) + " " + dateSetted.ToString("HH:mm");
 
                 #region نمایش لیست کسانی که کارتابل دارند
 
@@ -327,7 +326,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     BtnDelete.Visible = false;
                     EditEmpNo.Enabled = true;
                     EditDuration.Text = "1";
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     break;
                 case PageModeEnum.View:
                     EditDescription.Enabled = false;

@@ -64,7 +64,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 showModalPopup.Visible = false;
             }
             LoadEditCards();
-            lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+            lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
             if (CurrentRequest != null)
             {
                 ControlBinde();
@@ -136,7 +136,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 EditEmpNo.SelectedIndex = EditEmpNo.Items.IndexOf(EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString()));
                 DateTime sDate = Convert.ToDateTime(CurrentRequest.SubmittedDate);
                 lbl_SubmittedDate.Text =
-                    ShDate.DateToStr(sDate) + " " + sDate.ToString("hh:mm");
+                    ShDate.DateToStr(sDate) + " " + sDate.ToString("HH:mm");
 
                 var parallelApprovePeopleCount = string.Empty;
                 lblParallelApprove.Visible = false;
@@ -191,7 +191,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     break;
                 case PageModeEnum.Insert:
                     Edit_Description.Enabled = true;
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     break;
             }
         }

@@ -61,7 +61,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             else
             {
                 lbl_SubmittedDate.Text = ShDate.CurrentDateStr() +
-                                         " " + DateTime.Now.ToString("hh:mm");
+                                         " " + DateTime.Now.ToString("HH:mm");
                 EditRequestDate.DateSelect = ShDate.CurrentDateStr();
             }
 
@@ -118,7 +118,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 }
                 EditEmpNo.SelectedIndex = EditEmpNo.Items.IndexOf(EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString()));
                 var _submittedDate = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr(_submittedDate) + " " + _submittedDate.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(_submittedDate) + " " + _submittedDate.ToString("HH:mm");
 
                 string tooltip = string.Empty;
                 lblParallelApprove.Visible = false;
@@ -180,7 +180,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     Edit_Description.Enabled = true;
 
                     lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " +
-                                             DateTime.Now.ToString("hh:mm");
+                                             DateTime.Now.ToString("HH:mm");
 
                     break;
             }

@@ -68,7 +68,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             }
             else
             {
-                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                 this.EditRequestDate.DateSelect = ZENMEFEN.Tools.ShDate.CurrentDateStr();
             }
         }
@@ -127,7 +127,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 this.EditEmpNo.SelectedIndex = EditEmpNo.Items.IndexOf(EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString()));
 
                 DateTime date = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr(date) + " " + date.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(date) + " " + date.ToString("HH:mm");
 
                 #region خلاصه امضا
                 string ttip = string.Empty;
@@ -191,7 +191,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 case PageModeEnum.Add:
                     {
                         Edit_Description.Enabled = true;
-                        lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                        lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     }
                     break;
             }

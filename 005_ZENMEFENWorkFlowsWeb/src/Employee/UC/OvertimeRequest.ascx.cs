@@ -132,7 +132,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString(CultureInfo.CurrentCulture)));
 
                 lbl_SubmittedDate.Text = ShDate.DateToStr(Convert.ToDateTime(CurrentRequest.SubmittedDate)) + " " +
-                                         Convert.ToDateTime(CurrentRequest.SubmittedDate).ToString("hh:mm");
+                                         Convert.ToDateTime(CurrentRequest.SubmittedDate).ToString("HH:mm");
 
                 EditDescription.Text = CurrentRequest.Description;
 
@@ -157,7 +157,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             {
                 case PageModeEnum.Add:
                     EditDescription.Enabled = true;
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     break;
                 case PageModeEnum.Edit:
                     showModalPopup.Visible = false;
@@ -327,7 +327,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             // submitted date and both dates with today.
             if (CurrentRequest == null)
             {
-                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                 EditStartDate.DateSelect = ShDate.CurrentDateStr();
                 EditEndDate.DateSelect = ShDate.CurrentDateStr();
             }

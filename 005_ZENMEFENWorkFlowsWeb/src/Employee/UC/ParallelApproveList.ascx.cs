@@ -440,7 +440,7 @@ WHERE s.WF_ParallelApproveEmp_No=" + Mc.UserData.EmpNo;
 
                     DateTime dttxt;
                     if ( DateTime.TryParse( e.Row.Cells[11].Text, out dttxt ) )
-                        e.Row.Cells[11].Text = dttxt.ToString( "hh:mm" ) + " " + ShDate.DateToStr( dttxt );
+                        e.Row.Cells[11].Text = dttxt.ToString( "HH:mm" ) + " " + ShDate.DateToStr( dttxt );
 
                     e.Row.Cells[5].Attributes.Add( "dir", "ltr" );
                     e.Row.Cells[6].Attributes.Add( "dir", "ltr" );

@@ -63,7 +63,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             }
             else
             {
-                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                 EditRequestDate.DateSelect = ShDate.CurrentDateStr();
             }
             this.SetCurrentEmployeeGroupNumber(CurrentEmpNo);
@@ -116,7 +116,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
                 EditEmpNo.SelectedIndex = EditEmpNo.Items.IndexOf(EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString() + "#" + Mc.UserData.GrpNo.ToString()));
                 DateTime dt = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr(dt) + " " + dt.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(dt) + " " + dt.ToString("HH:mm");
                 string tlTip = string.Empty;
                 lblParallelApprove.Visible = false;
                 int nn = WorkFlowsDatabase.Instance.ParallelApprove.GetTooltip(CurrentRequest.RequestsId,
@@ -179,7 +179,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     EditEmpNo.Enabled = true;
                     showModalPopup.Visible = false;
                     EditDescription.ReadOnly = false;  
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     break;
             }
         }

@@ -276,7 +276,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             }
             else
             {
-                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
 
             }
         }
@@ -310,7 +310,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 EditEmpNo.SelectedIndex = EditEmpNo.Items.IndexOf(EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString()));
 
                 var dt = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr(dt) + " " + dt.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(dt) + " " + dt.ToString("HH:mm");
 
                 var tooltip = string.Empty;
                 lblParallelApprove.Visible = false;
@@ -343,7 +343,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     Edit_Description.Enabled = true;
                     BtnSowHours.Visible = true;
                     EditTransferCost.Enabled = true;
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     EditDeviceBack.Enabled = true;
                     EditDeviceWent.Enabled = true;
                     break;

@@ -88,7 +88,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 ControlBinde();
             else
             {
-                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
             }
             FilltblDateFile();
         }
@@ -112,7 +112,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 }
                 EditEmpNo.SelectedIndex = EditEmpNo.Items.IndexOf(EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString()));
                 DateTime vsubsmitedDate = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr(vsubsmitedDate) + " " + vsubsmitedDate.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(vsubsmitedDate) + " " + vsubsmitedDate.ToString("HH:mm");
                 Status = CurrentRequest.Status;
                 var approve = string.Empty;
                 lblParallelApprove.Visible = false;
@@ -178,7 +178,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     Edit_Description.Enabled = true;
                     BtnDelete.Visible = false;
                     EditEmpNo.Enabled = true;
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     break;
             }
         }

@@ -373,7 +373,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 				}
 				this.EditEmpNo.SelectedIndex = this.EditEmpNo.Items.IndexOf(this.EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString("")));
 				DateTime submitted = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-				lbl_SubmittedDate.Text = ShDate.DateToStr(submitted) + " " + submitted.ToString("hh:mm");
+				lbl_SubmittedDate.Text = ShDate.DateToStr(submitted) + " " + submitted.ToString("HH:mm");
 
 				chbIsFirstTimeShift.Checked = CurrentRequest.IsFirstTimeShift;
 				if (CurrentRequest.IsFirstTimeShift)
@@ -443,7 +443,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 				case PageModeEnum.New:
 					this.Edit_Description.Enabled = true;
 					this.lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " +
-												  DateTime.Now.ToString("hh:mm");
+												  DateTime.Now.ToString("HH:mm");
 					chbIsFirstTimeShift.Enabled = true;
 					break;
 			}

@@ -76,7 +76,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             }
             else
             {
-                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                 EditRequestDate.DateSelect = ShDate.CurrentDateStr();
             }
             BtnCancel.CommandArgument = RequestID.ToString();
@@ -142,7 +142,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 }
                 EditEmpNo.SelectedIndex = EditEmpNo.Items.IndexOf(EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString()));
                 var sbmTime = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr( sbmTime) + " " + sbmTime.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr( sbmTime) + " " + sbmTime.ToString("HH:mm");
 
                 var tTip = string.Empty;
                 lblParallelApprove.Visible = false;
@@ -204,7 +204,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     break;
                 case PageModeEnum.AddNew:
                     EditDescription.Enabled = true;
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     break;
                 default:
                     break;
