@@ -12,19 +12,21 @@ namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
 	public class BaseHub : Hub
 	{
 		/// <summary>
-		/// Static so it outlives each per-call hub instance. Keyed by employee number, so a second
-		/// tab or device for the same employee does not replace the first entry.
+		/// Static so it outlives each per-call hub instance. Keyed by employee number: the newest
+		/// tab or device of the employee is the one notified.
 		/// </summary>
 		public static ConcurrentDictionary<double, string> EmpNoAndConnectionId = new ConcurrentDictionary<double, string>();
 		/// <summary>
-		/// An identity name that does not convert to an int yields 0, so all such connections share
-		/// key 0.
+		/// Sign-ins keep the user in the session only, so without an identity name the page's
+		/// employee number comes from the connection's query string (EmpNo). A value that does not
+		/// convert to an int yields 0.
 		/// </summary>
 		private int GetCurrentEmpNo()
 		{
 			try
 			{
-				return Context.User.Identity.Name.CastInt();
+				string name = Context.User == null ? null : Context.User.Identity.Name;
+				return (string.IsNullOrEmpty(name) ? Context.QueryString["EmpNo"] : name).CastInt();
 			}
 			catch
 			{
@@ -54,26 +56,22 @@ namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
 		}
 		public override System.Threading.Tasks.Task OnConnected()
 		{
-			// TryAdd leaves an existing entry for this employee untouched, so the first connection
-			// id is kept.
-			EmpNoAndConnectionId.TryAdd(GetCurrentEmpNo(), Context.ConnectionId);
+			// The newest connection of the employee replaces an older one.
+			EmpNoAndConnectionId.AddOrUpdate(GetCurrentEmpNo(), Context.ConnectionId, (key, oldValue) => Context.ConnectionId);
 			AfterConnecting();
 			return base.OnConnected();
 		}
 		public override System.Threading.Tasks.Task OnReconnected()
 		{
-			// The update delegate returns the old value, so a reconnect under a new id keeps the
-			// stored id when the key already exists.
-			EmpNoAndConnectionId.AddOrUpdate(GetCurrentEmpNo(), Context.ConnectionId, (key, oldValue) => oldValue);
+			EmpNoAndConnectionId.AddOrUpdate(GetCurrentEmpNo(), Context.ConnectionId, (key, oldValue) => Context.ConnectionId);
 			AfterReconnecting();
 			return base.OnReconnected();
 		}
 		public override System.Threading.Tasks.Task OnDisconnected(bool stopCalled)
 		{
-			string x;
-			// Removes the entry by employee number, regardless of which connection id is stored
-			// for it.
-			EmpNoAndConnectionId.TryRemove(GetCurrentEmpNo(), out x);
+			// Removes the employee's entry only while it still holds this connection's id.
+			((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<double, string>>)EmpNoAndConnectionId).Remove(
+				new System.Collections.Generic.KeyValuePair<double, string>(GetCurrentEmpNo(), Context.ConnectionId));
 			AfterDisconnecting();
 			return base.OnDisconnected(stopCalled);
 		}
