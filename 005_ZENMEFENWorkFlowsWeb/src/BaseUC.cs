@@ -144,9 +144,9 @@ public class BaseUC : System.Web.UI.UserControl
             switch (ReqInc.OperationsId)
             {
                 case 5:
-                    return IS_DAY ? 3 : 1; // مرخصی روزانه : مرخصی ساعتی
+                    return IS_DAY ? 1 : 3; // مرخصی روزانه : مرخصی ساعتی
                 case 3:
-                    return IS_DAY ? 9 : 2; // ماموریت روزانه :  ماموریت ساعتی
+                    return IS_DAY ? 2 : 9; // ماموریت روزانه :  ماموریت ساعتی
                 case 4:
                     return 12; // بدون مراجعت
             }
