@@ -15,7 +15,7 @@ using MD.PersianDateTime;
 
 namespace OBRILIA.ReportHelper.Base
 {
-    public class CreateReport
+    public partial class CreateReport
     {
         private static string _directoryReportPath;
         private static string _directoryThemesPath;
@@ -527,7 +527,7 @@ namespace OBRILIA.ReportHelper.Base
         }
         public static string GetExeptionError(Exception exp)
         {
-            return "خطای";
+            return "خطای " + exp.Message;
         }
 
         #region Private Method

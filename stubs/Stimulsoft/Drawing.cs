@@ -1,0 +1,77 @@
+// Stand-in for the report engine's Stimulsoft.Base.Drawing types: brushes, borders, text options, alignment, geometry.
+using System;
+using System.Drawing;
+using System.Drawing.Text;
+
+namespace Stimulsoft.Base.Drawing
+{
+    public enum StiVertAlignment { Top, Center, Bottom }
+
+    public enum StiTextHorAlignment { Left, Center, Right }
+
+    [Flags]
+    public enum StiBorderSides { None = 0, Top = 1, Left = 2, Right = 4, Bottom = 8, All = 15 }
+
+    public enum StiPenStyle { Solid, Dash, Dot, None }
+
+    public abstract class StiBrush
+    {
+    }
+
+    public class StiSolidBrush : StiBrush
+    {
+        public StiSolidBrush(Color color)
+        {
+            Color = color;
+        }
+
+        public Color Color { get; set; }
+    }
+
+    public class StiBorder
+    {
+        public StiBorder(StiBorderSides side, Color color, double size, StiPenStyle style, bool dropShadow,
+            double shadowSize, StiBrush shadowBrush, bool topmost)
+        {
+            Side = side;
+            Color = color;
+            Size = size;
+            Style = style;
+        }
+
+        public StiBorderSides Side { get; set; }
+        public Color Color { get; set; }
+        public double Size { get; set; }
+        public StiPenStyle Style { get; set; }
+    }
+
+    public class StiTextOptions
+    {
+        public StiTextOptions(bool rightToLeft, bool lineLimit, bool wordWrap, float angle,
+            HotkeyPrefix hotkeyPrefix, StringTrimming trimming)
+        {
+            RightToLeft = rightToLeft;
+            WordWrap = wordWrap;
+        }
+
+        public bool RightToLeft { get; set; }
+        public bool WordWrap { get; set; }
+    }
+
+    /// <summary>A rectangle in report units (centimetres here).</summary>
+    public struct RectangleD
+    {
+        public RectangleD(double x, double y, double width, double height)
+        {
+            X = x;
+            Y = y;
+            Width = width;
+            Height = height;
+        }
+
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Width { get; set; }
+        public double Height { get; set; }
+    }
+}
