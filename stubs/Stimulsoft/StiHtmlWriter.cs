@@ -7,7 +7,6 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Reflection;
 using System.Text;
 using Stimulsoft.Report.Chart;
@@ -293,7 +292,8 @@ namespace Stimulsoft.Report
 
         private static string Encode(string text)
         {
-            return WebUtility.HtmlEncode(text ?? string.Empty).Replace("\r\n", "<br/>").Replace("\n", "<br/>");
+            return (text ?? string.Empty).Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\"", "&quot;")
+                .Replace("\r\n", "<br/>").Replace("\n", "<br/>");
         }
     }
 }
