@@ -9,7 +9,7 @@ namespace MD.PersianDateTime
         private static readonly PersianCalendar Calendar = new PersianCalendar();
         private readonly DateTime _dateTime;
 
-        public PersianDateTime(DateTime dateTime)
+        private PersianDateTime(DateTime dateTime)
         {
             _dateTime = dateTime;
         }

@@ -8,6 +8,11 @@ namespace Stimulsoft.Report.Web
     {
         public StiReport Report { get; set; }
 
+        protected override HtmlTextWriterTag TagKey
+        {
+            get { return HtmlTextWriterTag.Div; }
+        }
+
         protected override void RenderContents(HtmlTextWriter writer)
         {
             if (Report != null)
