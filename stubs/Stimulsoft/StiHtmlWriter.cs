@@ -58,6 +58,9 @@ namespace Stimulsoft.Report
                 foreach (var chart in Descendants(page).OfType<StiChart>())
                     WriteChart(html, chart);
             }
+            // a template without a data band or chart: the registered data with all its columns
+            if (!_report.Pages.Any(p => Descendants(p).Any(c => c is StiDataBand || c is StiChart)))
+                WriteData(html, FindData(null, null));
             html.Append("</div>\n");
             return html.ToString();
         }
@@ -103,6 +106,24 @@ namespace Stimulsoft.Report
                 html.Append("<tr>");
                 foreach (var column in columns)
                     html.Append("<td>").Append(Encode(Format(Eval(column, view[i], i + 1)))).Append("</td>");
+                html.Append("</tr>\n");
+            }
+            html.Append("</table>\n");
+        }
+
+        private void WriteData(StringBuilder html, DataView view)
+        {
+            if (view == null) return;
+            var columns = view.Table.Columns.Cast<DataColumn>().ToList();
+            html.Append("<table border=\"1\">\n<tr>");
+            foreach (var column in columns)
+                html.Append("<th>").Append(Encode(column.ColumnName)).Append("</th>");
+            html.Append("</tr>\n");
+            foreach (DataRowView row in view)
+            {
+                html.Append("<tr>");
+                foreach (var column in columns)
+                    html.Append("<td>").Append(Encode(Format(row[column.ColumnName] == DBNull.Value ? null : row[column.ColumnName]))).Append("</td>");
                 html.Append("</tr>\n");
             }
             html.Append("</table>\n");

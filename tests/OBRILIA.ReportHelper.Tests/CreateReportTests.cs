@@ -166,7 +166,7 @@ namespace OBRILIA.ReportHelper.Tests
         }
 
         [Fact]
-        public void NamedTemplate_SetsVariablesFromParameters()
+        public void NamedTemplate_SetsVariablesFromParametersAndShowsData()
         {
             var parameters = new StiVariablesCollection();
             parameters.Add("Title", "کارکرد ماهانه");
@@ -177,6 +177,7 @@ namespace OBRILIA.ReportHelper.Tests
             var html = Html(report);
             Assert.Contains(">کارکرد ماهانه<", html);
             Assert.Contains(">" + Today() + "<", html);
+            Assert.Contains("<td>30</td><td>Sara Ahmadi</td><td>2</td><td>03:30</td>", html);
             Assert.Null(CreateReport.GetReportWithMRT("NoSuch.mrt", People()));
         }
 
