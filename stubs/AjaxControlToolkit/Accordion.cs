@@ -118,8 +118,6 @@ namespace AjaxControlToolkit
         protected override void CreateChildControls()
         {
             Controls.Clear();
-            _header.ID = "header";
-            _content.ID = "content";
             if (Header != null)
                 Header.InstantiateIn(_header);
             if (Content != null)
@@ -138,8 +136,8 @@ namespace AjaxControlToolkit
             if (owner != null && !string.IsNullOrEmpty(owner.ContentCssClass))
                 _content.CssClass = owner.ContentCssClass;
             _header.Style["cursor"] = "pointer";
-            _header.Attributes["onclick"] = "var a=document.getElementById('" + accordionId + "'),c=this.nextSibling;"
-                + "for(var p=a.firstChild;p;p=p.nextSibling){if(p.nodeType==1&&p.lastChild&&p.lastChild!=c)p.lastChild.style.display='none';}"
+            _header.Attributes["onclick"] = "var a=document.getElementById('" + accordionId + "'),c=this.nextElementSibling;"
+                + "for(var p=a.firstElementChild;p;p=p.nextElementSibling){var x=p.children[1];if(x&&x!=c)x.style.display='none';}"
                 + "c.style.display=(c.style.display=='none'?'block':'none');";
             _content.Style["display"] = open ? "block" : "none";
             writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID);
