@@ -59,7 +59,7 @@ namespace Microsoft.Owin.Host.SystemWeb
             context.PostResolveRequestCache += (sender, e) =>
             {
                 var ctx = ((HttpApplication)sender).Context;
-                if (SignalRHandler.Enabled && SignalRHandler.IsSignalRPath(ctx.Request.AppRelativeCurrentExecutionFilePath))
+                if (SignalRHandler.Enabled && SignalRHandler.IsSignalRPath(VirtualPathUtility.ToAppRelative(ctx.Request.Path)))
                     ctx.RemapHandler(new SignalRHandler());
             };
         }

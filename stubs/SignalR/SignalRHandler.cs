@@ -54,7 +54,7 @@ namespace Microsoft.AspNet.SignalR
 
         public void ProcessRequest(HttpContext context)
         {
-            string action = context.Request.AppRelativeCurrentExecutionFilePath.Substring("~/signalr/".Length).Trim('/').ToLowerInvariant();
+            string action = VirtualPathUtility.ToAppRelative(context.Request.Path).Substring("~/signalr/".Length).Trim('/').ToLowerInvariant();
             context.Response.Cache.SetCacheability(HttpCacheability.NoCache);
             Sweep();
             string id = context.Request.QueryString["id"];
