@@ -1,0 +1,33 @@
+using System.Xml;
+
+namespace ZENMEFEN.WebSetup
+{
+    public static class WebConfigHelper
+    {
+        /// <summary>
+        /// Sets connectionString of the entry named name under configuration/collection, adding what is missing
+        /// </summary>
+        public static void WriteInWebConfig(string webConfigPath, string collection, string name, string connectionString)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.PreserveWhitespace = true;
+            doc.Load(webConfigPath);
+            XmlElement configuration = doc.DocumentElement;
+            XmlElement connections = configuration[collection];
+            if (connections == null)
+                connections = (XmlElement)configuration.AppendChild(doc.CreateElement(collection));
+            XmlElement entry = null;
+            foreach (XmlNode node in connections.ChildNodes)
+                if (node is XmlElement && node.Name == "add" && ((XmlElement)node).GetAttribute("name") == name)
+                    entry = (XmlElement)node;
+            if (entry == null)
+            {
+                entry = (XmlElement)connections.AppendChild(doc.CreateElement("add"));
+                entry.SetAttribute("name", name);
+                entry.SetAttribute("providerName", "System.Data.SqlClient");
+            }
+            entry.SetAttribute("connectionString", connectionString);
+            doc.Save(webConfigPath);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZENMEFEN.WebSetup.Tools
+{
+    /// <summary>
+    /// The program flavour the package installs
+    /// </summary>
+    public enum ProgramsEnum
+    {
+        WorkFlow,
+        Pwkara
+    }
+}
