@@ -41,21 +41,23 @@ namespace ZENMEFEN.WebSetup.UC
             // 
             // lblTitle
             // 
-            this.lblTitle.AutoSize = true;
+            this.lblTitle.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             this.lblTitle.Font = new System.Drawing.Font("Tahoma", 9F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
-            this.lblTitle.Location = new System.Drawing.Point(300, 11);
+            this.lblTitle.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.lblTitle.Location = new System.Drawing.Point(160, 11);
             this.lblTitle.Name = "lblTitle";
             this.lblTitle.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            this.lblTitle.Size = new System.Drawing.Size(160, 14);
+            this.lblTitle.Size = new System.Drawing.Size(300, 14);
             this.lblTitle.TabIndex = 0;
             // 
             // lblTitleHeader
             // 
-            this.lblTitleHeader.AutoSize = true;
-            this.lblTitleHeader.Location = new System.Drawing.Point(200, 40);
+            this.lblTitleHeader.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.lblTitleHeader.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.lblTitleHeader.Location = new System.Drawing.Point(10, 40);
             this.lblTitleHeader.Name = "lblTitleHeader";
             this.lblTitleHeader.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            this.lblTitleHeader.Size = new System.Drawing.Size(260, 13);
+            this.lblTitleHeader.Size = new System.Drawing.Size(450, 13);
             this.lblTitleHeader.TabIndex = 1;
             // 
             // pnlButtons
@@ -89,6 +91,7 @@ namespace ZENMEFEN.WebSetup.UC
             // 
             // BtnCancel
             // 
+            this.BtnCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.BtnCancel.Location = new System.Drawing.Point(383, 13);
             this.BtnCancel.Name = "BtnCancel";
             this.BtnCancel.Size = new System.Drawing.Size(75, 23);
@@ -102,7 +105,6 @@ namespace ZENMEFEN.WebSetup.UC
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.pnlButtons);
             this.Controls.Add(this.pnlHeader);
-            this.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(178)));
             this.Name = "UCBase";
             this.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
             this.Size = new System.Drawing.Size(470, 355);

@@ -627,10 +627,9 @@ namespace ZENMEFEN.WebSetup.UC
             try
             {
                 Microsoft.Web.Administration.ServerManager serverManager = new Microsoft.Web.Administration.ServerManager();
-                // Applications[0] is taken as the site's root application, so the directory
-                // appears at /<sAppName> directly under the site.
-                Microsoft.Web.Administration.Application appOnRoot = serverManager.Sites[Tools.MainClass.CurrentSite.SiteName].Applications[0];
-                appOnRoot.VirtualDirectories.Add("/" + sAppName, sPath);
+                // Made an application at /<sAppName> directly under the site, as AppCreate does
+                // above, so that uninstall finds it among the site's applications.
+                serverManager.Sites[Tools.MainClass.CurrentSite.SiteName].Applications.Add("/" + sAppName, sPath);
                 serverManager.CommitChanges();
                 return true;
             }
