@@ -156,7 +156,8 @@ namespace ZENMEFEN.WebSetup.Tests
             Install();
 
             Assert.Equal("new", File.ReadAllText(Path.Combine(Installed, "Default.aspx")));
-            var add = XDocument.Load(Path.Combine(Installed, "web.config")).Descendants("add").Single();
+            Assert.Equal(new[] { "Web.config" }, Directory.GetFiles(Installed, "*.config").Select(Path.GetFileName));
+            var add = XDocument.Load(Path.Combine(Installed, "Web.config")).Descendants("add").Single();
             Assert.Equal("Data Source=127.0.0.1,1433;Initial Catalog=WfTest;User ID=sa;Password=secret", (string)add.Attribute("connectionString"));
 
             var app = Applications().Single(a => (string)a.Attribute("path") == "/WorkFlows");

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Xml;
 
 namespace ZENMEFEN.WebSetup
@@ -5,10 +8,14 @@ namespace ZENMEFEN.WebSetup
     public static class WebConfigHelper
     {
         /// <summary>
-        /// Sets connectionString of the entry named name under configuration/collection, adding what is missing
+        /// The file is matched without regard to case ("web.config" finds Web.config), so that the site's own file is
+        /// written where names are case-sensitive. Sets connectionString of the entry named name under configuration/collection, adding what is missing
         /// </summary>
         public static void WriteInWebConfig(string webConfigPath, string collection, string name, string connectionString)
         {
+            string dir = Path.GetDirectoryName(webConfigPath);
+            string existing = Directory.GetFiles(dir).FirstOrDefault(f => string.Equals(Path.GetFileName(f), Path.GetFileName(webConfigPath), StringComparison.OrdinalIgnoreCase));
+            if (existing != null) webConfigPath = existing;
             XmlDocument doc = new XmlDocument();
             doc.PreserveWhitespace = true;
             doc.Load(webConfigPath);
