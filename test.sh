@@ -17,6 +17,6 @@ rc=${PIPESTATUS[0]}
 [ -n "${XVFB:-}" ] && kill "$XVFB" 2>/dev/null
 total=0; failed=0; skipped=0
 while read -r t f e s; do total=$((total+t)); failed=$((failed+f+e)); skipped=$((skipped+s)); done < <(
-  grep -E '^\s+[A-Za-z0-9_.]+\s+Total: ' /tmp/xunit.out | sed -E 's/.*Total: ([0-9]+), Errors: ([0-9]+), Failed: ([0-9]+), Skipped: ([0-9]+).*/\1 \3 \2 \4/')
+  grep -E '^\s+[A-Za-z0-9_.]+\s+Total: ' /tmp/xunit.out | sed -E 's/.*Total: +([0-9]+), Errors: +([0-9]+), Failed: +([0-9]+), Skipped: +([0-9]+).*/\1 \3 \2 \4/')
 echo "$((total-failed-skipped)) passed, $failed failed, $skipped skipped"
 [ "$rc" -eq 0 ] && [ "$failed" -eq 0 ] && [ "$total" -gt 0 ]
