@@ -12,6 +12,7 @@ namespace SqlServerStandIn
         public bool ReturnsRows;
         public List<string> ColumnNames;
         public List<string> AssignTo;
+        public List<string> ColumnTypes;
     }
 
     public sealed class Translator
@@ -26,6 +27,10 @@ namespace SqlServerStandIn
             t.ReturnsRows = stmt is SelectStatement;
             return t;
         }
+
+        public static string PgType(string tsqlType) { return "text"; }
+        public static object ToPgValue(object v, string tsqlType) { return v; }
+        public static int ErrorNumber(Npgsql.PostgresException e) { return 50000; }
 
         public string TranslateExpression(ScalarExpression e, IVariableScope vars) { return Text(e, null); }
         public string TranslateBoolean(BooleanExpression e, IVariableScope vars) { return Text(e, null); }
