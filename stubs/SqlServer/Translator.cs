@@ -53,3 +53,13 @@ namespace SqlServerStandIn
         }
     }
 }
+
+namespace SqlServerStandIn
+{
+    public sealed class TranslatorCatalog : ICatalog
+    {
+        public TranslatorCatalog(Npgsql.NpgsqlConnection conn) { }
+        public System.Collections.Generic.IList<System.Collections.Generic.KeyValuePair<string, string>> GetColumns(string table) => null;
+        public string GetFunctionType(string name) => null;
+    }
+}
