@@ -7,7 +7,7 @@ using System.Text;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 using Npgsql;
 
-namespace SqlServer
+namespace SqlServerStandIn
 {
     public sealed class TranslatedStatement
     {
@@ -242,7 +242,10 @@ namespace SqlServer
             finally { sc = outer; selectCols = null; }
         }
 
-        List<Col> selectCols;   // for ORDER BY names that are select-list aliases
+        List<Col> selectCols;
+
+        static readonly List<Col> ParamCols = new[] { "SPECIFIC_NAME|nvarchar(128)", "ORDINAL_POSITION|int", "PARAMETER_NAME|nvarchar(128)", "DATA_TYPE|nvarchar(128)",
+            "PARAMETER_MODE|nvarchar(10)", "CHARACTER_MAXIMUM_LENGTH|int", "NUMERIC_PRECISION|int", "NUMERIC_SCALE|int" }.Select(x => new Col(x.Split('|')[0], x.Split('|')[1])).ToList();   // for ORDER BY names that are select-list aliases
 
         string TableRef(TableReference t)
         {
@@ -251,6 +254,13 @@ namespace SqlServer
                 case NamedTableReference n:
                     {
                         string name = n.SchemaObject.BaseIdentifier.Value, alias = n.Alias == null ? null : n.Alias.Value;
+                        var schema = n.SchemaObject.SchemaIdentifier;
+                        if (schema != null && Eq(schema.Value, "INFORMATION_SCHEMA") && Eq(name, "PARAMETERS"))
+                        {
+                            // the interpreter keeps procedure parameters in _tsql_parameters
+                            sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = ParamCols });
+                            return "\"_tsql_parameters\" AS " + Q(alias ?? name);
+                        }
                         sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = Cat(name) });
                         return TName(n.SchemaObject) + (alias != null ? " AS " + Q(alias) : "");
                     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Npgsql;
 
-namespace SqlServer
+namespace SqlServerStandIn
 {
     // Original-case names and T-SQL types come from the comments that translated CREATE TABLE/VIEW/FUNCTION leave
     // ("Name|type"); objects without them get PostgreSQL's names and types mapped back. One per connection.

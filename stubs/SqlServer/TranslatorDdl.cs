@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 
-namespace SqlServer
+namespace SqlServerStandIn
 {
     public sealed partial class Translator
     {

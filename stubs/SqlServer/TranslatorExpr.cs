@@ -6,7 +6,7 @@ using System.Linq;
 using System.Text;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
 
-namespace SqlServer
+namespace SqlServerStandIn
 {
     public sealed partial class Translator
     {
@@ -452,7 +452,8 @@ namespace SqlServer
             if (target != null)
             {
                 // dbo.Function(...): a user function, arguments converted to its parameter types
-                var ptypes = cat == null ? null : cat.GetFunctionParameterTypes(name);
+                var tcat = cat as TranslatorCatalog;
+                var ptypes = tcat == null ? null : tcat.GetFunctionParameterTypes(name);
                 t = cat == null ? null : cat.GetFunctionType(name);
                 var args = f.Parameters.Select((p, i) =>
                 {
