@@ -190,7 +190,7 @@ namespace SqlServerStandIn
                                 foreach (var s in sc.Srcs)
                                 {
                                     if (qual != null && s.Alias != qual) continue;
-                                    if (s.Cols == null) known = false; else cols.AddRange(s.Cols.Select(c => new Col(c.Name, c.Type)));
+                                    if (s.Cols == null) known = false; else cols.AddRange(s.Cols.Select(c => new Col(c.Name, NoId(c.Type))));
                                 }
                                 items.Add(qual == null ? "*" : Q(qual) + ".*");
                                 break;

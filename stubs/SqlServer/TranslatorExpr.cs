@@ -28,6 +28,7 @@ namespace SqlServerStandIn
         static bool IsNum(string t) { switch (BaseType(t)) { case "float": case "real": case "decimal": case "numeric": case "money": case "smallmoney": return true; } return IsInt(t); }
         static bool IsBit(string t) { return BaseType(t) == "bit"; }
         static bool IsIdentity(string t) { return t != null && t.ToLowerInvariant().Contains(" identity"); }
+        static string NoId(string t) { return IsIdentity(t) ? t.Substring(0, t.ToLowerInvariant().IndexOf(" identity")) : t; }
         static bool Eq(string a, string b) { return string.Equals(a, b, StringComparison.OrdinalIgnoreCase); }
 
         static int Rank(string t)
@@ -266,7 +267,7 @@ namespace SqlServerStandIn
                 {
                     if (qual != null && src.Alias != qual && src.Table != qual) continue;
                     var col = src.Cols == null ? null : src.Cols.FirstOrDefault(x => Eq(x.Name, name));
-                    if (col != null) { t = col.Type; goto found; }
+                    if (col != null) { t = NoId(col.Type); goto found; }
                 }
             }
             if (qual == null && selectCols != null)
@@ -285,6 +286,7 @@ namespace SqlServerStandIn
             {
                 case NullLiteral _: return "NULL";
                 case DefaultLiteral _: return "DEFAULT";
+                case IdentifierLiteral il0: t = "varchar"; return Lit(il0.Value);
                 case StringLiteral s: t = s.IsNational ? "nvarchar" : "varchar"; return Lit(s.Value);
                 case IntegerLiteral i: t = long.Parse(i.Value, CultureInfo.InvariantCulture) > int.MaxValue ? "bigint" : "int"; return i.Value;
                 case NumericLiteral n: t = "decimal"; return n.Value;
@@ -419,7 +421,7 @@ namespace SqlServerStandIn
         static string DatePartName(ScalarExpression e)
         {
             var c = e as ColumnReferenceExpression;
-            string p = c != null ? c.MultiPartIdentifier.Identifiers[0].Value : e is StringLiteral s ? s.Value : null;
+            string p = c != null ? c.MultiPartIdentifier.Identifiers[0].Value : e is Literal s ? s.Value : null;
             switch ((p ?? "").ToLowerInvariant())
             {
                 case "year": case "yy": case "yyyy": return "year";
