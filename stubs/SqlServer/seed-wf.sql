@@ -92,3 +92,11 @@ GO
 
 INSERT INTO WF_Help (PageName, HelpPageName) VALUES (N'Default.aspx', N'Help/Default.htm')
 GO
+
+INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) VALUES (N'ثبت کاربر جدید', N'/Admin/InsertRoles.aspx', 1001, N'احمد رضایی', '2026-12-01 09:15')
+INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) VALUES (N'ویرایش کاربر', N'/Admin/InsertRoles.aspx', 1001, N'احمد رضایی', '2026-12-05 11:40')
+INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) VALUES (N'ورود', N'/Login.aspx', 1004, N'علی احمدی', '2026-11-10 08:00')
+GO
+
+INSERT INTO MoveUp (RequestID, FromMgrNo, ToMgrNo, CardNo, FromSecNo, ToSecNo, MoveDate) VALUES (6, 1007, 1003, 61, 4, 3, '2026-12-13 09:00')
+GO
