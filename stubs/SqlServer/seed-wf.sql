@@ -13,7 +13,7 @@ VALUES (1005, '2026-12-10 09:00', 57, '2026-12-20', '2026-12-21', NULL, NULL, '2
 INSERT INTO Requests (EMP_NO, SubmittedDate, [Type], StartDate, EndDate, StartHour, EndHour, Duration, SubmittedByEmployeeID, IsFinalApproved, ApprovalByManagerEmp_No, ApprovalDate, OperationsID, Description, CurEmp_NO, CurSection, AcceptCode)
 VALUES (1006, '2026-12-08 16:00', 100, '2026-12-08', '2026-12-08', 1530, NULL, NULL, 1006, 0, 1003, '2026-12-09 08:00', 2, N'فراموشی خروج', 1003, 3, 9)
 INSERT INTO Requests (EMP_NO, SubmittedDate, [Type], StartDate, EndDate, StartHour, EndHour, Duration, SubmittedByEmployeeID, IsFinalApproved, ApprovalByManagerEmp_No, ApprovalDate, OperationsID, Description, CurEmp_NO, CurSection, AcceptCode)
-VALUES (1008, '2026-12-12 10:00', 61, '2026-12-15', '2026-12-15', NULL, NULL, '1', 1008, NULL, NULL, NULL, 3, N'ماموریت کارخانه', 1007, 4, NULL)
+VALUES (1008, '2026-12-12 10:00', 61, '2026-12-15', '2026-12-15', NULL, NULL, '1', 1008, NULL, NULL, NULL, 3, N'ماموریت کارخانه', 1003, 3, NULL)
 GO
 
 INSERT INTO Reviews (RequestID, ReviewedByEmployeeID, Description, ReviewStatus, ReviewDate, Is_ShowPersonal)
@@ -99,4 +99,6 @@ INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) VALUES (N'و
 GO
 
 INSERT INTO MoveUp (RequestID, FromMgrNo, ToMgrNo, CardNo, FromSecNo, ToSecNo, MoveDate) VALUES (6, 1007, 1003, 61, 4, 3, '2026-12-13 09:00')
+GO
+UPDATE Requests SET MoveUpCnt = 1 WHERE RequestsID = 6
 GO
