@@ -83,7 +83,7 @@ INSERT INTO Quotation (QuotationBody, Author) VALUES (N'دانا توانا بو
 INSERT INTO Quotation (QuotationBody, Author) VALUES (N'کار نیکو کردن از پر کردن است.', N'سعدی')
 GO
 
-INSERT INTO WFPrintSeting (ActionId, HeaderName, Context) VALUES (1, N'برگ مرخصی', N'بدینوسیله با مرخصی موافقت می شود.')
+INSERT INTO WFPrintSetting (ActionId, HeaderName, Context) VALUES (1, N'برگ مرخصی', N'بدینوسیله با مرخصی موافقت می شود.')
 GO
 
 INSERT INTO WFBase (BaseCode, BaseValue, BaseGroup) VALUES (1, N'خودروی شخصی', 'DIO')
