@@ -84,7 +84,16 @@ namespace SqlServerStandIn
         }
 
         /// <summary>Runs a batch that a client sent: a new variable scope at top level.</summary>
-        public void RunClientBatch(string text) { depth = 0; RunBatch(text, new Scope()); }
+        public void RunClientBatch(string text) { EnsureOpen(); RunBatch(text, new Scope()); }
+
+        /// <summary>A PostgreSQL connection broken by a failed statement is opened again for the next request.</summary>
+        public void EnsureOpen()
+        {
+            depth = 0;
+            if (conn.State == System.Data.ConnectionState.Open) return;
+            conn.Close(); conn.Open();
+            TranCount = 0; savepoints.Clear(); seqCache.Clear();
+        }
 
         Flow Exec(TSqlStatement s, Scope sc)
         {

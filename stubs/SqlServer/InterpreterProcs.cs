@@ -164,6 +164,7 @@ namespace SqlServerStandIn
         void RunBody(IList<TSqlStatement> statements, Scope sc)
         {
             depth++;
+            bool noCount = NoCount;
             try
             {
                 foreach (var s in statements) if (Exec(s, sc) == Flow.Return) break;
@@ -171,6 +172,7 @@ namespace SqlServerStandIn
             finally
             {
                 depth--;
+                NoCount = noCount;
                 if (sc.TempBefore != null)
                     foreach (var t in TempTables().Except(sc.TempBefore))
                         try { NonQuery("DROP TABLE IF EXISTS pg_temp." + Ident(t)); } catch (Exception) { }

@@ -132,6 +132,7 @@ namespace SqlServerStandIn
                 try
                 {
                     if (bad != null) throw bad;
+                    it.EnsureOpen();
                     int ret = it.Call(name, args);
                     w.Byte(0x79); w.Int(ret);
                     for (int i = 0; i < args.Count; i++)
