@@ -36,7 +36,9 @@ namespace SqlServerStandIn
 
         public Translator(ICatalog catalog) { cat = catalog; }
 
-        void Begin(IVariableScope v) { vars = v; prm = new List<string>(); sc = null; fnVars = null; assign = null; }
+        void Begin(IVariableScope v) { vars = v; prm = new List<string>(); sc = null; fnVars = null; assign = null; qualify = false; }
+
+        bool qualify;
 
         public string TranslateExpression(ScalarExpression e, IVariableScope v) { Begin(v); string t; return Expr(e, out t); }
 
@@ -294,7 +296,7 @@ namespace SqlServerStandIn
 
         // ---------- INSERT / UPDATE / DELETE ----------
 
-        string Output(OutputClause o, TranslatedStatement r)
+        string Output(OutputClause o, TranslatedStatement r, TableReference target)
         {
             if (o == null) return "";
             var names = new List<string>();
@@ -309,6 +311,8 @@ namespace SqlServerStandIn
             }).ToList();
             r.ReturnsRows = true;
             r.ColumnNames = names;
+            var tcols = Cat(((NamedTableReference)target).SchemaObject.BaseIdentifier.Value);
+            r.ColumnTypes = o.SelectColumns.Select(el => tcols == null ? null : tcols.Where(c => Eq(c.Name, ((ColumnReferenceExpression)((SelectScalarExpression)el).Expression).MultiPartIdentifier.Identifiers.Last().Value)).Select(c => NoId(c.Type)).FirstOrDefault()).ToList();
             return " RETURNING " + string.Join(", ", items);
         }
 
@@ -335,7 +339,7 @@ namespace SqlServerStandIn
                 else if (ins.InsertSource is SelectInsertSource ss) { List<Col> c; sb.Append(" ").Append(Query(ss.Select, out c, types)); }
                 else throw new NotSupportedException("INSERT source " + ins.InsertSource.GetType().Name);
             }
-            sb.Append(Output(ins.OutputClause, r));
+            sb.Append(Output(ins.OutputClause, r, ins.Target));
             return sb.ToString();
         }
 
@@ -353,6 +357,7 @@ namespace SqlServerStandIn
                 return null;
             }
             sc = new Scope();
+            qualify = true;
             string from = string.Join(", ", u.FromClause.TableReferences.Select(TableRef));
             var src = sc.Srcs.FirstOrDefault(s => s.Alias == name.ToLowerInvariant()) ?? sc.Srcs.FirstOrDefault(s => s.Table == name.ToLowerInvariant());
             if (src == null) throw new NotSupportedException("UPDATE/DELETE target not in FROM");
@@ -387,7 +392,7 @@ namespace SqlServerStandIn
             sb.Append(" SET ").Append(string.Join(", ", sets));
             if (from != null) sb.Append(" FROM ").Append(from).Append(" WHERE \"_t\".ctid = ").Append(Q(alias)).Append(".ctid").Append(where != null ? " AND (" + where + ")" : "");
             else if (where != null) sb.Append(" WHERE ").Append(where);
-            sb.Append(Output(u.OutputClause, r));
+            sb.Append(Output(u.OutputClause, r, u.Target));
             return sb.ToString();
         }
 
@@ -399,7 +404,7 @@ namespace SqlServerStandIn
             var sb = new StringBuilder("DELETE FROM ").Append(Q(table));
             if (from != null) sb.Append(" AS \"_t\" USING ").Append(from).Append(" WHERE \"_t\".ctid = ").Append(Q(alias)).Append(".ctid").Append(where != null ? " AND (" + where + ")" : "");
             else if (where != null) sb.Append(" WHERE ").Append(where);
-            sb.Append(Output(d.OutputClause, r));
+            sb.Append(Output(d.OutputClause, r, d.Target));
             return sb.ToString();
         }
 

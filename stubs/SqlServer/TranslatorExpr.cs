@@ -267,7 +267,12 @@ namespace SqlServerStandIn
                 {
                     if (qual != null && src.Alias != qual && src.Table != qual) continue;
                     var col = src.Cols == null ? null : src.Cols.FirstOrDefault(x => Eq(x.Name, name));
-                    if (col != null) { t = NoId(col.Type); goto found; }
+                    if (col != null)
+                    {
+                        t = NoId(col.Type);
+                        if (qual == null && qualify) qual = src.Alias;   // UPDATE/DELETE ... FROM: the target table stands twice
+                        goto found;
+                    }
                 }
             }
             if (qual == null && selectCols != null)
