@@ -263,6 +263,11 @@ namespace SqlServerStandIn
                             sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = ParamCols });
                             return "\"_tsql_parameters\" AS " + Q(alias ?? name);
                         }
+                        if (schema != null && Eq(schema.Value, "sys") && Eq(name, "databases"))
+                        {
+                            sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = "databases", Cols = new List<Col> { new Col("name", "nvarchar(128)"), new Col("database_id", "int") } });
+                            return "(SELECT CAST(datname AS varchar) AS \"name\", CAST(oid AS integer) AS \"database_id\" FROM pg_database WHERE NOT datistemplate) AS " + Q(alias ?? name);
+                        }
                         sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = Cat(name) });
                         return TName(n.SchemaObject) + (alias != null ? " AS " + Q(alias) : "");
                     }

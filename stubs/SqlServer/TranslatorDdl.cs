@@ -197,6 +197,8 @@ namespace SqlServerStandIn
 
         // ---------- scalar functions -> plpgsql ----------
 
+        string fnRet;
+
         string Function(FunctionStatementBody f)
         {
             var rt = f.ReturnType as ScalarFunctionReturnType;
@@ -204,6 +206,7 @@ namespace SqlServerStandIn
             Forget();
             string name = Q(f.Name.BaseIdentifier.Value), ret = TypeText(rt.DataType);
             fnVars = new Dictionary<string, string>();
+            fnRet = ret;
             var decls = new StringBuilder();
             var ps = f.Parameters.Select(p =>
             {
@@ -273,7 +276,7 @@ namespace SqlServerStandIn
                     return;
                 case BreakStatement _: sb.Append(ind).Append("EXIT;\n"); return;
                 case ContinueStatement _: sb.Append(ind).Append("CONTINUE;\n"); return;
-                case ReturnStatement r: sb.Append(ind).Append("RETURN ").Append(r.Expression == null ? "NULL" : Expr(r.Expression, out t)).Append(";\n"); return;
+                case ReturnStatement r: sb.Append(ind).Append("RETURN ").Append(r.Expression == null ? "NULL" : Assign(Expr(r.Expression, out t), t, fnRet, r.Expression)).Append(";\n"); return;
             }
             throw new NotSupportedException("statement in a function: " + s.GetType().Name);
         }
