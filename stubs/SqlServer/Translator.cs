@@ -36,9 +36,10 @@ namespace SqlServerStandIn
 
         public Translator(ICatalog catalog) { cat = catalog; }
 
-        void Begin(IVariableScope v) { vars = v; prm = new List<string>(); sc = null; fnVars = null; assign = null; qualify = false; }
+        void Begin(IVariableScope v) { vars = v; prm = new List<string>(); sc = null; fnVars = null; assign = null; qualify = false; ctes = new Dictionary<string, List<Col>>(); }
 
         bool qualify;
+        Dictionary<string, List<Col>> ctes;
 
         public string TranslateExpression(ScalarExpression e, IVariableScope v) { Begin(v); string t; return Expr(e, out t); }
 
@@ -51,9 +52,9 @@ namespace SqlServerStandIn
             switch (stmt)
             {
                 case SelectStatement s: Select(s, r); break;
-                case InsertStatement i: r.Sql = Insert(i.InsertSpecification, r); break;
-                case UpdateStatement u: r.Sql = Update(u.UpdateSpecification, r); break;
-                case DeleteStatement d: r.Sql = Delete(d.DeleteSpecification, r); break;
+                case InsertStatement i: { string w = With(i.WithCtesAndXmlNamespaces); r.Sql = w + Insert(i.InsertSpecification, r); break; }
+                case UpdateStatement u: { string w = With(u.WithCtesAndXmlNamespaces); r.Sql = w + Update(u.UpdateSpecification, r); break; }
+                case DeleteStatement d: { string w = With(d.WithCtesAndXmlNamespaces); r.Sql = w + Delete(d.DeleteSpecification, r); break; }
                 case CreateTableStatement c: r.Sql = CreateTable(c); break;
                 case ViewStatementBody vw: r.Sql = View(vw); break;
                 case CreateIndexStatement ci: r.Sql = CreateIndex(ci); break;
@@ -94,9 +95,10 @@ namespace SqlServerStandIn
 
         void Select(SelectStatement s, TranslatedStatement r)
         {
+            string with = With(s.WithCtesAndXmlNamespaces);
             assign = new List<string>();
             List<Col> cols;
-            string q = Query(s.QueryExpression, out cols, null);
+            string q = with + Query(s.QueryExpression, out cols, null);
             if (s.Into != null)
             {
                 Forget();
@@ -109,6 +111,25 @@ namespace SqlServerStandIn
             if (assign.Count > 0) { r.AssignTo = assign; return; }
             r.ReturnsRows = true;
             if (cols != null) { r.ColumnNames = cols.Select(c => c.Name).ToList(); r.ColumnTypes = cols.Select(c => c.Type).ToList(); }
+        }
+
+        // WITH name (cols) AS (query), ...; RECURSIVE when a query names its own expression
+        string With(WithCtesAndXmlNamespaces w)
+        {
+            if (w == null || w.CommonTableExpressions.Count == 0) return "";
+            bool rec = false;
+            var parts = w.CommonTableExpressions.Select(c =>
+            {
+                string name = c.ExpressionName.Value.ToLowerInvariant();
+                ctes[name] = c.Columns.Count > 0 ? c.Columns.Select(x => new Col(x.Value, null)).ToList() : null;
+                List<Col> cols;
+                string q = Query(c.QueryExpression, out cols, null);
+                if (q.Contains(Q(name))) rec = true;
+                if (c.Columns.Count > 0) cols = c.Columns.Select((x, i) => new Col(x.Value, cols != null && i < cols.Count ? cols[i].Type : null)).ToList();
+                ctes[name] = cols;
+                return Q(name) + (c.Columns.Count > 0 ? " (" + string.Join(", ", c.Columns.Select(x => Q(x.Value))) + ")" : "") + " AS (" + q + ")";
+            }).ToList();
+            return "WITH " + (rec ? "RECURSIVE " : "") + string.Join(", ", parts) + " ";
         }
 
         string Query(QueryExpression q, out List<Col> cols, List<string> target)
@@ -268,7 +289,8 @@ namespace SqlServerStandIn
                             sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = "databases", Cols = new List<Col> { new Col("name", "nvarchar(128)"), new Col("database_id", "int") } });
                             return "(SELECT CAST(datname AS varchar) AS \"name\", CAST(oid AS integer) AS \"database_id\" FROM pg_database WHERE NOT datistemplate) AS " + Q(alias ?? name);
                         }
-                        sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = Cat(name) });
+                        List<Col> cc;
+                        sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = ctes.TryGetValue(name.ToLowerInvariant(), out cc) ? cc : Cat(name) });
                         return TName(n.SchemaObject) + (alias != null ? " AS " + Q(alias) : "");
                     }
                 case QueryDerivedTable d:
