@@ -409,7 +409,9 @@ namespace SqlServerStandIn
             if (s is InsertStatement ins && rowCount > 0 && ins.InsertSpecification.Target is NamedTableReference nt)
             {
                 var seq = IdentitySeq(nt.SchemaObject.BaseIdentifier.Value);
-                if (seq != null) identity = Conv.ToDecimal(Scalar("SELECT currval($1::regclass)", seq.Item1));
+                if (seq != null)
+                    try { identity = Conv.ToDecimal(Scalar("SELECT currval($1::regclass)", seq.Item1)); }
+                    catch (PostgresException) { /* explicit values only (IDENTITY_INSERT): no value drawn in this session */ }
             }
         }
 

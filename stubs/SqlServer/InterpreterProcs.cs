@@ -24,7 +24,12 @@ namespace SqlServerStandIn
                     + "CREATE TABLE IF NOT EXISTS _tsql_parameters (specific_catalog text, specific_schema text DEFAULT 'dbo', specific_name text COLLATE tsql_ci,"
                     + " ordinal_position int, parameter_mode text, is_result text DEFAULT 'NO', as_locator text DEFAULT 'NO', parameter_name text COLLATE tsql_ci,"
                     + " data_type text, character_maximum_length int, character_octet_length int, numeric_precision smallint, numeric_precision_radix smallint,"
-                    + " numeric_scale int, datetime_precision smallint)");
+                    + " numeric_scale int, datetime_precision smallint);"
+                    + string.Concat(new[] { "SPECIFIC_CATALOG|nvarchar(128)", "SPECIFIC_SCHEMA|nvarchar(128)", "SPECIFIC_NAME|nvarchar(128)",
+                        "ORDINAL_POSITION|int", "PARAMETER_MODE|nvarchar(10)", "IS_RESULT|nvarchar(10)", "AS_LOCATOR|nvarchar(10)",
+                        "PARAMETER_NAME|nvarchar(128)", "DATA_TYPE|nvarchar(128)", "CHARACTER_MAXIMUM_LENGTH|int", "CHARACTER_OCTET_LENGTH|int",
+                        "NUMERIC_PRECISION|tinyint", "NUMERIC_PRECISION_RADIX|smallint", "NUMERIC_SCALE|int", "DATETIME_PRECISION|smallint" }
+                        .Select(c => "COMMENT ON COLUMN _tsql_parameters." + c.Split('|')[0].ToLowerInvariant() + " IS '" + c + "';")));
             }
             catch (PostgresException) { /* created meanwhile by another session */ }
         }

@@ -296,6 +296,11 @@ namespace SqlServerStandIn
             tsql = (tsql ?? "").ToLowerInvariant();
             if (tsql == "bit") return new TdsType(0x68, 1);
             if (tsql == "tinyint") return new TdsType(0x26, 1);
+            if (tsql == "smallint") return new TdsType(0x26, 2);
+            if (tsql == "int") return new TdsType(0x26, 4);
+            if (tsql == "bigint") return new TdsType(0x26, 8);
+            if (tsql == "real" || tsql == "float(24)") return new TdsType(0x6D, 4);
+            if (tsql == "float") return new TdsType(0x6D, 8);
             if (tsql == "datetime" || tsql == "smalldatetime" || tsql == "date") return new TdsType(0x6F, 8);
             if (clr == typeof(int)) return new TdsType(0x26, 4);
             if (clr == typeof(long)) return new TdsType(0x26, 8);
