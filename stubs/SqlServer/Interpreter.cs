@@ -86,6 +86,15 @@ namespace SqlServerStandIn
         /// <summary>Runs a batch that a client sent: a new variable scope at top level.</summary>
         public void RunClientBatch(string text) { EnsureOpen(); RunBatch(text, new Scope()); }
 
+        /// <summary>A pooled client connection taken again: session state back to a fresh login's.</summary>
+        public void Reset()
+        {
+            EnsureOpen();
+            if (TranCount > 0) { TranCount = 0; savepoints.Clear(); Raw("ROLLBACK"); }
+            NoCount = false;
+            Raw("DISCARD TEMP");
+        }
+
         /// <summary>A PostgreSQL connection broken by a failed statement is opened again for the next request.</summary>
         public void EnsureOpen()
         {

@@ -14,14 +14,14 @@ namespace SqlServerStandIn
         public byte[] Data; public int Pos;
         public TdsReader(byte[] data) { Data = data; }
 
-        public static bool ReadMessage(Stream s, out byte type, out byte[] data)
+        public static bool ReadMessage(Stream s, out byte type, out byte[] data, out bool reset)
         {
-            var ms = new MemoryStream(); type = 0; data = null;
+            var ms = new MemoryStream(); type = 0; data = null; reset = false;
             var h = new byte[8];
             while (true)
             {
                 if (!Fill(s, h, 8)) return false;
-                type = h[0];
+                type = h[0]; reset |= (h[1] & 0x08) != 0;
                 int len = (h[2] << 8) | h[3];
                 var body = new byte[len - 8];
                 if (!Fill(s, body, body.Length)) return false;

@@ -25,8 +25,9 @@ namespace SqlServerStandIn
         {
             try
             {
-                while (TdsReader.ReadMessage(s, out byte type, out byte[] data))
+                while (TdsReader.ReadMessage(s, out byte type, out byte[] data, out bool reset))
                 {
+                    if (reset && it != null) it.Reset();
                     var r = new TdsReader(data);
                     switch (type)
                     {
@@ -67,7 +68,7 @@ namespace SqlServerStandIn
             if (db == "" || db.Equals("master", StringComparison.OrdinalIgnoreCase)) db = "postgres";
             try
             {
-                var csb = new NpgsqlConnectionStringBuilder(pgcs) { Database = db.ToLowerInvariant() };
+                var csb = new NpgsqlConnectionStringBuilder(pgcs) { Database = db.ToLowerInvariant(), Pooling = false };
                 conn = new NpgsqlConnection(csb.ConnectionString);
                 conn.Open();
                 it = new Interpreter(conn, this);

@@ -37,7 +37,7 @@ start_tds() {
 
 create() {
   name=$(echo "$1" | tr 'A-Z' 'a-z')
-  start_pg; build
+  start_pg; start_tds
   psql -q -h 127.0.0.1 -p $PGPORT -U postgres -d postgres -c "DROP DATABASE IF EXISTS \"$name\" WITH (FORCE)" -c "CREATE DATABASE \"$name\"" >/dev/null
   files="$HERE/host.sql $HERE/seed.sql $ROOT/005_ZENMEFENWorkFlowsWeb/src/script._sql $HERE/seed-wf.sql"
   set --; for f in $files; do [ -f "$f" ] && set -- "$@" "$f"; done
