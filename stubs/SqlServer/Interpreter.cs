@@ -86,6 +86,15 @@ namespace SqlServerStandIn
         /// <summary>Runs a batch that a client sent: a new variable scope at top level.</summary>
         public void RunClientBatch(string text) { EnsureOpen(); RunBatch(text, new Scope()); }
 
+        /// <summary>A pooled client connection taken again: session state back to a fresh login's.</summary>
+        public void Reset()
+        {
+            EnsureOpen();
+            if (TranCount > 0) { TranCount = 0; savepoints.Clear(); Raw("ROLLBACK"); }
+            NoCount = false;
+            Raw("DISCARD TEMP");
+        }
+
         /// <summary>A PostgreSQL connection broken by a failed statement is opened again for the next request.</summary>
         public void EnsureOpen()
         {
@@ -409,7 +418,9 @@ namespace SqlServerStandIn
             if (s is InsertStatement ins && rowCount > 0 && ins.InsertSpecification.Target is NamedTableReference nt)
             {
                 var seq = IdentitySeq(nt.SchemaObject.BaseIdentifier.Value);
-                if (seq != null) identity = Conv.ToDecimal(Scalar("SELECT currval($1::regclass)", seq.Item1));
+                if (seq != null)
+                    try { identity = Conv.ToDecimal(Scalar("SELECT currval($1::regclass)", seq.Item1)); }
+                    catch (PostgresException) { /* explicit values only (IDENTITY_INSERT): no value drawn in this session */ }
             }
         }
 

@@ -14,14 +14,14 @@ namespace SqlServerStandIn
         public byte[] Data; public int Pos;
         public TdsReader(byte[] data) { Data = data; }
 
-        public static bool ReadMessage(Stream s, out byte type, out byte[] data)
+        public static bool ReadMessage(Stream s, out byte type, out byte[] data, out bool reset)
         {
-            var ms = new MemoryStream(); type = 0; data = null;
+            var ms = new MemoryStream(); type = 0; data = null; reset = false;
             var h = new byte[8];
             while (true)
             {
                 if (!Fill(s, h, 8)) return false;
-                type = h[0];
+                type = h[0]; reset |= (h[1] & 0x08) != 0;
                 int len = (h[2] << 8) | h[3];
                 var body = new byte[len - 8];
                 if (!Fill(s, body, body.Length)) return false;
@@ -296,6 +296,11 @@ namespace SqlServerStandIn
             tsql = (tsql ?? "").ToLowerInvariant();
             if (tsql == "bit") return new TdsType(0x68, 1);
             if (tsql == "tinyint") return new TdsType(0x26, 1);
+            if (tsql == "smallint") return new TdsType(0x26, 2);
+            if (tsql == "int") return new TdsType(0x26, 4);
+            if (tsql == "bigint") return new TdsType(0x26, 8);
+            if (tsql == "real" || tsql == "float(24)") return new TdsType(0x6D, 4);
+            if (tsql == "float") return new TdsType(0x6D, 8);
             if (tsql == "datetime" || tsql == "smalldatetime" || tsql == "date") return new TdsType(0x6F, 8);
             if (clr == typeof(int)) return new TdsType(0x26, 4);
             if (clr == typeof(long)) return new TdsType(0x26, 8);
