@@ -36,7 +36,7 @@ namespace SqlServerStandIn
 
         public Translator(ICatalog catalog) { cat = catalog; }
 
-        void Begin(IVariableScope v) { vars = v; prm = new List<string>(); sc = null; fnVars = null; assign = null; qualify = false; ctes = new Dictionary<string, List<Col>>(); }
+        void Begin(IVariableScope v) { vars = v; prm = new List<string>(); sc = null; fnVars = null; assign = null; qualify = false; ctes = new Dictionary<string, List<Col>>(); folds = null; }
 
         bool qualify;
         Dictionary<string, List<Col>> ctes;
@@ -108,6 +108,15 @@ namespace SqlServerStandIn
                 return;
             }
             r.Sql = q;
+            if (folds != null)
+            {
+                var outer = folds.Select((f, i) =>
+                {
+                    string vt, v = Var(f.Name, out vt), c = "\"_c" + i + "\"";
+                    return "CASE WHEN count(*) = count(" + c + ") THEN " + (IsStr(vt) || IsStr(f.Type) ? v + " || string_agg(" + TextArg(c, f.Type) + ", '')" : v + " + sum(" + c + ")") + " END";
+                });
+                r.Sql = "SELECT " + string.Join(", ", outer) + " FROM (" + q + ") AS \"_q\" (" + string.Join(", ", folds.Select((f, i) => "\"_c" + i + "\"")) + ") HAVING count(*) > 0";
+            }
             if (assign.Count > 0) { r.AssignTo = assign; return; }
             r.ReturnsRows = true;
             if (cols != null) { r.ColumnNames = cols.Select(c => c.Name).ToList(); r.ColumnTypes = cols.Select(c => c.Type).ToList(); }
@@ -202,6 +211,9 @@ namespace SqlServerStandIn
                 var items = new List<string>();
                 var myAssign = assign;
                 assign = null;   // only the outermost select list assigns variables
+                // SELECT @s = @s + x FROM ...: T-SQL adds every row's x; done as one aggregate over the rows
+                bool fold = myAssign != null && qs.FromClause != null && qs.SelectElements.All(e => e is SelectSetVariable v && Strip(v, v.Expression) != null);
+                if (fold) folds = new List<Col>();
                 foreach (var el in qs.SelectElements)
                 {
                     string t;
@@ -230,6 +242,7 @@ namespace SqlServerStandIn
                             }
                         case SelectSetVariable sv:
                             {
+                                if (fold) { items.Add(Expr(Strip(sv, sv.Expression), out t)); folds.Add(new Col(sv.Variable.Name, t)); myAssign.Add(sv.Variable.Name); cols.Add(new Col("", t)); break; }
                                 string x = Expr(sv.Expression, out t);
                                 if (sv.AssignmentKind != AssignmentKind.Equals)
                                 {
@@ -265,7 +278,21 @@ namespace SqlServerStandIn
             finally { sc = outer; selectCols = null; }
         }
 
-        List<Col> selectCols;
+        List<Col> selectCols, folds;
+
+        // the part of @v = @v + a + b (or @v += x) that each row adds; null when the form is another
+        static ScalarExpression Strip(SelectSetVariable sv, ScalarExpression e)
+        {
+            if (sv.AssignmentKind == AssignmentKind.AddEquals) return e == sv.Expression ? e : null;
+            if (sv.AssignmentKind != AssignmentKind.Equals) return null;
+            var b = e as BinaryExpression;
+            if (b == null || b.BinaryExpressionType != BinaryExpressionType.Add) return null;
+            var l = b.FirstExpression;
+            while (l is ParenthesisExpression p) l = p.Expression;
+            if (l is VariableReference vr && Eq(vr.Name, sv.Variable.Name)) return b.SecondExpression;
+            var rest = Strip(sv, l);
+            return rest == null ? null : new BinaryExpression { BinaryExpressionType = BinaryExpressionType.Add, FirstExpression = rest, SecondExpression = b.SecondExpression };
+        }
 
         static readonly List<Col> ParamCols = new[] { "SPECIFIC_NAME|nvarchar(128)", "ORDINAL_POSITION|int", "PARAMETER_NAME|nvarchar(128)", "DATA_TYPE|nvarchar(128)",
             "PARAMETER_MODE|nvarchar(10)", "CHARACTER_MAXIMUM_LENGTH|int", "NUMERIC_PRECISION|int", "NUMERIC_SCALE|int" }.Select(x => new Col(x.Split('|')[0], x.Split('|')[1])).ToList();   // for ORDER BY names that are select-list aliases
