@@ -145,7 +145,9 @@ namespace SqlServerStandIn
         {
             switch (q)
             {
-                case QuerySpecification qs: return Spec(qs, out cols, target);
+                case QuerySpecification qs:
+                    if (qs.ForClause != null) throw new NotSupportedException("SELECT ... FOR XML/BROWSE is not supported by the stand-in");
+                    return Spec(qs, out cols, target);
                 case QueryParenthesisExpression p:
                     return "(" + Query(p.QueryExpression, out cols, target) + ")" + OrderLimit(p, null, cols);
                 case BinaryQueryExpression b:

@@ -41,7 +41,7 @@ FROM pg_attribute a WHERE a.attrelid = to_regclass(quote_ident($1)) AND a.attnum
                         if (!rd.IsDBNull(1) && rd.GetString(1).Contains("|"))
                         {
                             var p = rd.GetString(1).Split('|');
-                            if (Key(p[0]) == name) { name = p[0]; type = p[1]; }
+                            if (Key(p[0]) == name) { name = p[0]; if (p[1] != "") type = p[1]; }
                         }
                         if (rd.GetChar(3) != '\0' && !type.Contains(" identity")) type += " identity";
                         list.Add(new KeyValuePair<string, string>(name, type));

@@ -191,7 +191,7 @@ namespace SqlServerStandIn
             if (v.Columns.Count > 0) sb.Append(" (").Append(string.Join(", ", v.Columns.Select(c => Q(c.Value)))).Append(")");
             sb.Append(" AS ").Append(q);
             if (cols != null)
-                foreach (var c in cols.Where(c => c.Name != "" && c.Type != null)) sb.Append(Comment(name, c.Name, c.Type));
+                foreach (var c in cols.Where(c => c.Name != "")) sb.Append(Comment(name, c.Name, c.Type ?? ""));
             return sb.ToString();
         }
 

@@ -508,6 +508,7 @@ namespace SqlServerStandIn
                     {
                         string a = TextArg(A(0), ts[0]), b = TextArg(A(1), ts[1]);
                         t = "int";
+                        a = "lower(" + a + ")"; b = "lower(" + b + ")";   // case-insensitive, as under SQL Server's default collation
                         if (ps.Count < 3) return "strpos(" + b + ", " + a + ")";
                         string s = "greatest(" + A(2) + ", 1)";
                         return "(CASE WHEN strpos(substr(" + b + ", " + s + "), " + a + ") = 0 THEN 0 ELSE strpos(substr(" + b + ", " + s + "), " + a + ") + " + s + " - 1 END)";
