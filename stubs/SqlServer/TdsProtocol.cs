@@ -310,6 +310,7 @@ namespace SqlServerStandIn
             if (clr == typeof(double)) return new TdsType(0x6D, 8);
             if (clr == typeof(float)) return new TdsType(0x6D, 4);
             if (clr == typeof(DateTime)) return new TdsType(0x6F, 8);
+            if (clr == typeof(Guid)) return new TdsType(0x24, 16);
             if (clr == typeof(decimal))
             {
                 int scale = 0, whole = 1;
