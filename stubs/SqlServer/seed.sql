@@ -1,6 +1,7 @@
 -- SQL Server stand-in (TDS endpoint over PostgreSQL): seed data of the host attendance database.
 -- Workflow logins: user name = employee number, password = the same number, stored as UtilitiesTools.EncryptPassword(pass, user, 12)
--- gives under Mono (e.g. 1004/1004 -> 'LMMI'). Host user admin, password 123456 (stored 'ZYX_^]').
+-- gives under Mono (e.g. 1004/1004 -> 'LMMI'). Host user admin, password 123456 (stored 'ZYX_^]'); workflow user hr (USERS_NAME 'WF',
+-- employee 1001), password 4321 (stored '>98;').
 -- Days are OLE-Automation day numbers: 45737 = 2025-03-21 = 1404/01/01, 46348 = 2026-11-22 = 1405/09/01.
 
 -- Shamsi calendar 1404/01/01 .. 1405/12/29, Fridays (OADate % 7 = 6) are holidays
@@ -120,6 +121,7 @@ INSERT INTO OVERS (EMP_NO, DATE_, TIME_, ISSU_DATE, USERS_ID) VALUES (1006, 4636
 GO
 
 INSERT INTO Users (USERS_ID, USERS_PASSWORD, USERS_NAME, USERS_EmpNo, S_DATE, E_DATE) VALUES ('admin', 'ZYX_^]', N'مدیر سیستم', NULL, '2020-01-01', '2030-12-31')
+INSERT INTO Users (USERS_ID, USERS_PASSWORD, USERS_NAME, USERS_EmpNo, S_DATE, E_DATE) VALUES ('hr', '>98;', 'WF', 1001, '2020-01-01', '2030-12-31')
 GO
 
 -- CodePlace matches no product serial: the licence check of the site stays in force

@@ -26,6 +26,17 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         }
 
         [Fact]
+        public void WorkflowUser_LogsInOnlyWhenNamedWF()
+        {
+            var user = _db.Users.GetByIdAndPassword("hr", "4321");
+
+            Assert.Equal(1001d, user.EmpNo);
+            Assert.Equal("hr", user.Family);
+            Assert.Equal("hr", _db.Users.GetUsers().Rows[0]["USERS_ID"]);
+            Assert.Equal(1001d, _db.Employee.GetPwkaraUsers("hr", "4321").EmpNo);
+        }
+
+        [Fact]
         public void AccessTimeGroup_AllowsTheHoursOfItsWindowOnly()
         {
             // 1006 is in group 2 (a time window), 1004 in none.
