@@ -435,7 +435,7 @@ namespace SqlServerStandIn
                 string x = Expr(a.NewValue, out t);
                 if (a.AssignmentKind != AssignmentKind.Equals)
                 {
-                    string cur; Expr(a.Column, out cur);
+                    string cur;
                     x = Arith(Expr(a.Column, out cur), cur, x, t, a.AssignmentKind == AssignmentKind.AddEquals ? BinaryExpressionType.Add :
                         a.AssignmentKind == AssignmentKind.SubtractEquals ? BinaryExpressionType.Subtract :
                         a.AssignmentKind == AssignmentKind.MultiplyEquals ? BinaryExpressionType.Multiply : BinaryExpressionType.Divide, out t);

@@ -213,6 +213,8 @@ namespace SqlServerStandIn
         static string Assign(string x, string t, string target, ScalarExpression e)
         {
             if (target == null || t == null || e is NullLiteral || e is DefaultLiteral) return x;
+            if (x == "''" && IsStrLit(e) && (IsInt(target) || BaseType(target) == "float" || BaseType(target) == "real")) return "0";   // '' converts to 0
+            if (x == "''" && IsStrLit(e) && IsDate(target)) return Base1900;
             if (IsBit(target))
             {
                 if (IsStrLit(e)) return Eq(x, "'true'") ? "1" : Eq(x, "'false'") ? "0" : x;
@@ -306,7 +308,7 @@ namespace SqlServerStandIn
                 case UnaryExpression u:
                     {
                         string x = Expr(u.Expression, out t);
-                        if (u.UnaryExpressionType == UnaryExpressionType.Negative) return "-" + x;
+                        if (u.UnaryExpressionType == UnaryExpressionType.Negative) return "(-" + x + ")";
                         if (u.UnaryExpressionType == UnaryExpressionType.Positive) return x;
                         return IsBit(t) ? "(1 - " + x + ")" : "~" + x;
                     }
