@@ -98,14 +98,25 @@ namespace SqlServerStandIn
         /// <summary>A PostgreSQL connection broken by a failed statement is opened again for the next request.</summary>
         public void EnsureOpen()
         {
-            depth = 0;
+            depth = 0; cancelled = false;
             if (conn.State == System.Data.ConnectionState.Open) return;
             conn.Close(); conn.Open();
             TranCount = 0; savepoints.Clear(); seqCache.Clear();
         }
 
+        volatile bool cancelled;
+        volatile NpgsqlCommand current;
+
+        /// <summary>The client sent ATTENTION: stop the running statement and the rest of the request.</summary>
+        public void Cancel()
+        {
+            cancelled = true;
+            try { current?.Cancel(); } catch (Exception) { }
+        }
+
         Flow Exec(TSqlStatement s, Scope sc)
         {
+            if (cancelled) throw new TsqlException(3621, "The statement has been terminated.");
             try { return ExecInner(s, sc); }
             catch (TsqlException e) { if (e.Line == 0) e.Line = s.StartLine; e.Proc ??= sc.Proc; throw; }
             catch (PostgresException e) { throw new TsqlException(Translator.ErrorNumber(e), e.MessageText, s.StartLine) { Proc = sc.Proc }; }
@@ -323,7 +334,7 @@ namespace SqlServerStandIn
         {
             var cmd = new NpgsqlCommand(sql.Replace("information_schema.parameters", "_tsql_parameters", StringComparison.OrdinalIgnoreCase), conn);
             foreach (var n in names ?? new List<string>()) cmd.Parameters.Add(new NpgsqlParameter { Value = Value(n, sc) ?? DBNull.Value });
-            return cmd;
+            return current = cmd;
         }
 
         /// <summary>Inside a transaction a failed statement must not doom it (as on SQL Server): run it under a savepoint.</summary>

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using Npgsql;
 
 namespace SqlServerStandIn
@@ -21,28 +22,53 @@ namespace SqlServerStandIn
 
         public TdsSession(Stream s, string pgcs) { this.s = s; this.pgcs = pgcs; }
 
+        Task<(bool ok, byte type, byte[] data, bool reset)> NextMessage() => Task.Run(() =>
+        {
+            bool ok = TdsReader.ReadMessage(s, out byte type, out byte[] data, out bool reset);
+            return (ok, type, data, reset);
+        });
+
         public void Run()
         {
             try
             {
-                while (TdsReader.ReadMessage(s, out byte type, out byte[] data, out bool reset))
+                Task<(bool ok, byte type, byte[] data, bool reset)> pending = null;
+                while (true)
                 {
-                    if (reset && it != null) it.Reset();
-                    var r = new TdsReader(data);
-                    switch (type)
+                    var m = (pending ?? NextMessage()).Result;
+                    pending = null;
+                    if (!m.ok) break;
+                    if (m.reset && it != null) it.Reset();
+                    var r = new TdsReader(m.data);
+                    Action work = null;
+                    switch (m.type)
                     {
                         case 0x12: PreLogin(); break;
-                        case 0x10: if (!Login(data)) return; break;
-                        case 0x01: Request(r, () => { r.SkipAllHeaders(); it.RunClientBatch(r.Ucs2((data.Length - r.Pos) / 2)); }, true); break;
-                        case 0x03: Rpc(r); break;
-                        case 0x0E: Request(r, () => Tm(r), true); break;
+                        case 0x10: if (!Login(m.data)) return; break;
+                        case 0x01: work = () => Request(r, () => { r.SkipAllHeaders(); it.RunClientBatch(r.Ucs2((m.data.Length - r.Pos) / 2)); }, true); break;
+                        case 0x03: work = () => Rpc(r); break;
+                        case 0x0E: work = () => Request(r, () => Tm(r), true); break;
                         case 0x06: Done(0xFD, DoneAttn, 0, 0); break;
-                        default: Error(new TsqlException(50000, "TDS message type " + type + " is not supported by the stand-in")); Done(0xFD, DoneError, 0, 0); break;
+                        default: Error(new TsqlException(50000, "TDS message type " + m.type + " is not supported by the stand-in")); Done(0xFD, DoneError, 0, 0); break;
+                    }
+                    if (work != null)
+                    {
+                        // while the request runs, an ATTENTION from the client cancels it
+                        var running = Task.Run(work);
+                        pending = NextMessage();
+                        if (Task.WaitAny(running, pending) == 1 && pending.Result.ok && pending.Result.type == 0x06)
+                        {
+                            it.Cancel();
+                            running.Wait();
+                            pending = null;
+                            Done(0xFD, DoneAttn, 0, 0);
+                        }
+                        else running.Wait();
                     }
                     w.Send(s, 0x04, packetSize);
                 }
             }
-            catch (IOException) { }
+            catch (Exception e) when (e is IOException || e.InnerException is IOException) { }
             catch (Exception e) { Console.Error.WriteLine(e); }
             finally { conn?.Dispose(); s.Dispose(); }
         }
