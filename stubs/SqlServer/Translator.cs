@@ -36,7 +36,10 @@ namespace SqlServerStandIn
 
         public Translator(ICatalog catalog) { cat = catalog; }
 
-        void Begin(IVariableScope v) { vars = v; prm = new List<string>(); sc = null; fnVars = null; assign = null; }
+        void Begin(IVariableScope v) { vars = v; prm = new List<string>(); sc = null; fnVars = null; assign = null; qualify = false; ctes = new Dictionary<string, List<Col>>(); folds = null; }
+
+        bool qualify;
+        Dictionary<string, List<Col>> ctes;
 
         public string TranslateExpression(ScalarExpression e, IVariableScope v) { Begin(v); string t; return Expr(e, out t); }
 
@@ -49,9 +52,9 @@ namespace SqlServerStandIn
             switch (stmt)
             {
                 case SelectStatement s: Select(s, r); break;
-                case InsertStatement i: r.Sql = Insert(i.InsertSpecification, r); break;
-                case UpdateStatement u: r.Sql = Update(u.UpdateSpecification, r); break;
-                case DeleteStatement d: r.Sql = Delete(d.DeleteSpecification, r); break;
+                case InsertStatement i: { string w = With(i.WithCtesAndXmlNamespaces); r.Sql = w + Insert(i.InsertSpecification, r); break; }
+                case UpdateStatement u: { string w = With(u.WithCtesAndXmlNamespaces); r.Sql = w + Update(u.UpdateSpecification, r); break; }
+                case DeleteStatement d: { string w = With(d.WithCtesAndXmlNamespaces); r.Sql = w + Delete(d.DeleteSpecification, r); break; }
                 case CreateTableStatement c: r.Sql = CreateTable(c); break;
                 case ViewStatementBody vw: r.Sql = View(vw); break;
                 case CreateIndexStatement ci: r.Sql = CreateIndex(ci); break;
@@ -92,9 +95,10 @@ namespace SqlServerStandIn
 
         void Select(SelectStatement s, TranslatedStatement r)
         {
+            string with = With(s.WithCtesAndXmlNamespaces);
             assign = new List<string>();
             List<Col> cols;
-            string q = Query(s.QueryExpression, out cols, null);
+            string q = with + Query(s.QueryExpression, out cols, null);
             if (s.Into != null)
             {
                 Forget();
@@ -104,16 +108,46 @@ namespace SqlServerStandIn
                 return;
             }
             r.Sql = q;
+            if (folds != null)
+            {
+                var outer = folds.Select((f, i) =>
+                {
+                    string vt, v = Var(f.Name, out vt), c = "\"_c" + i + "\"";
+                    return "CASE WHEN count(*) = count(" + c + ") THEN " + (IsStr(vt) || IsStr(f.Type) ? v + " || string_agg(" + TextArg(c, f.Type) + ", '')" : v + " + sum(" + c + ")") + " END";
+                });
+                r.Sql = "SELECT " + string.Join(", ", outer) + " FROM (" + q + ") AS \"_q\" (" + string.Join(", ", folds.Select((f, i) => "\"_c" + i + "\"")) + ") HAVING count(*) > 0";
+            }
             if (assign.Count > 0) { r.AssignTo = assign; return; }
             r.ReturnsRows = true;
             if (cols != null) { r.ColumnNames = cols.Select(c => c.Name).ToList(); r.ColumnTypes = cols.Select(c => c.Type).ToList(); }
+        }
+
+        // WITH name (cols) AS (query), ...; RECURSIVE when a query names its own expression
+        string With(WithCtesAndXmlNamespaces w)
+        {
+            if (w == null || w.CommonTableExpressions.Count == 0) return "";
+            bool rec = false;
+            var parts = w.CommonTableExpressions.Select(c =>
+            {
+                string name = c.ExpressionName.Value.ToLowerInvariant();
+                ctes[name] = c.Columns.Count > 0 ? c.Columns.Select(x => new Col(x.Value, null)).ToList() : null;
+                List<Col> cols;
+                string q = Query(c.QueryExpression, out cols, null);
+                if (q.Contains(Q(name))) rec = true;
+                if (c.Columns.Count > 0) cols = c.Columns.Select((x, i) => new Col(x.Value, cols != null && i < cols.Count ? cols[i].Type : null)).ToList();
+                ctes[name] = cols;
+                return Q(name) + (c.Columns.Count > 0 ? " (" + string.Join(", ", c.Columns.Select(x => Q(x.Value))) + ")" : "") + " AS (" + q + ")";
+            }).ToList();
+            return "WITH " + (rec ? "RECURSIVE " : "") + string.Join(", ", parts) + " ";
         }
 
         string Query(QueryExpression q, out List<Col> cols, List<string> target)
         {
             switch (q)
             {
-                case QuerySpecification qs: return Spec(qs, out cols, target);
+                case QuerySpecification qs:
+                    if (qs.ForClause != null) throw new NotSupportedException("SELECT ... FOR XML/BROWSE is not supported by the stand-in");
+                    return Spec(qs, out cols, target);
                 case QueryParenthesisExpression p:
                     return "(" + Query(p.QueryExpression, out cols, target) + ")" + OrderLimit(p, null, cols);
                 case BinaryQueryExpression b:
@@ -179,6 +213,9 @@ namespace SqlServerStandIn
                 var items = new List<string>();
                 var myAssign = assign;
                 assign = null;   // only the outermost select list assigns variables
+                // SELECT @s = @s + x FROM ...: T-SQL adds every row's x; done as one aggregate over the rows
+                bool fold = myAssign != null && qs.FromClause != null && qs.SelectElements.All(e => e is SelectSetVariable v && Strip(v, v.Expression) != null);
+                if (fold) folds = new List<Col>();
                 foreach (var el in qs.SelectElements)
                 {
                     string t;
@@ -207,6 +244,7 @@ namespace SqlServerStandIn
                             }
                         case SelectSetVariable sv:
                             {
+                                if (fold) { items.Add(Expr(Strip(sv, sv.Expression), out t)); folds.Add(new Col(sv.Variable.Name, t)); myAssign.Add(sv.Variable.Name); cols.Add(new Col("", t)); break; }
                                 string x = Expr(sv.Expression, out t);
                                 if (sv.AssignmentKind != AssignmentKind.Equals)
                                 {
@@ -242,7 +280,21 @@ namespace SqlServerStandIn
             finally { sc = outer; selectCols = null; }
         }
 
-        List<Col> selectCols;
+        List<Col> selectCols, folds;
+
+        // the part of @v = @v + a + b (or @v += x) that each row adds; null when the form is another
+        static ScalarExpression Strip(SelectSetVariable sv, ScalarExpression e)
+        {
+            if (sv.AssignmentKind == AssignmentKind.AddEquals) return e == sv.Expression ? e : null;
+            if (sv.AssignmentKind != AssignmentKind.Equals) return null;
+            var b = e as BinaryExpression;
+            if (b == null || b.BinaryExpressionType != BinaryExpressionType.Add) return null;
+            var l = b.FirstExpression;
+            while (l is ParenthesisExpression p) l = p.Expression;
+            if (l is VariableReference vr && Eq(vr.Name, sv.Variable.Name)) return b.SecondExpression;
+            var rest = Strip(sv, l);
+            return rest == null ? null : new BinaryExpression { BinaryExpressionType = BinaryExpressionType.Add, FirstExpression = rest, SecondExpression = b.SecondExpression };
+        }
 
         static readonly List<Col> ParamCols = new[] { "SPECIFIC_NAME|nvarchar(128)", "ORDINAL_POSITION|int", "PARAMETER_NAME|nvarchar(128)", "DATA_TYPE|nvarchar(128)",
             "PARAMETER_MODE|nvarchar(10)", "CHARACTER_MAXIMUM_LENGTH|int", "NUMERIC_PRECISION|int", "NUMERIC_SCALE|int" }.Select(x => new Col(x.Split('|')[0], x.Split('|')[1])).ToList();   // for ORDER BY names that are select-list aliases
@@ -261,7 +313,13 @@ namespace SqlServerStandIn
                             sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = ParamCols });
                             return "\"_tsql_parameters\" AS " + Q(alias ?? name);
                         }
-                        sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = Cat(name) });
+                        if (schema != null && Eq(schema.Value, "sys") && Eq(name, "databases"))
+                        {
+                            sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = "databases", Cols = new List<Col> { new Col("name", "nvarchar(128)"), new Col("database_id", "int") } });
+                            return "(SELECT CAST(datname AS varchar) AS \"name\", CAST(oid AS integer) AS \"database_id\" FROM pg_database WHERE NOT datistemplate) AS " + Q(alias ?? name);
+                        }
+                        List<Col> cc;
+                        sc.Srcs.Add(new Src { Alias = (alias ?? name).ToLowerInvariant(), Table = name.ToLowerInvariant(), Cols = ctes.TryGetValue(name.ToLowerInvariant(), out cc) ? cc : Cat(name) });
                         return TName(n.SchemaObject) + (alias != null ? " AS " + Q(alias) : "");
                     }
                 case QueryDerivedTable d:
@@ -294,7 +352,7 @@ namespace SqlServerStandIn
 
         // ---------- INSERT / UPDATE / DELETE ----------
 
-        string Output(OutputClause o, TranslatedStatement r)
+        string Output(OutputClause o, TranslatedStatement r, TableReference target)
         {
             if (o == null) return "";
             var names = new List<string>();
@@ -309,6 +367,8 @@ namespace SqlServerStandIn
             }).ToList();
             r.ReturnsRows = true;
             r.ColumnNames = names;
+            var tcols = Cat(((NamedTableReference)target).SchemaObject.BaseIdentifier.Value);
+            r.ColumnTypes = o.SelectColumns.Select(el => tcols == null ? null : tcols.Where(c => Eq(c.Name, ((ColumnReferenceExpression)((SelectScalarExpression)el).Expression).MultiPartIdentifier.Identifiers.Last().Value)).Select(c => NoId(c.Type)).FirstOrDefault()).ToList();
             return " RETURNING " + string.Join(", ", items);
         }
 
@@ -335,7 +395,7 @@ namespace SqlServerStandIn
                 else if (ins.InsertSource is SelectInsertSource ss) { List<Col> c; sb.Append(" ").Append(Query(ss.Select, out c, types)); }
                 else throw new NotSupportedException("INSERT source " + ins.InsertSource.GetType().Name);
             }
-            sb.Append(Output(ins.OutputClause, r));
+            sb.Append(Output(ins.OutputClause, r, ins.Target));
             return sb.ToString();
         }
 
@@ -353,6 +413,7 @@ namespace SqlServerStandIn
                 return null;
             }
             sc = new Scope();
+            qualify = true;
             string from = string.Join(", ", u.FromClause.TableReferences.Select(TableRef));
             var src = sc.Srcs.FirstOrDefault(s => s.Alias == name.ToLowerInvariant()) ?? sc.Srcs.FirstOrDefault(s => s.Table == name.ToLowerInvariant());
             if (src == null) throw new NotSupportedException("UPDATE/DELETE target not in FROM");
@@ -387,7 +448,7 @@ namespace SqlServerStandIn
             sb.Append(" SET ").Append(string.Join(", ", sets));
             if (from != null) sb.Append(" FROM ").Append(from).Append(" WHERE \"_t\".ctid = ").Append(Q(alias)).Append(".ctid").Append(where != null ? " AND (" + where + ")" : "");
             else if (where != null) sb.Append(" WHERE ").Append(where);
-            sb.Append(Output(u.OutputClause, r));
+            sb.Append(Output(u.OutputClause, r, u.Target));
             return sb.ToString();
         }
 
@@ -399,7 +460,7 @@ namespace SqlServerStandIn
             var sb = new StringBuilder("DELETE FROM ").Append(Q(table));
             if (from != null) sb.Append(" AS \"_t\" USING ").Append(from).Append(" WHERE \"_t\".ctid = ").Append(Q(alias)).Append(".ctid").Append(where != null ? " AND (" + where + ")" : "");
             else if (where != null) sb.Append(" WHERE ").Append(where);
-            sb.Append(Output(d.OutputClause, r));
+            sb.Append(Output(d.OutputClause, r, d.Target));
             return sb.ToString();
         }
 
