@@ -34,12 +34,12 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         [Fact]
         public void LeaveUsedAndRemaining_ComeFromTheLeaveRecords()
         {
-            // 1004: 2 days (2026-12-02..03) and 1:30 (2026-11-26) of leave; 26 + 5 saved days of 7:20.
+            // 1004: 2 days of leave on 2026-12-02..03; 1003: 1 day and 0:45 this year, of 26 days of 7:20.
             Assert.Equal(2d, _db.MorMam.UsedMorMam(1004, 57, new DateTime(2026, 12, 1).ToOADate(), new DateTime(2026, 12, 5).ToOADate()));
             Assert.Equal(0d, _db.MorMam.UsedMorMam(1005, 57, new DateTime(2026, 12, 1).ToOADate(), new DateTime(2026, 12, 5).ToOADate()));
 
-            var dt = _db.MorMam.GetRemainKardex(1004);
-            Assert.Equal(21110, dt.Rows[0]["RemainKardex"]);
+            var dt = _db.MorMam.GetRemainKardex(1003);
+            Assert.Equal(18235, dt.Rows[0]["RemainKardex"]);
             Assert.Equal(0, dt.Rows[0]["IS_MOR_DAY"]);
         }
 
