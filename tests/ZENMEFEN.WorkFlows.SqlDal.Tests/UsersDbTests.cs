@@ -48,6 +48,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             bool afternoon = DateTime.Now.Hour >= 12;
             _db.AccessTimeGroup.Update(2, "window", 3, (short)(afternoon ? 1 : 2359), (short)(afternoon ? 0 : 2358));
             Assert.False(_db.Users.GetUserAccessTimeGroup(1006));
+            _db.AccessTimeGroup.Update(2, "ساعات اداری", 3, 1600, 700);
         }
     }
 }
