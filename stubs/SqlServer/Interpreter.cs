@@ -120,9 +120,7 @@ namespace SqlServerStandIn
             try { return ExecInner(s, sc); }
             catch (TsqlException e) { if (e.Line == 0) e.Line = s.StartLine; e.Proc ??= sc.Proc; throw; }
             catch (PostgresException e) { throw new TsqlException(Translator.ErrorNumber(e), e.MessageText, s.StartLine) { Proc = sc.Proc }; }
-            catch (Exception e) when (e is NotSupportedException || e is NpgsqlException || e is InvalidOperationException
-                || e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException)
-            { throw new TsqlException(50000, e.Message, s.StartLine) { Proc = sc.Proc }; }
+            catch (Exception e) { throw new TsqlException(50000, e.Message, s.StartLine) { Proc = sc.Proc }; }
         }
 
         Flow ExecInner(TSqlStatement s, Scope sc)
@@ -152,6 +150,8 @@ namespace SqlServerStandIn
                     foreach (var el in d.Declarations)
                     {
                         var type = TypeText(el.DataType);
+                        // a DECLARE without a value met again (in a loop) keeps the variable's value, as on SQL Server
+                        if (el.Value == null && sc.Vars.TryGetValue(el.VariableName.Value, out var old) && old.Type == type) continue;
                         sc.Vars[el.VariableName.Value] = new Var { Type = type, Value = el.Value != null ? ToVar(Eval(el.Value, sc), type) : null };
                     }
                     return Flow.Normal;

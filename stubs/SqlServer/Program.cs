@@ -55,9 +55,10 @@ namespace SqlServerStandIn
                     if (i < lines.Length && !Regex.IsMatch(lines[i], @"^\s*GO\s*(--.*)?$", RegexOptions.IgnoreCase)) { sb.AppendLine(lines[i]); continue; }
                     if (sb.ToString().Trim().Length > 0)
                         try { it.RunClientBatch(sb.ToString()); }
-                        catch (TsqlException e)
+                        catch (Exception x)
                         {
                             errors++;
+                            var e = x as TsqlException ?? new TsqlException(50000, x.Message);
                             Console.Error.WriteLine(f + ":" + (start + Math.Max(e.Line, 1) - 1) + ": Msg " + e.Number + ", Level " + e.Class
                                 + (e.Proc != null ? ", Procedure " + e.Proc : "") + ": " + e.Message);
                         }
