@@ -28,7 +28,21 @@ namespace SqlServerStandIn
             if (scriptDb != null) return RunScripts(pg, scriptDb, files);
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
+            try
+            {
+                // "localhost" may resolve to ::1 first
+                var v6 = new TcpListener(IPAddress.IPv6Loopback, port);
+                v6.Start();
+                new Thread(() => Accept(v6, pg)) { IsBackground = true }.Start();
+            }
+            catch (SocketException) { }
             Console.WriteLine("SQL Server stand-in listening on 127.0.0.1:" + port + " (PostgreSQL: " + pg + ")");
+            Accept(listener, pg);
+            return 0;
+        }
+
+        static void Accept(TcpListener listener, string pg)
+        {
             while (true)
             {
                 var client = listener.AcceptTcpClient();
