@@ -22,11 +22,12 @@ namespace SqlServerStandIn
 
         public TdsSession(Stream s, string pgcs) { this.s = s; this.pgcs = pgcs; }
 
-        Task<(bool ok, byte type, byte[] data, bool reset)> NextMessage() => Task.Run(() =>
+        // blocking reads and requests run on threads of their own, not on the (small) thread pool
+        Task<(bool ok, byte type, byte[] data, bool reset)> NextMessage() => Task.Factory.StartNew(() =>
         {
             bool ok = TdsReader.ReadMessage(s, out byte type, out byte[] data, out bool reset);
             return (ok, type, data, reset);
-        });
+        }, TaskCreationOptions.LongRunning);
 
         public void Run()
         {
@@ -54,7 +55,7 @@ namespace SqlServerStandIn
                     if (work != null)
                     {
                         // while the request runs, an ATTENTION from the client cancels it
-                        var running = Task.Run(work);
+                        var running = Task.Factory.StartNew(work, TaskCreationOptions.LongRunning);
                         pending = NextMessage();
                         if (Task.WaitAny(running, pending) == 1 && pending.Result.ok && pending.Result.type == 0x06)
                         {
