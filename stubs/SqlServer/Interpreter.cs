@@ -207,8 +207,7 @@ namespace SqlServerStandIn
                 case BeginTransactionStatement _: Begin(); return Flow.Normal;
                 case CommitTransactionStatement _: Commit(); return Flow.Normal;
                 case RollbackTransactionStatement rb: Rollback(rb.Name?.Value); return Flow.Normal;
-                case SaveTransactionStatement sv:
-                    NonQuery("SAVEPOINT " + Ident(sv.Name.Value)); savepoints.Add(sv.Name.Value); return Flow.Normal;
+                case SaveTransactionStatement sv: Save(sv.Name.Value); return Flow.Normal;
                 case ProcedureStatementBody pb: StoreProcedure(pb); return Flow.Normal;
                 case DropProcedureStatement dp: DropProcedures(dp); return Flow.Normal;
                 case ExecuteStatement ex: ExecStatement(ex, sc); return Flow.Normal;
@@ -494,6 +493,12 @@ namespace SqlServerStandIn
         {
             if (TranCount == 0) throw new TsqlException(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
             if (--TranCount == 0) { Raw("COMMIT"); savepoints.Clear(); Sink.Transaction(false, true); }
+        }
+
+        public void Save(string name)
+        {
+            if (TranCount == 0) throw new TsqlException(628, "Cannot issue SAVE TRANSACTION when there is no active transaction.");
+            Raw("SAVEPOINT " + Ident(name)); savepoints.Add(name);
         }
 
         public void Rollback(string savepoint)

@@ -186,12 +186,21 @@ namespace SqlServerStandIn
             switch (r.UShort())
             {
                 case 5: it.Begin(); break;
-                case 7: it.Commit(); if (!r.End) { r.BVarChar(); if (!r.End && (r.Byte() & 1) != 0) it.Begin(); } break;
-                case 8: it.Rollback(null); if (!r.End) { r.BVarChar(); if (!r.End && (r.Byte() & 1) != 0) it.Begin(); } break;
-                case 9: break;
+                case 7: it.Commit(); if (!r.End) { TmName(r); if (!r.End && (r.Byte() & 1) != 0) it.Begin(); } break;
+                case 8:
+                    {
+                        var name = r.End ? "" : TmName(r);
+                        it.Rollback(name == "" ? null : name);
+                        if (!r.End && (r.Byte() & 1) != 0) it.Begin();
+                        break;
+                    }
+                case 9: it.Save(TmName(r)); break;
                 default: throw new TsqlException(50000, "Distributed transactions are not supported by the stand-in.");
             }
         }
+
+        // names in transaction manager requests carry their length in bytes
+        static string TmName(TdsReader r) => r.Ucs2(r.Byte() / 2);
 
         void Done(byte token, ushort status, ushort curCmd, long count)
         {
