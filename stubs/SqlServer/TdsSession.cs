@@ -22,11 +22,12 @@ namespace SqlServerStandIn
 
         public TdsSession(Stream s, string pgcs) { this.s = s; this.pgcs = pgcs; }
 
-        Task<(bool ok, byte type, byte[] data, bool reset)> NextMessage() => Task.Run(() =>
+        // blocking reads and requests run on threads of their own, not on the (small) thread pool
+        Task<(bool ok, byte type, byte[] data, bool reset)> NextMessage() => Task.Factory.StartNew(() =>
         {
             bool ok = TdsReader.ReadMessage(s, out byte type, out byte[] data, out bool reset);
             return (ok, type, data, reset);
-        });
+        }, TaskCreationOptions.LongRunning);
 
         public void Run()
         {
@@ -54,7 +55,7 @@ namespace SqlServerStandIn
                     if (work != null)
                     {
                         // while the request runs, an ATTENTION from the client cancels it
-                        var running = Task.Run(work);
+                        var running = Task.Factory.StartNew(work, TaskCreationOptions.LongRunning);
                         pending = NextMessage();
                         if (Task.WaitAny(running, pending) == 1 && pending.Result.ok && pending.Result.type == 0x06)
                         {
@@ -185,12 +186,21 @@ namespace SqlServerStandIn
             switch (r.UShort())
             {
                 case 5: it.Begin(); break;
-                case 7: it.Commit(); if (!r.End) { r.BVarChar(); if (!r.End && (r.Byte() & 1) != 0) it.Begin(); } break;
-                case 8: it.Rollback(null); if (!r.End) { r.BVarChar(); if (!r.End && (r.Byte() & 1) != 0) it.Begin(); } break;
-                case 9: break;
+                case 7: it.Commit(); if (!r.End) { TmName(r); if (!r.End && (r.Byte() & 1) != 0) it.Begin(); } break;
+                case 8:
+                    {
+                        var name = r.End ? "" : TmName(r);
+                        it.Rollback(name == "" ? null : name);
+                        if (!r.End && (r.Byte() & 1) != 0) it.Begin();
+                        break;
+                    }
+                case 9: it.Save(TmName(r)); break;
                 default: throw new TsqlException(50000, "Distributed transactions are not supported by the stand-in.");
             }
         }
+
+        // names in transaction manager requests carry their length in bytes
+        static string TmName(TdsReader r) => r.Ucs2(r.Byte() / 2);
 
         void Done(byte token, ushort status, ushort curCmd, long count)
         {
