@@ -202,7 +202,9 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             Assert.Equal(waiting + 1, _db.ParallelApprove.GetDataByEmpNo(1001, true));
             Assert.Equal(waiting + 1, _db.ParallelApprove.CountNewRequestByApprovalEmpNo(1001).RequestCount);
 
-            Assert.True(_db.RequestParallelApproval.Insert(id, 1001, true, DateTime.Today, 1, true));
+            // the expert moves the leave two days on
+            DateTime from = DateTime.Today.AddDays(2);
+            Assert.True(_db.RequestParallelApproval.Insert(id, 1001, true, from, 1, true));
 
             Assert.False(_db.ParallelApprove.HaveNotAccept(id, 57));
             Assert.Equal(waiting, _db.ParallelApprove.GetDataByEmpNo(1001, true));
@@ -210,7 +212,13 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             var expert = _db.ParallelApprove.GetDataByCardNo(id, 57).Single();
             Assert.Equal(1001d, expert.EmpNo);
             Assert.True(expert.IsApprove);
-            Assert.Equal(DateTime.Today, expert.FromDate);
+            Assert.Equal(from, expert.FromDate);
+
+            // the leave record is written on the expert's day
+            int duration = 0;
+            Assert.True(_db.MorMam.Insert(_db.Requests.GetDataById(id), "u", "p", "", false, ref duration));
+            Assert.Equal(1, _db.MorMam.IsExist(from.ToOADate(), from.ToOADate(), 1005));
+            Assert.Equal(0, _db.MorMam.IsExist(DateTime.Today.ToOADate(), DateTime.Today.ToOADate(), 1005));
         }
     }
 }
