@@ -191,11 +191,13 @@ namespace SqlServerStandIn
             if (v.Columns.Count > 0) sb.Append(" (").Append(string.Join(", ", v.Columns.Select(c => Q(c.Value)))).Append(")");
             sb.Append(" AS ").Append(q);
             if (cols != null)
-                foreach (var c in cols.Where(c => c.Name != "" && c.Type != null)) sb.Append(Comment(name, c.Name, c.Type));
+                foreach (var c in cols.Where(c => c.Name != "")) sb.Append(Comment(name, c.Name, c.Type ?? ""));
             return sb.ToString();
         }
 
         // ---------- scalar functions -> plpgsql ----------
+
+        string fnRet;
 
         string Function(FunctionStatementBody f)
         {
@@ -204,6 +206,7 @@ namespace SqlServerStandIn
             Forget();
             string name = Q(f.Name.BaseIdentifier.Value), ret = TypeText(rt.DataType);
             fnVars = new Dictionary<string, string>();
+            fnRet = ret;
             var decls = new StringBuilder();
             var ps = f.Parameters.Select(p =>
             {
@@ -273,7 +276,7 @@ namespace SqlServerStandIn
                     return;
                 case BreakStatement _: sb.Append(ind).Append("EXIT;\n"); return;
                 case ContinueStatement _: sb.Append(ind).Append("CONTINUE;\n"); return;
-                case ReturnStatement r: sb.Append(ind).Append("RETURN ").Append(r.Expression == null ? "NULL" : Expr(r.Expression, out t)).Append(";\n"); return;
+                case ReturnStatement r: sb.Append(ind).Append("RETURN ").Append(r.Expression == null ? "NULL" : Assign(Expr(r.Expression, out t), t, fnRet, r.Expression)).Append(";\n"); return;
             }
             throw new NotSupportedException("statement in a function: " + s.GetType().Name);
         }
