@@ -124,8 +124,9 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             Assert.True(_db.Requests.AcceptRequest(false, 1007, id, "no", 0));
 
             Assert.False(_db.Requests.GetDataById(id).IsFinalApproved);
-            Assert.DoesNotContain(id, Ids(_db.Requests.GetByManagerEmpNo(1007, DateTime.Today, DateTime.Today, 3)));
-            Assert.Contains(id, Ids(_db.Requests.GetByManagerEmpNo(1007, DateTime.Today, DateTime.Today, 2)));
+            // the manager's list: 2 = not decided yet, 0 = rejected
+            Assert.DoesNotContain(id, Ids(_db.Requests.GetByManagerEmpNo(1007, DateTime.Today, DateTime.Today, 2)));
+            Assert.Contains(id, Ids(_db.Requests.GetByManagerEmpNo(1007, DateTime.Today, DateTime.Today, 0)));
         }
 
         [Fact]
