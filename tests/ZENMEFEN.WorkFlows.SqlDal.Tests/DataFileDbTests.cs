@@ -17,7 +17,6 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         public DataFileDbTests(DbFixture fixture)
         {
             DbFixture.UseSession();
-            RequestsDbTests.EnsureRequestProcedures(fixture);
         }
 
         [Fact]

@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using Xunit;
 using ZENMEFEN.WorkFlows.Model;
@@ -21,41 +19,6 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         public RequestsDbTests(DbFixture fixture)
         {
             DbFixture.UseSession();
-            EnsureRequestProcedures(fixture);
-        }
-
-        private static bool _scriptRun;
-
-        /// <summary>
-        /// Runs 005's script-requests._sql on the test database while the workflow script does not hold
-        /// its procedures yet (to be dropped once the two scripts are one).
-        /// </summary>
-        internal static void EnsureRequestProcedures(DbFixture fixture)
-        {
-            lock (typeof(RequestsDbTests))
-            {
-                if (_scriptRun) return;
-                _scriptRun = true;
-                string root = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(root, "ZENMEFEN.WorkFlows.slnx")))
-                    root = Path.GetDirectoryName(root.TrimEnd('/'));
-                string web = Path.Combine(root, "005_ZENMEFENWorkFlowsWeb", "src");
-                string file = Path.Combine(web, "script-requests._sql");
-                if (!File.Exists(file) || File.ReadAllText(Path.Combine(web, "script._sql")).Contains("CREATE PROCEDURE WF_RequestsInsert"))
-                    return;
-                var psi = new ProcessStartInfo("dotnet", "stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll --pg \"Host=127.0.0.1;Port=5433;Username=postgres\" --script "
-                                               + fixture.DatabaseName.ToLowerInvariant() + " \"" + file + "\"")
-                {
-                    WorkingDirectory = root, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
-                };
-                using (var p = Process.Start(psi))
-                {
-                    string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
-                    p.WaitForExit();
-                    if (p.ExitCode != 0)
-                        throw new InvalidOperationException("script-requests._sql failed:\n" + output);
-                }
-            }
         }
 
         private int FileRequest(double empNo, short card, ActionEnum action, DateTime day, string duration, int? startHour, int? endHour,
