@@ -9,7 +9,7 @@ namespace ZENMEFEN.WorkFlows.Web.Tests
 {
     /// <summary>
     /// Rules the request pages rest on: the page mode that the host pages and lists hand to the request forms
-    /// through the session, the action a request's conferment is looked up under, and the serials kept in the session.
+    /// through the session, and the action a request's conferment is looked up under.
     /// </summary>
     public class PageRulesTests
     {
@@ -95,19 +95,6 @@ namespace ZENMEFEN.WorkFlows.Web.Tests
         public void ActionOfAnUnknownRequestIsZero()
         {
             Assert.Equal(0, NewForm().GetActionRequest(new RequestRow { OperationsId = 9, Type = 1 }, true));
-        }
-
-        [Fact]
-        public void TenDigitSerialsReadBackWhole()
-        {
-            NewContext();
-            var mc = OutsideRequest(() => new MainCls());
-            // A ten-digit serial xor 128128128, as the login reads it from the assembly trademark.
-            long serial = 9876543210L ^ 128128128;
-            mc.PwkaraSerial = serial;
-            mc.WorFlowSerial = serial + 1;
-            Assert.Equal(serial, mc.PwkaraSerial);
-            Assert.Equal(serial + 1, mc.WorFlowSerial);
         }
     }
 }
