@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="ZENMEFEN.WorkFlows.Web.Global" Language="C#" %>

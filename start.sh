@@ -1,0 +1,43 @@
+#!/usr/bin/env bash
+# Starts the web site on this machine: the database (PostgreSQL and the SQL Server stand-in, creating the
+# database ZENMEFEN when there is none), fastcgi-mono-server4 and nginx, all on 127.0.0.1. Prints the URL.
+set -euo pipefail
+cd "$(dirname "$0")"
+root=$(pwd)
+web="$root/005_ZENMEFENWorkFlowsWeb/src"
+port=${WEB_PORT:-8080}
+run="$root/.run"; mkdir -p "$run"
+[ -f "$web/bin/ZENMEFEN.WorkFlows.Web.dll" ] || dotnet build ZENMEFEN.WorkFlows.slnx -nologo -v q
+./stubs/SqlServer/db.sh start
+export MONO_IOMAP=all
+if ! [ -f "$run/fastcgi.pid" ] || ! kill -0 "$(cat "$run/fastcgi.pid")" 2>/dev/null; then
+  nohup fastcgi-mono-server4 /applications=/:"$web" /socket=tcp:127.0.0.1:9123 \
+    /logfile="$run/fastcgi.log" /loglevels=Standard >"$run/fastcgi.out" 2>&1 &
+  echo $! >"$run/fastcgi.pid"
+fi
+cat >"$run/nginx.conf" <<CONF
+pid $run/nginx.pid;
+error_log $run/nginx-error.log;
+events {}
+http {
+  access_log $run/nginx-access.log;
+  client_body_temp_path $run/nginx-body;
+  fastcgi_temp_path $run/nginx-fastcgi;
+  server {
+    listen 127.0.0.1:$port;
+    root $web;
+    location / {
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param PATH_INFO "";
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_pass 127.0.0.1:9123;
+    }
+  }
+}
+CONF
+if [ -f "$run/nginx.pid" ] && kill -0 "$(cat "$run/nginx.pid")" 2>/dev/null; then nginx -c "$run/nginx.conf" -s reload
+else nginx -c "$run/nginx.conf"; fi
+for i in $(seq 1 60); do
+  curl -s -o /dev/null "http://127.0.0.1:$port/Login.aspx" && break; sleep 1
+done
+echo "http://127.0.0.1:$port/Login.aspx"
