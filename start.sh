@@ -7,7 +7,7 @@ root=$(pwd)
 web="$root/005_ZENMEFENWorkFlowsWeb/src"
 port=${WEB_PORT:-8080}
 run="$root/.run"; mkdir -p "$run"
-[ -f "$web/bin/ZENMEFEN.WorkFlows.Web.dll" ] || dotnet build ZENMEFEN.WorkFlows.slnx -nologo -v q
+[ -f "$web/bin/ZENMEFEN.WorkFlows.Web.dll" ] || dotnet build "$web/ZENMEFEN.WorkFlows.Web.csproj" -nologo -v q
 ./stubs/SqlServer/db.sh start
 export MONO_IOMAP=all
 if ! [ -f "$run/fastcgi.pid" ] || ! kill -0 "$(cat "$run/fastcgi.pid")" 2>/dev/null; then
@@ -23,6 +23,7 @@ http {
   access_log $run/nginx-access.log;
   client_body_temp_path $run/nginx-body;
   fastcgi_temp_path $run/nginx-fastcgi;
+  client_max_body_size 10m;
   server {
     listen 127.0.0.1:$port;
     root $web;
@@ -37,7 +38,11 @@ http {
 CONF
 if [ -f "$run/nginx.pid" ] && kill -0 "$(cat "$run/nginx.pid")" 2>/dev/null; then nginx -c "$run/nginx.conf" -s reload
 else nginx -c "$run/nginx.conf"; fi
-for i in $(seq 1 60); do
-  curl -s -o /dev/null "http://127.0.0.1:$port/Login.aspx" && break; sleep 1
+# waits until the login page answers (the first request compiles the pages)
+for i in $(seq 1 90); do
+  status=$( (exec 3<>"/dev/tcp/127.0.0.1/$port" && printf 'GET /Login.aspx HTTP/1.0\r\nHost: 127.0.0.1\r\n\r\n' >&3 && head -n 1 <&3) 2>/dev/null || true)
+  case "$status" in *" 200 "*) break ;; esac
+  [ "$i" = 90 ] && { echo "the site does not answer; see $run/fastcgi.log and $run/nginx-error.log" >&2; exit 1; }
+  sleep 1
 done
 echo "http://127.0.0.1:$port/Login.aspx"
