@@ -101,7 +101,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     res = Mc.RequestInsert(CurrentEmpNo, EditCards.SelectedValue.CastShort(),
                         ActionEnum.RequestNew, EditStartDate.Date, Mc.UserData.EmpNo,
-                        CommonPageMode.PostTypes.Requests.ToInt(), dayinc, EditEndDate.Date,
+                        (int)CardTypeEnum.Leave, dayinc, EditEndDate.Date,
                         EditDescription.Text);
                     if (res > 0) SaveAttachments(res);
                 }
@@ -110,7 +110,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     res = WorkFlowsDatabase.Instance.Requests.Update(RequestID, CurrentEmpNo, DateTime.Now,
                         Convert.ToInt16(EditCards.SelectedValue), EditStartDate.Date, EditEndDate.Date, null, null,
                         dayinc,
-                        Mc.UserData.EmpNo, CommonPageMode.PostTypes.Requests.ToInt(),
+                        Mc.UserData.EmpNo, (int)CardTypeEnum.Leave,
                         EditDescription.Text, ActionEnum.RequestNew, false);
                     if (res > 0) SaveAttachments(RequestID);
                 }
@@ -279,9 +279,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                         EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString(CultureInfo.InvariantCulture)));
                 // DeleteClick reads this value back to decide whether deletion is allowed.
                 BtnDelete.CommandArgument = CurrentRequest.IsFinalApproved.ToString();
-                // "hh" is the 12-hour clock with no AM/PM marker, so 14:30 shows as 02:30.
                 var dateSetted = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr(dateSetted) + " " + dateSetted.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(dateSetted) + " " + dateSetted.ToString("HH:mm");
 
                 #region نمایش لیست کسانی که کارتابل دارند
 
@@ -327,7 +326,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     BtnDelete.Visible = false;
                     EditEmpNo.Enabled = true;
                     EditDuration.Text = "1";
-                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                    lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     break;
                 case PageModeEnum.View:
                     EditDescription.Enabled = false;
@@ -356,7 +355,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
         private void LoadEditCards()
         {
-            EditCards.DataSource = WorkFlowsDatabase.Instance.Cards.GetAccessData((short)CommonPageMode.PostTypes.Requests.ToInt(), true, Mc.UserData.EmpNo);
+            EditCards.DataSource = WorkFlowsDatabase.Instance.Cards.GetAccessData((short)(int)CardTypeEnum.Leave, true, Mc.UserData.EmpNo);
             if (CurrentRequest != null)
             {
                 var card = EditCards.DataSource as DataTable;
@@ -715,7 +714,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                         if (ValidForGroup(itemEmpNo,ref errCount))
                             if (Mc.RequestInsert(itemEmpNo, EditCards.SelectedValue.CastShort(),
                                 ActionEnum.RequestNew, EditStartDate.Date, Mc.UserData.EmpNo,
-                                CommonPageMode.PostTypes.Requests.ToInt(), dayInc.ToString(), EditEndDate.Date,
+                                (int)CardTypeEnum.Leave, dayInc.ToString(), EditEndDate.Date,
                                 EditDescription.Text) > 0)
                                 sussess++;
                             else

@@ -68,7 +68,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             }
             else
             {
-                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                 this.EditRequestDate.DateSelect = ZENMEFEN.Tools.ShDate.CurrentDateStr();
             }
         }
@@ -127,7 +127,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 this.EditEmpNo.SelectedIndex = EditEmpNo.Items.IndexOf(EditEmpNo.Items.FindByValue(CurrentRequest.EmpNo.ToString()));
 
                 DateTime date = Convert.ToDateTime(CurrentRequest.SubmittedDate);
-                lbl_SubmittedDate.Text = ShDate.DateToStr(date) + " " + date.ToString("hh:mm");
+                lbl_SubmittedDate.Text = ShDate.DateToStr(date) + " " + date.ToString("HH:mm");
 
                 #region خلاصه امضا
                 string ttip = string.Empty;
@@ -191,7 +191,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 case PageModeEnum.Add:
                     {
                         Edit_Description.Enabled = true;
-                        lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("hh:mm");
+                        lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                     }
                     break;
             }
@@ -238,7 +238,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             {
                 // The same time is passed as both start and end hour, since a correction refers to
                 // a single punch.
-                c = this.Mc.RequestInsert(CurrentEmpNo, (short)RequestTypeEnum.InOutTypeCorrectionRequest,
+                c = this.Mc.RequestInsert(CurrentEmpNo, (short)WFCardNoEnum.InOutTypeCorrection,
                     ActionEnum.InOutTypeCorrectionRequest, EditRequestDate.Date,
                     Mc.UserData.EmpNo, 1, "0", null, Edit_Description.Text,
                     OldTime, OldTime, StatusEnum.New, IoStatusEnum.New);
@@ -246,7 +246,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             else if (PageMode == PageModeEnum.Edit)
             {
                 c = WorkFlowsDatabase.Instance.Requests.Update(RequestID, CurrentEmpNo, DateTime.Now,
-                    (short)RequestTypeEnum.InOutTypeCorrectionRequest, EditRequestDate.Date, null,
+                    (short)WFCardNoEnum.InOutTypeCorrection, EditRequestDate.Date, null,
                     OldTime, OldTime, "0", Mc.UserData.EmpNo,
                     1, Edit_Description.Text,
                     ActionEnum.InOutTypeCorrectionRequest, false);
@@ -438,7 +438,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     foreach (System.Web.UI.WebControls.ListItem itm in Mc.SelectEmp)
                     {
                         EmpNo = Convert.ToDouble(itm.Value);
-                        if (Mc.RequestInsert(EmpNo, (short)RequestTypeEnum.InOutTypeCorrectionRequest,
+                        if (Mc.RequestInsert(EmpNo, (short)WFCardNoEnum.InOutTypeCorrection,
                             ActionEnum.InOutTypeCorrectionRequest,
                             EditRequestDate.Date, Mc.UserData.EmpNo, 1, "0", null,
                             Edit_Description.Text, OldTime, OldTime,
