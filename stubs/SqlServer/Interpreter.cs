@@ -120,9 +120,7 @@ namespace SqlServerStandIn
             try { return ExecInner(s, sc); }
             catch (TsqlException e) { if (e.Line == 0) e.Line = s.StartLine; e.Proc ??= sc.Proc; throw; }
             catch (PostgresException e) { throw new TsqlException(Translator.ErrorNumber(e), e.MessageText, s.StartLine) { Proc = sc.Proc }; }
-            catch (Exception e) when (e is NotSupportedException || e is NpgsqlException || e is InvalidOperationException
-                || e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException)
-            { throw new TsqlException(50000, e.Message, s.StartLine) { Proc = sc.Proc }; }
+            catch (Exception e) { throw new TsqlException(50000, e.Message, s.StartLine) { Proc = sc.Proc }; }
         }
 
         Flow ExecInner(TSqlStatement s, Scope sc)
@@ -152,6 +150,8 @@ namespace SqlServerStandIn
                     foreach (var el in d.Declarations)
                     {
                         var type = TypeText(el.DataType);
+                        // a DECLARE without a value met again (in a loop) keeps the variable's value, as on SQL Server
+                        if (el.Value == null && sc.Vars.TryGetValue(el.VariableName.Value, out var old) && old.Type == type) continue;
                         sc.Vars[el.VariableName.Value] = new Var { Type = type, Value = el.Value != null ? ToVar(Eval(el.Value, sc), type) : null };
                     }
                     return Flow.Normal;
@@ -207,8 +207,7 @@ namespace SqlServerStandIn
                 case BeginTransactionStatement _: Begin(); return Flow.Normal;
                 case CommitTransactionStatement _: Commit(); return Flow.Normal;
                 case RollbackTransactionStatement rb: Rollback(rb.Name?.Value); return Flow.Normal;
-                case SaveTransactionStatement sv:
-                    NonQuery("SAVEPOINT " + Ident(sv.Name.Value)); savepoints.Add(sv.Name.Value); return Flow.Normal;
+                case SaveTransactionStatement sv: Save(sv.Name.Value); return Flow.Normal;
                 case ProcedureStatementBody pb: StoreProcedure(pb); return Flow.Normal;
                 case DropProcedureStatement dp: DropProcedures(dp); return Flow.Normal;
                 case ExecuteStatement ex: ExecStatement(ex, sc); return Flow.Normal;
@@ -494,6 +493,12 @@ namespace SqlServerStandIn
         {
             if (TranCount == 0) throw new TsqlException(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
             if (--TranCount == 0) { Raw("COMMIT"); savepoints.Clear(); Sink.Transaction(false, true); }
+        }
+
+        public void Save(string name)
+        {
+            if (TranCount == 0) throw new TsqlException(628, "Cannot issue SAVE TRANSACTION when there is no active transaction.");
+            Raw("SAVEPOINT " + Ident(name)); savepoints.Add(name);
         }
 
         public void Rollback(string savepoint)
