@@ -80,9 +80,17 @@ http {{
   }}
 }}
 ", _dir, webPort, site, fastcgiPort));
-            Run(_dir, "nginx", "-c " + _nginxConf);
             BaseUrl = "http://127.0.0.1:" + webPort + "/";
-            WaitForLoginPage();
+            try
+            {
+                Run(_dir, "nginx", "-c " + _nginxConf);
+                WaitForLoginPage();
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
 
         /// <summary>The product's Web.config with the scratch database and the test module.</summary>
@@ -118,7 +126,10 @@ http {{
                 catch (WebException)
                 {
                     if (DateTime.Now > until)
-                        throw new TimeoutException("The site did not answer; see " + _dir + "/fastcgi.log");
+                    {
+                        string log = Path.Combine(_dir, "fastcgi.log");
+                        throw new TimeoutException("The site did not answer:\n" + (File.Exists(log) ? File.ReadAllText(log) : ""));
+                    }
                     Thread.Sleep(500);
                 }
             }
