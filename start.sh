@@ -6,12 +6,13 @@ cd "$(dirname "$0")"
 root=$(pwd)
 web="$root/005_ZENMEFENWorkFlowsWeb/src"
 port=${WEB_PORT:-8080}
+fcgi=${FASTCGI_PORT:-9123}
 run="$root/.run"; mkdir -p "$run"
 [ -f "$web/bin/ZENMEFEN.WorkFlows.Web.dll" ] || dotnet build "$web/ZENMEFEN.WorkFlows.Web.csproj" -nologo -v q
 ./stubs/SqlServer/db.sh start
 export MONO_IOMAP=all
 if ! [ -f "$run/fastcgi.pid" ] || ! kill -0 "$(cat "$run/fastcgi.pid")" 2>/dev/null; then
-  nohup fastcgi-mono-server4 /applications=/:"$web" /socket=tcp:127.0.0.1:9123 \
+  nohup fastcgi-mono-server4 /applications=/:"$web" /socket=tcp:127.0.0.1:$fcgi \
     /logfile="$run/fastcgi.log" /loglevels=Standard >"$run/fastcgi.out" 2>&1 &
   echo $! >"$run/fastcgi.pid"
 fi
@@ -31,7 +32,7 @@ http {
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";
       fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
-      fastcgi_pass 127.0.0.1:9123;
+      fastcgi_pass 127.0.0.1:$fcgi;
     }
   }
 }
