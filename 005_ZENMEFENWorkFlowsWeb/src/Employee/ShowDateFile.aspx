@@ -1,0 +1,67 @@
+<%@ Page Language="C#" MasterPageFile="~/MasterPagePW.Master" AutoEventWireup="true" CodeBehind="ShowDateFile.aspx.cs" Inherits="ZENMEFEN.WorkFlows.Web.Employee.ShowDateFile" %>
+<asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
+    <script type="text/javascript">
+        function ShowContextMenu() { }
+        function CacheItems() { }
+        function ClearData() {
+            var h = document.querySelector("input[id$='HdnValues']");
+            if (h) h.value = '';
+        }
+    </script>
+</asp:Content>
+<asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <input type="hidden" id="HdnCards" runat="server" />
+    <input type="hidden" id="HdnEmpNO" runat="server" />
+    <asp:Label ID="LblReqCaption" runat="server" Text="کارکرد ماهانه" />
+    <table id="trManager" runat="server">
+        <tr id="trAccessManagers" runat="server">
+            <td>مدیر</td>
+            <td colspan="3"><asp:DropDownList ID="EditManagers" runat="server" AutoPostBack="true" OnSelectedIndexChanged="EditManagers_SelectedIndexChanged" /></td>
+        </tr>
+        <tr>
+            <td>واحد</td>
+            <td><asp:DropDownList ID="EditSections" runat="server" AutoPostBack="true" OnSelectedIndexChanged="EditSections_SelectedIndexChanged" /></td>
+            <td><asp:TextBox ID="txtSearch" runat="server" /></td>
+            <td>
+                <asp:DropDownList ID="EditEmpNo" runat="server" AutoPostBack="true" OnSelectedIndexChanged="EditEmpNo_SelectedIndexChanged" />
+                <asp:ImageButton ID="btnShowData" runat="server" AlternateText="نمایش" OnClick="btnShowData_Click" />
+            </td>
+        </tr>
+    </table>
+    <table id="trSupervisor" runat="server" visible="false">
+        <tr>
+            <td>واحد</td>
+            <td><asp:DropDownList ID="EditSectionsSupervisor" runat="server" AutoPostBack="true" OnSelectedIndexChanged="EditSectionsSupervisor_SelectedIndexChanged" /></td>
+            <td>پرسنل</td>
+            <td><asp:DropDownList ID="EditEmpNoSupervisor" runat="server" AutoPostBack="true" OnSelectedIndexChanged="EditEmpNoSupervisor_SelectedIndexChanged" /></td>
+        </tr>
+    </table>
+    <table>
+        <tr>
+            <td><asp:ImageButton ID="BtnPreviousMonth" runat="server" AlternateText="ماه قبل" OnClick="BtnPreviousMonth_Click" /></td>
+            <td><asp:Label ID="lblMonth" runat="server" /></td>
+            <td><asp:ImageButton ID="BtnNextMonth" runat="server" AlternateText="ماه بعد" OnClick="BtnNextMonth_Click" /></td>
+        </tr>
+        <tr>
+            <td id="tdGrd" runat="server" colspan="3">
+                <zm:GridViewEx ID="GrdShowDataFile" runat="server" AutoGenerateColumns="false"
+                    OnDataSourceRequested="GrdShowDataFile_DataSourceRequested" OnRowDataBound="GrdShowDataFile_RowDataBound" />
+            </td>
+        </tr>
+    </table>
+    <table id="tblExternalFunction" runat="server">
+        <tr>
+            <td id="SaveRequestFromShowDataFileHeader" runat="server">ثبت درخواست</td>
+            <td id="IsExportDataFileActiveHeader" runat="server" colspan="3">خروجی</td>
+        </tr>
+        <tr>
+            <td id="SaveRequestFromShowDataFileItem" runat="server">
+                <asp:ImageButton ID="BtnSave" runat="server" AlternateText="ثبت" OnClick="BtnSave_Click" />
+                <input type="hidden" id="HdnValues" runat="server" />
+            </td>
+            <td id="IsExportDataFileActiveItem1" runat="server"><asp:ImageButton ID="btnExportToExcel" runat="server" AlternateText="Excel" OnClick="btnExportToExcel_Click" /></td>
+            <td id="IsExportDataFileActiveItem2" runat="server"><asp:ImageButton ID="btnExportToPDF" runat="server" AlternateText="PDF" OnClick="btnExportToPDF_Click" /></td>
+            <td id="IsExportDataFileActiveItem3" runat="server"><asp:ImageButton ID="btnExportToWord" runat="server" AlternateText="Word" OnClick="btnExportToWord_Click" /></td>
+        </tr>
+    </table>
+</asp:Content>

@@ -1,0 +1,84 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="ForgottenInOutRequest.ascx.cs" Inherits="ZENMEFEN.WorkFlows.Web.Employee.UC.ForgottenInOutRequest" %>
+<table id="TBL_ShowHours" runat="server" visible="false">
+    <tr>
+        <td><asp:ImageButton ID="BtnOkHours" runat="server" AlternateText="بستن" OnClick="BtnOkHours_Click" /></td>
+    </tr>
+    <tr>
+        <td><asp:PlaceHolder ID="PHShowHours" runat="server" /></td>
+    </tr>
+</table>
+<table id="TBL_MSG" runat="server" visible="false">
+    <tr>
+        <td><asp:Image ID="Image1" runat="server" AlternateText="!" /></td>
+        <td><asp:Label ID="lblConfirm" runat="server" /></td>
+    </tr>
+    <tr>
+        <td colspan="2"><asp:Button ID="btn_okMSG" runat="server" Text="تایید" OnClick="btn_okMSG_Click" /></td>
+    </tr>
+</table>
+<table>
+    <tr>
+        <td colspan="2"><asp:Label ID="lblParallelApprove" runat="server" Visible="false" /></td>
+    </tr>
+    <tr>
+        <td colspan="2">
+            <asp:Label ID="lblCountInfo" runat="server" />
+            <asp:Label ID="lblCountMonthInfo" runat="server" />
+        </td>
+    </tr>
+    <tr>
+        <td>تاریخ</td>
+        <td><uc:DatePicker ID="EditForgetDate" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>تاریخ ثبت</td>
+        <td><asp:Label ID="lbl_SubmittedDate" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>ساعت</td>
+        <td>
+            <asp:TextBox ID="EditTime" runat="server" Text="00:00" />
+            <ajaxToolkit:MaskedEditExtender ID="EditTime_MaskedEditExtender" runat="server" TargetControlID="EditTime" Mask="99:99" MaskType="Time" />
+            <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator5" runat="server" ControlToValidate="EditTime" ControlExtender="EditTime_MaskedEditExtender"
+                InvalidValueMessage="ساعت نادرست است" Display="Dynamic" />
+            <asp:Button ID="BtnSowHours" runat="server" Text="ترددهای روز" OnClick="BtnSowHours_Click" CausesValidation="false" />
+        </td>
+    </tr>
+    <tr>
+        <td>نوع تردد</td>
+        <td><asp:DropDownList ID="EditCards" runat="server" /></td>
+    </tr>
+    <tr>
+        <td>توضیحات</td>
+        <td><asp:TextBox ID="Edit_Description" runat="server" TextMode="MultiLine" /></td>
+    </tr>
+    <tr>
+        <td><asp:Label ID="lblEmpNo" runat="server" Text="پرسنل" /></td>
+        <td>
+            <asp:DropDownList ID="EditEmpNo" runat="server" AutoPostBack="true" OnSelectedIndexChanged="EditEmpNo_SelectedIndexChanged" />
+            <asp:LinkButton ID="showModalPopup" runat="server" Text="انتخاب گروهی" OnClick="showModalPopupServerOperatorButton_Click" />
+        </td>
+    </tr>
+    <tr>
+        <td colspan="2">
+            <asp:Button ID="BtnOk" runat="server" Text="ثبت" OnClick="BtnOk_Click" />
+            <asp:Button ID="BtnDelete" runat="server" Text="حذف" OnClick="BtnDelete_Click" />
+            <asp:Button ID="BtnCancel" runat="server" Text="انصراف" OnClick="btnCancel_Click" CausesValidation="false" />
+        </td>
+    </tr>
+    <tr>
+        <td colspan="2"><asp:Label ID="lblErr" runat="server" ForeColor="Red" /></td>
+    </tr>
+</table>
+<asp:Button ID="hiddenTargetControlForModalPopup" runat="server" Style="display: none" />
+<ajaxToolkit:ModalPopupExtender ID="programmaticModalPopup" runat="server" TargetControlID="hiddenTargetControlForModalPopup" PopupControlID="programmaticPopup" />
+<asp:Panel ID="programmaticPopup" runat="server" Style="display: none">
+    <asp:Panel ID="programmaticPopupDragHandle" runat="server">انتخاب گروهی پرسنل</asp:Panel>
+    <asp:LinkButton ID="btnCheckAll" runat="server" Text="انتخاب همه" OnClick="btnCheckAll_Click" />
+    <asp:LinkButton ID="btnRevers" runat="server" Text="معکوس انتخاب" OnClick="btnRevers_Click" />
+    <asp:Panel ID="Container" runat="server">
+        <asp:CheckBoxList ID="EditGroupEmpNo" runat="server" />
+    </asp:Panel>
+    <asp:LinkButton ID="BtnGroupOk" runat="server" Text="تایید" OnClick="hideModalPopupViaServer_Click" />
+    <asp:LinkButton ID="BtnGroupCancel" runat="server" Text="انصراف" OnClick="hideModalPopupViaServer_Click" />
+</asp:Panel>
