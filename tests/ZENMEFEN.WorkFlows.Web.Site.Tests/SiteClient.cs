@@ -26,6 +26,12 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 _cookies.Add(_base, new Cookie(TestSignInModule.CookieName, user, "/"));
         }
 
+        /// <summary>Drops the test sign-in cookie, so later requests carry only the site's own session.</summary>
+        public void ForgetTestUser()
+        {
+            _cookies.Add(_base, new Cookie(TestSignInModule.CookieName, "", "/") { Expired = true });
+        }
+
         /// <summary>The address of the last page (after redirects).</summary>
         public Uri Url { get; private set; }
         public string ContentType { get; private set; }

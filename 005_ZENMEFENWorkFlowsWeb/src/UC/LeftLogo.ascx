@@ -1,0 +1,1 @@
+<%@ Control Language="C#" AutoEventWireup="true" CodeBehind="LeftLogo.ascx.cs" Inherits="ZENMEFEN.WorkFlows.Web.UC.LeftLogo" %>
