@@ -4,7 +4,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
 </asp:Content>
 <asp:Content ID="Content2" ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <uc:Requests ID="Requests1" runat="server" />
+    <uc:Requests ID="Requests1" runat="server" ActionType="LeaveAddition" />
     <div id="PnlprogrammaticPopup" runat="server">
         <asp:Label ID="LblDesc" runat="server" />
         <uc:LeaveAdditionRequest ID="LeaveAdditionRequest1" runat="server" />
