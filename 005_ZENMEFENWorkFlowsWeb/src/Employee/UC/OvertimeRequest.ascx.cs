@@ -322,9 +322,10 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 showModalPopup.Visible = false;
             }
 
-            ControlBinde();
-            // Runs after ControlBinde so that, with no request loaded, its defaults overwrite the
-            // submitted date and both dates with today.
+            // As in the other request editors, the mode is applied only to a loaded request: the
+            // first load (View mode) would otherwise leave a new request's editors disabled.
+            if (CurrentRequest != null)
+                ControlBinde();
             if (CurrentRequest == null)
             {
                 lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");

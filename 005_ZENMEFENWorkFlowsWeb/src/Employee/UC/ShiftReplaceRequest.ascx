@@ -59,7 +59,7 @@
 </table>
 <asp:Button ID="hiddenTargetControlForModalPopup" runat="server" Style="display: none" />
 <ajaxToolkit:ModalPopupExtender ID="programmaticModalPopup" runat="server" TargetControlID="hiddenTargetControlForModalPopup" PopupControlID="programmaticPopup" />
-<asp:Panel ID="programmaticPopup" runat="server" Style="display: none">
+<asp:Panel ID="programmaticPopup" runat="server">
     <asp:Panel ID="programmaticPopupDragHandle" runat="server">انتخاب گروهی پرسنل</asp:Panel>
     <asp:LinkButton ID="btnCheckAll" runat="server" Text="انتخاب همه" OnClick="btnCheckAll_Click" />
     <asp:LinkButton ID="btnRevers" runat="server" Text="معکوس انتخاب" OnClick="btnRevers_Click" />
