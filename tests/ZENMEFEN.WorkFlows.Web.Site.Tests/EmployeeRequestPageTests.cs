@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace ZENMEFEN.WorkFlows.Web.Site.Tests
+{
+    /// <summary>
+    /// Employee 1004 (section 2, manager 1002) files overtime, leave addition, forgotten punch, punch and
+    /// punch-type correction and shift swap requests; the monthly attendance sheet; the requests archive.
+    /// </summary>
+    [Collection("site")]
+    public class EmployeeRequestPageTests
+    {
+        private readonly SiteFixture _site;
+
+        public EmployeeRequestPageTests(SiteFixture site)
+        {
+            _site = site;
+            // What the administrator grants on the permission pages: 1004 may file these requests (4 punch
+            // correction, 5 overtime, 6 shift swap, 7 leave addition, 8 forgotten punch, 13 punch type) and see
+            // his attendance sheet (11, an action the seed leaves without permission).
+            foreach (int action in new[] { 4, 5, 6, 7, 8, 11, 13 })
+                Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = " + action + " AND EmpNo = 1004) "
+                    + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (" + action + ", 1004)");
+            Execute("UPDATE [Action] SET IsPermission = 1 WHERE ActionId = 11");
+        }
+
+        [Theory]
+        [InlineData("OvertimeRequest", "OvertimeRequest1", 103, "EditOverTime=02:00", "EditDescription")]
+        [InlineData("LeaveAdditionRequest", "LeaveAdditionRequest1", 104, "EditDuration=0002:00", "EditDescription")]
+        [InlineData("ForgottenInOutRequest", "ForgottenInOutRequest1", 100, "EditTime=09:10", "Edit_Description")]
+        [InlineData("InOutCorrectionRequest", "InOutCorrectionRequest1", 101, "EditOldTime=07:24;EditNewTime=07:05", "Edit_Description")]
+        [InlineData("InOutTypeCorrectionRequest", "InOutTypeCorrectionRequest1", 105, "EditOldTime=15:35", "Edit_Description")]
+        [InlineData("ShiftReplaceRequest", "UC_ShiftReplaceRequest1", 102, "EditDuration=1;EditNewGroup=2", "EditDescription")]
+        public void EmployeeFilesARequestThatWaitsForHisManager(string page, string editor, int card, string values, string descriptionBox)
+        {
+            string description = "m3 " + page;
+            var client = OpenNewRequest(page);
+            string prefix = "ctl00$ContentPlaceHolder1$" + editor + "$";
+            var fields = new Dictionary<string, string> { { prefix + descriptionBox, description } };
+            foreach (string pair in values.Split(';'))
+                fields[prefix + pair.Split('=')[0]] = pair.Split('=')[1];
+
+            client.PostBack(prefix + "BtnOk", fields);
+
+            Assert.EndsWith("/Employee/" + page + ".aspx", client.Url.AbsolutePath);
+            Assert.Equal("display:none", Regex.Match(client.Html, "id=\"ctl00_ContentPlaceHolder1_PnlprogrammaticPopup\" style=\"([^\"]*)\"").Groups[1].Value);
+            Assert.Contains(description, client.TextOf("ctl00_ContentPlaceHolder1_Requests1_GrdRequestArchive"));
+            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND [Type] = " + card
+                + " AND CurEmp_NO = 1002 AND IsFinalApproved IS NULL AND Description = N'" + description + "'"));
+        }
+
+        [Fact]
+        public void OvertimeOfNoDurationIsRefused()
+        {
+            var client = OpenNewRequest("OvertimeRequest");
+
+            client.PostBack("ctl00$ContentPlaceHolder1$OvertimeRequest1$BtnOk", new Dictionary<string, string>
+            {
+                { "ctl00$ContentPlaceHolder1$OvertimeRequest1$EditOverTime", "00:00" },
+                { "ctl00$ContentPlaceHolder1$OvertimeRequest1$EditDescription", "m3 no duration" }
+            });
+
+            Assert.Equal("مدت درخواست را وارد نمایید.", client.TextOf("ctl00_ContentPlaceHolder1_OvertimeRequest1_lblErr"));
+            Assert.Equal(0, Scalar("SELECT COUNT(*) FROM Requests WHERE Description = N'm3 no duration'"));
+        }
+
+        [Fact]
+        public void MonthlySheetShowsTheSeededPunchesOfAzar1405()
+        {
+            var client = new SiteClient(_site.BaseUrl, "1004").Get("Employee/ShowDateFile.aspx");
+            for (int i = 0; i < 3 && client.TextOf("ctl00_ContentPlaceHolder1_lblMonth") != "آذر 1405"; i++)
+                ClickImage(client, "ctl00$ContentPlaceHolder1$BtnPreviousMonth");
+
+            Assert.Equal("آذر 1405", client.TextOf("ctl00_ContentPlaceHolder1_lblMonth"));
+            string grid = client.TextOf("ctl00_ContentPlaceHolder1_GrdShowDataFile");
+            Assert.StartsWith("ترددهای آذر 1405 (علی احمدی)", grid);
+            MatchCollection days = Regex.Matches(client.Html, "ShamsiDate=\"([^\"]*)\"");
+            Assert.Equal(30, days.Count);
+            Assert.Equal("1405/09/01", days[0].Groups[1].Value);
+            Assert.Equal("1405/09/30", days[29].Groups[1].Value);
+            // 2026-11-22 (46348): in at 07:20 + (46348 + 1004) % 10, out at 15:30 + (46348 + 1004) % 7
+            Assert.Matches("^یکشنبه\\s+05/09/01\\s+07:22\\s+15:34\\s", Regex.Replace(FirstRow(client.Html), "&nbsp;", " "));
+        }
+
+        [Fact]
+        public void ArchiveListsTheEmployeesRequestsAndFiltersThemByStatus()
+        {
+            var client = new SiteClient(_site.BaseUrl, "1005").Get("Employee/RequestsArchive.aspx");
+            Assert.Contains("title=\"انتخاب درخواست 4\"", client.Html);
+            Assert.Contains("title=\"انتخاب درخواست 2\"", client.Html);
+            Assert.DoesNotContain("title=\"انتخاب درخواست 1\"", client.Html);
+
+            string status = "ctl00$ContentPlaceHolder1$RequestsArchive1$EditStatus";
+            client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", status }, { status, "1" } });
+
+            Assert.Contains("title=\"انتخاب درخواست 2\"", client.Html);
+            Assert.DoesNotContain("title=\"انتخاب درخواست 4\"", client.Html);
+            Assert.Contains("ماموریت ساعتی", client.TextOf("ctl00_ContentPlaceHolder1_RequestsArchive1_GrdRequestArchive"));
+        }
+
+        private SiteClient OpenNewRequest(string page)
+        {
+            var client = new SiteClient(_site.BaseUrl, "1004").Get("Employee/" + page + ".aspx");
+            Assert.EndsWith("/Employee/" + page + ".aspx", client.Url.AbsolutePath);
+            ClickImage(client, "ctl00$ContentPlaceHolder1$Requests1$BtnAdd");
+            Assert.StartsWith("ثبت درخواست جدید", client.TextOf("ctl00_ContentPlaceHolder1_LblDesc"));
+            return client;
+        }
+
+        private static void ClickImage(SiteClient client, string name)
+        {
+            client.PostBack(null, new Dictionary<string, string> { { name + ".x", "5" }, { name + ".y", "5" } });
+        }
+
+        private static string FirstRow(string html)
+        {
+            Match row = Regex.Match(html, "<tr>\\s*<td[^>]*ShamsiDate=.*?</tr>", RegexOptions.Singleline);
+            return Regex.Replace(row.Value, "<[^>]*>", " ").Trim();
+        }
+
+        private string ConnectionString
+        {
+            get
+            {
+                return "Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433")
+                    + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false";
+            }
+        }
+
+        private void Execute(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
+        private int Scalar(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                return Convert.ToInt32(command.ExecuteScalar());
+            }
+        }
+    }
+}
