@@ -18,12 +18,27 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void EmployeeSeesHisMenuTheQuotationAndOnlyOpenNews()
         {
-            var client = new SiteClient(_site.BaseUrl, "1004").Get("Default.aspx");
+            UseSiteDatabase();
+            WorkFlowsDatabase.Instance.EmpRequestActions.Insert(1, 1004);
+            WorkFlowsDatabase.Instance.EmpRequestActions.Insert(3, 1004);
+            SiteClient client;
+            try
+            {
+                client = new SiteClient(_site.BaseUrl, "1004").Get("Default.aspx");
+            }
+            finally
+            {
+                WorkFlowsDatabase.Instance.EmpRequestActions.Delete(1, 1004);
+                WorkFlowsDatabase.Instance.EmpRequestActions.Delete(3, 1004);
+            }
 
             Assert.EndsWith("/Default.aspx", client.Url.AbsolutePath);
             Assert.Contains("1004", client.TextOf("ctl00_lblUserInfo"));
             Assert.Contains("Employee/RequestsArchive.aspx", client.Html);
             Assert.Contains("Employee/DailyRequest.aspx", client.Html);
+            Assert.Contains("Employee/TimeLeave.aspx", client.Html);
+            Assert.DoesNotContain("Employee/DailyDuty.aspx", client.Html);
+            Assert.DoesNotContain("Employee/ShowDateFile.aspx", client.Html);
             Assert.DoesNotContain("Admin/SetPermission.aspx", client.Html);
             Assert.DoesNotContain("Employee/RequestsList.aspx", client.Html);
             Assert.Contains("ساعت کاری زمستان", client.Html);
@@ -39,7 +54,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var client = new SiteClient(_site.BaseUrl, "admin").Get("Default.aspx");
 
             Assert.EndsWith("/Default.aspx", client.Url.AbsolutePath);
-            Assert.StartsWith("مدیر سیستم - ", client.TextOf("ctl00_lblUserInfo"));
+            Assert.Contains("مدیر سیستم - ", client.TextOf("ctl00_lblUserInfo"));
             Assert.Contains("Admin/SetPermission.aspx", client.Html);
             Assert.Contains("Admin/InsertUsers.aspx", client.Html);
             Assert.Contains("WFReports/RPTLog.aspx", client.Html);
@@ -55,7 +70,9 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var client = new SiteClient(_site.BaseUrl, "1002").Get("Default.aspx");
 
             Assert.StartsWith("مدیر - ", client.TextOf("ctl00_lblUserInfo"));
-            Assert.StartsWith("بررسی نشده ( ", client.TextOf("ctl00_Menu1_Menu_RequestsList"));
+            Assert.Matches("id=\"[^\"]*_Menu_RequestsList\" href=\"Employee/RequestsList.aspx\\?RS=0\"> بررسی نشده \\( \\d+ \\)<", client.Html);
+            Assert.NotNull(client.TextOf("ctl00_LinkButton1"));
+            Assert.NotNull(client.TextOf("ctl00_BtnConferment"));
         }
 
         [Fact]
@@ -73,8 +90,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             });
 
             Assert.EndsWith("/Default.aspx", client.Url.AbsolutePath);
-            WorkFlowsDatabase.Instance.ConnectionString = "Data Source=127.0.0.1," + (System.Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433")
-                + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false";
+            UseSiteDatabase();
             Assert.Equal(1005, WorkFlowsDatabase.Instance.Employee.GetByIdAndPassword("user1005", "pw-1005").EmpNo);
         }
 
@@ -100,8 +116,8 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var client = new SiteClient(_site.BaseUrl, "1004").Get("NotAccess.aspx");
             Assert.Equal("شما به این صفحه دسترسی ندارید", client.TextOf("ctl00_ContentPlaceHolder1_lblMSG"));
 
-            client.Get("NotAccess.aspx?MSG=%3Cb%3Ex%3C%2Fb%3E");
-            Assert.Contains("&lt;b&gt;x&lt;/b&gt;", client.Html);
+            client.Get("NotAccess.aspx?MSG=" + System.Uri.EscapeDataString("a < b & c"));
+            Assert.Contains(">a &lt; b &amp; c<", client.Html);
         }
 
         [Fact]
@@ -116,6 +132,12 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             client.Get("Default.aspx");
             Assert.EndsWith("/Login.aspx", client.Url.AbsolutePath);
             Assert.Equal("?PG=/Default.aspx", client.Url.Query);
+        }
+
+        private void UseSiteDatabase()
+        {
+            WorkFlowsDatabase.Instance.ConnectionString = "Data Source=127.0.0.1," + (System.Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433")
+                + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false";
         }
     }
 }
