@@ -76,22 +76,23 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
-        public void EmployeeChangesHisOwnLogin()
+        public void EmployeeChangesHisOwnPassword()
         {
             var client = new SiteClient(_site.BaseUrl, "1005").Get("Employee/ChangeLogin.aspx");
             Assert.Equal("1005", client.TextOf("ctl00_ContentPlaceHolder1_ChangePass1_lblEmpNo"));
+            Assert.Contains("value=\"1005\" name=\"ctl00$ContentPlaceHolder1$ChangePass1$RTxt_UserName\" disabled=\"disabled\"", client.Html);
 
             client.PostBack(null, new Dictionary<string, string>
             {
                 { "__EVENTTARGET", "ctl00$ContentPlaceHolder1$ChangePass1$Btn_Login" },
-                { "ctl00$ContentPlaceHolder1$ChangePass1$RTxt_UserName", "user1005" },
                 { "ctl00$ContentPlaceHolder1$ChangePass1$RTxt_Pass", "pw-1005" },
                 { "ctl00$ContentPlaceHolder1$ChangePass1$RTxt_Pass0", "pw-1005" }
             });
 
             Assert.EndsWith("/Default.aspx", client.Url.AbsolutePath);
             UseSiteDatabase();
-            Assert.Equal(1005, WorkFlowsDatabase.Instance.Employee.GetByIdAndPassword("user1005", "pw-1005").EmpNo);
+            Assert.Equal(1005, WorkFlowsDatabase.Instance.Employee.GetByIdAndPassword("1005", "pw-1005").EmpNo);
+            Assert.Null(WorkFlowsDatabase.Instance.Employee.GetByIdAndPassword("1005", "1005"));
         }
 
         [Fact]
@@ -118,6 +119,18 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
             client.Get("NotAccess.aspx?MSG=" + System.Uri.EscapeDataString("a < b & c"));
             Assert.Contains(">a &lt; b &amp; c<", client.Html);
+        }
+
+        [Fact]
+        public void ReadImageSendsThePlaceholderForAnEmployeeWithoutPhotoAndNothingWithoutSession()
+        {
+            var client = new SiteClient(_site.BaseUrl, "1004").Get("UC/ReadImage.aspx?EmpNo=1005");
+
+            Assert.Equal("image/jpeg", client.ContentType);
+            Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, new[] { client.Body[0], client.Body[1], client.Body[2], client.Body[3] });
+
+            client = new SiteClient(_site.BaseUrl).Get("UC/ReadImage.aspx?EmpNo=1005");
+            Assert.StartsWith("text/html", client.ContentType);
         }
 
         [Fact]
