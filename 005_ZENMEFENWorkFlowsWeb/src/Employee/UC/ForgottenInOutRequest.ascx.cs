@@ -319,7 +319,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 string jscriptStr = Page.ClientScript.GetPostBackEventReference(BtnOkHours, Time);
                 lbl1.Attributes["onclick"] = jscriptStr;
                 //Cursor Hand 
-                lbl1.Attributes["style"] += "cursor:pointer;cursor:hand;";
+                lbl1.Attributes["style"] += "cursor:pointer;";
 
                 //To add the dynamically generated lables to the Controls List 
                 //of placeholder control in the aspx page.

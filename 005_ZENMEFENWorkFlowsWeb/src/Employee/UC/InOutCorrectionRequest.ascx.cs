@@ -354,7 +354,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
                 string NativeHoverEvent = this.Page.ClientScript.GetPostBackEventReference(BtnOkHours, btntxt);
                 L.Attributes["onclick"] = NativeHoverEvent;
-                L.Attributes["style"] = L.Attributes["style"] + "cursor:pointer;cursor:hand;";
+                L.Attributes["style"] = L.Attributes["style"] + "cursor:pointer;";
                 PHShowHours.Controls.Add(L);
 
 

@@ -326,7 +326,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 // argument. BtnOkHours_Click reads that argument.
                 string JsCall = Page.ClientScript.GetPostBackEventReference(this.BtnOkHours, val);
                 lbl.Attributes["onclick"] = JsCall;
-                lbl.Attributes["style"] += "cursor:pointer;cursor:hand;";
+                lbl.Attributes["style"] += "cursor:pointer;";
                 PHShowHours.Controls.Add(lbl);
             }
             // The list table is shown only when at least one punch exists for the employee on that
