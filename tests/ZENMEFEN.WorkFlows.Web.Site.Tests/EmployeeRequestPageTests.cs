@@ -86,6 +86,40 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void ManagerPicksHisEmployeeOnTheMonthlySheet()
+        {
+            Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = 1002) "
+                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (11, 1002)");
+            var client = new SiteClient(_site.BaseUrl, "1002").Get("Employee/ShowDateFile.aspx");
+            Assert.Contains("<option value=\"1004#1\">1004 علی احمدی</option>", client.Html);
+            Assert.Contains("<option value=\"1005#1\">1005 زهرا حسینی</option>", client.Html);
+
+            string employee = "ctl00$ContentPlaceHolder1$EditEmpNo";
+            client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", employee }, { employee, "1005#1" } });
+
+            Assert.StartsWith("ترددهای " + client.TextOf("ctl00_ContentPlaceHolder1_lblMonth") + " (1005 زهرا حسینی)",
+                client.TextOf("ctl00_ContentPlaceHolder1_GrdShowDataFile"));
+        }
+
+        [Fact]
+        public void PunchPickedFromTheDaysListFillsTheForgottenTime()
+        {
+            var client = OpenNewRequest("ForgottenInOutRequest");
+            client.PostBack("ctl00$ContentPlaceHolder1$ForgottenInOutRequest1$BtnSowHours");
+            Match punch = Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*BtnOkHours)&#39;,&#39;(\\d\\d:\\d\\d)([^&]*)&#39;\\)");
+            Assert.True(punch.Success, "no punch listed");
+
+            client.PostBack(null, new Dictionary<string, string>
+            {
+                { "__EVENTTARGET", punch.Groups[1].Value },
+                { "__EVENTARGUMENT", punch.Groups[2].Value + punch.Groups[3].Value }
+            });
+
+            Assert.Matches("<input[^>]*value=\"" + punch.Groups[2].Value + "\"[^>]*name=\"[^\"]*EditTime\"", client.Html);
+            Assert.DoesNotContain("TBL_ShowHours", client.Html);
+        }
+
+        [Fact]
         public void ArchiveListsTheEmployeesRequestsAndFiltersThemByStatus()
         {
             var client = new SiteClient(_site.BaseUrl, "1005").Get("Employee/RequestsArchive.aspx");
