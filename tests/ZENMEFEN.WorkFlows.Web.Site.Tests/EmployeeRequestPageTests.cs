@@ -135,6 +135,20 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.Contains("ماموریت ساعتی", client.TextOf("ctl00_ContentPlaceHolder1_RequestsArchive1_GrdRequestArchive"));
         }
 
+        [Fact]
+        public void ManagersArchiveListsHisStaffsRequests()
+        {
+            var client = new SiteClient(_site.BaseUrl, "1002").Get("Employee/RequestsArchive.aspx");
+            foreach (int id in new[] { 1, 2, 3, 4 })
+                Assert.Contains("title=\"انتخاب درخواست " + id + "\"", client.Html);
+
+            string view = "ctl00$ContentPlaceHolder1$RequestsArchive1$EditChangeView";
+            client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", view }, { view, "2" } });
+
+            foreach (int id in new[] { 1, 2, 3, 4 })
+                Assert.DoesNotContain("title=\"انتخاب درخواست " + id + "\"", client.Html);
+        }
+
         private SiteClient OpenNewRequest(string page)
         {
             var client = new SiteClient(_site.BaseUrl, "1004").Get("Employee/" + page + ".aspx");
