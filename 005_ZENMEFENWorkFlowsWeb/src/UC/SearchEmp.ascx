@@ -8,7 +8,7 @@
         <td><asp:TextBox ID="EditEmpName" runat="server" Width="100" /></td>
         <td>نام خانوادگی</td>
         <td><asp:TextBox ID="EditEmpFamily" runat="server" Width="100" /></td>
-        <td><asp:ImageButton ID="BtnSearchEmp" runat="server" AlternateText="جستجو" ToolTip="جستجو" CausesValidation="false" OnClick="BtnSearchEmp_Click" /></td>
+        <td><asp:ImageButton ID="BtnSearchEmp" runat="server" ImageUrl="~/Style/img/search.png" AlternateText="جستجو" ToolTip="جستجو" CausesValidation="false" OnClick="BtnSearchEmp_Click" /></td>
     </tr>
 </table>
 <zm:GridViewEx ID="GrdEmployee" runat="server" AutoGenerateColumns="false" DataKeyNames="EMP_NO" AllowSorting="true"
