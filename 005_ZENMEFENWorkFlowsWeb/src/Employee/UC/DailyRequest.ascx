@@ -1,7 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="DailyRequest.ascx.cs" Inherits="ZENMEFEN.WorkFlows.Web.Employee.UC.DailyRequest" %>
 <table id="TBL_Show" runat="server" visible="false">
     <tr>
-        <td id="TdHoliday" runat="server"></td>
+        <td><div id="TdHoliday" runat="server"></div></td>
         <td><asp:ImageButton ID="BtnOkHours" runat="server" AlternateText="تایید" OnClick="BtnOkHours_Click" /></td>
     </tr>
 </table>
@@ -58,7 +58,7 @@
 <asp:Button ID="hiddenTargetControlForModalPopup" runat="server" Style="display: none" />
 <ajaxToolkit:ModalPopupExtender ID="programmaticModalPopup" runat="server" TargetControlID="hiddenTargetControlForModalPopup"
     PopupControlID="programmaticPopup" />
-<asp:Panel ID="programmaticPopup" runat="server" Style="display: none">
+<asp:Panel ID="programmaticPopup" runat="server">
     <asp:Panel ID="programmaticPopupDragHandle" runat="server">انتخاب پرسنل</asp:Panel>
     <asp:LinkButton ID="btnCheckAll" runat="server" Text="انتخاب همه" OnClick="btnCheckAll_Click" />
     <asp:LinkButton ID="btnRevers" runat="server" Text="معکوس" OnClick="btnRevers_Click" />

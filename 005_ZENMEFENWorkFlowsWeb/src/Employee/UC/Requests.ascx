@@ -33,7 +33,7 @@
         </td>
     </tr>
 </table>
-<zm:GridViewEx ID="GrdRequestArchive" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20"
+<zm:GridViewEx ID="GrdRequestArchive" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="20" EmptyDataText="درخواستی وجود ندارد"
     OnDataSourceRequested="GrdRequestArchive_DataSourceRequested" OnRowDataBound="GrdRequestArchive_RowDataBound">
     <Columns>
         <asp:TemplateField HeaderText="انتخاب">

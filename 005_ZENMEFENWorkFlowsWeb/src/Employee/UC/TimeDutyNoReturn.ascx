@@ -74,7 +74,7 @@
 <asp:Button ID="hiddenTargetControlForModalPopup" runat="server" Style="display: none" />
 <ajaxToolkit:ModalPopupExtender ID="programmaticModalPopup" runat="server" TargetControlID="hiddenTargetControlForModalPopup"
     PopupControlID="programmaticPopup" />
-<asp:Panel ID="programmaticPopup" runat="server" Style="display: none">
+<asp:Panel ID="programmaticPopup" runat="server">
     <asp:Panel ID="programmaticPopupDragHandle" runat="server">انتخاب پرسنل</asp:Panel>
     <asp:LinkButton ID="btnCheckAll" runat="server" Text="انتخاب همه" OnClick="btnCheckAll_Click" />
     <asp:LinkButton ID="btnRevers" runat="server" Text="معکوس" OnClick="btnRevers_Click" />
