@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Xunit;
+using ZENMEFEN.Tools;
+
+namespace ZENMEFEN.WorkFlows.Web.Site.Tests
+{
+    /// <summary>
+    /// The employee request pages (request grid + editor popup): an employee of section 2 (1004, 1005) files a
+    /// request, which lands in his grid and in the inbox of his manager 1002; he edits and deletes his own pending one.
+    /// </summary>
+    [Collection("site")]
+    public class EmployeeRequestPageTests
+    {
+        private readonly SiteFixture _site;
+
+        public EmployeeRequestPageTests(SiteFixture site)
+        {
+            _site = site;
+        }
+
+        [Fact]
+        public void DailyLeaveIsFiledShownInTheGridAndSentToTheDelegate()
+        {
+            var c = File("1004", "Employee/DailyRequest.aspx", "DailyRequest1$BtnOk", new Dictionary<string, string>
+            {
+                { "EditStartDate$AnotherDate2", Day(1) }, { "EditEndDate$AnotherDate2", Day(1) }, { "EditDescription", "m2 daily leave" }
+            });
+
+            Assert.Contains("m2 daily leave", Grid(c));
+            // the seed has manager 1002 delegating section 2's daily leave to 1005 (Conferment)
+            Assert.Equal(1005.0, CurEmpNo(1004, "m2 daily leave"));
+        }
+
+        [Fact]
+        public void DailyMissionIsFiledShownInTheGridAndSentToTheManager()
+        {
+            var c = File("1004", "Employee/DailyDuty.aspx", "DailyDuty1$BtnOk", new Dictionary<string, string>
+            {
+                { "EditStartDate$AnotherDate2", Day(2) }, { "EditEndDate$AnotherDate2", Day(2) },
+                { "Edit_Source", "تهران" }, { "Edit_Distination", "قم" }, { "Edit_Description", "m2 daily mission" }
+            });
+
+            Assert.Contains("m2 daily mission", Grid(c));
+            Assert.Equal(1002.0, CurEmpNo(1004, "m2 daily mission"));
+        }
+
+        [Fact]
+        public void HourlyLeaveIsFiledShownInTheGridAndSentToTheManager()
+        {
+            var c = File("1005", "Employee/TimeLeave.aspx", "TimeLeave1$BtnOK", new Dictionary<string, string>
+            {
+                { "EditRequestDate$AnotherDate2", Day(4) }, { "EditStartTime", "10:00" }, { "EditDuration", "01:30" },
+                { "EditEndTime", "11:30" }, { "Edit_Description", "m2 hourly leave" }
+            });
+
+            Assert.Contains("m2 hourly leave", Grid(c));
+            Assert.Equal(1002.0, CurEmpNo(1005, "m2 hourly leave"));
+        }
+
+        [Fact]
+        public void HourlyMissionIsFiledShownInTheGridAndSentToTheManager()
+        {
+            var c = File("1005", "Employee/TimeDuty.aspx", "TimeDuty1$BtnOk", new Dictionary<string, string>
+            {
+                { "EditRequestDate$AnotherDate2", Day(5) }, { "EditStartTime", "09:00" }, { "EditDuration", "02:00" },
+                { "EditEndTime", "11:00" }, { "Edit_Description", "m2 hourly mission" }
+            });
+
+            Assert.Contains("m2 hourly mission", Grid(c));
+            Assert.Equal(1002.0, CurEmpNo(1005, "m2 hourly mission"));
+        }
+
+        [Fact]
+        public void ExitWithoutReturnIsFiledShownInTheGridAndSentToTheManager()
+        {
+            var c = File("1005", "Employee/TimeDutyNoReturn.aspx", "TimeDutyNoReturn1$BtnOk", new Dictionary<string, string>
+            {
+                { "EditRequestDate$AnotherDate2", Day(6) }, { "EditStartTime", "14:00" }, { "EditEndTime", "16:00" },
+                { "Edit_Description", "m2 no return" }
+            });
+
+            Assert.Contains("m2 no return", Grid(c));
+            Assert.Equal(1002.0, CurEmpNo(1005, "m2 no return"));
+        }
+
+        [Fact]
+        public void OwnPendingRequestIsEditedThenDeletedFromTheGrid()
+        {
+            var c = File("1004", "Employee/TimeDuty.aspx", "TimeDuty1$BtnOk", new Dictionary<string, string>
+            {
+                { "EditRequestDate$AnotherDate2", Day(8) }, { "EditStartTime", "08:00" }, { "EditDuration", "01:00" },
+                { "EditEndTime", "09:00" }, { "Edit_Description", "m2 to edit" }
+            });
+            int id = Convert.ToInt32(Scalar("SELECT RequestsID FROM Requests WHERE EMP_NO = 1004 AND Description = @p0", "m2 to edit"));
+
+            Select(c, id).PostBack(Name(c, "TimeDuty1$BtnOk"), Fields(c, new Dictionary<string, string> { { "Edit_Description", "m2 edited" } }));
+            Assert.Equal("m2 edited", Scalar("SELECT Description FROM Requests WHERE RequestsID = @p0", id));
+            Assert.Contains("m2 edited", Grid(c));
+
+            Select(c, id).PostBack(Name(c, "TimeDuty1$BtnDelete"));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM Requests WHERE RequestsID = @p0", id)));
+            Assert.DoesNotContain("m2 edited", Grid(c));
+        }
+
+        /// <summary>
+        /// As the user: GETs the page, opens the editor for a new request (the grid's add button), fills the editor's
+        /// fields (named by the end of their names) and clicks its save button.
+        /// </summary>
+        private SiteClient File(string user, string page, string button, Dictionary<string, string> fields)
+        {
+            var c = new SiteClient(_site.BaseUrl, user).Get(page);
+            string add = Name(c, "Requests1$BtnAdd");
+            c.PostBack(null, new Dictionary<string, string> { { add + ".x", "1" }, { add + ".y", "1" } });
+            c.PostBack(Name(c, button), Fields(c, fields));
+            Assert.True(c.Url.AbsolutePath.EndsWith(page), c.Url + ": " + c.TextOf("Lbl_ErrorTypeName") + " " + c.TextOf("Lbl_ErrorMessageEng") + " " + c.TextOf("Txt_ErrorDetail"));
+            return c;
+        }
+
+        /// <summary>Clicks the grid's select button of the request: the editor opens on it.</summary>
+        private static SiteClient Select(SiteClient c, int requestId)
+        {
+            Match m = Regex.Match(c.Html, "name=\"([^\"]*\\$GrdRequestArchive\\$[^\"]*\\$BtnOk)\"[^>]*title=\"انتخاب درخواست " + requestId + "\"");
+            Assert.True(m.Success, "request " + requestId + " not in the grid");
+            return c.PostBack(m.Groups[1].Value);
+        }
+
+        /// <summary>Text of the request grid.</summary>
+        private static string Grid(SiteClient c)
+        {
+            Match m = Regex.Match(c.Html, "id=\"([^\"]*_GrdRequestArchive)\"");
+            Assert.True(m.Success, "no request grid on " + c.Url);
+            return c.TextOf(m.Groups[1].Value);
+        }
+
+        private static Dictionary<string, string> Fields(SiteClient c, Dictionary<string, string> bySuffix)
+        {
+            var fields = new Dictionary<string, string>();
+            foreach (var f in bySuffix)
+                fields[Name(c, f.Key)] = f.Value;
+            return fields;
+        }
+
+        /// <summary>Full name of the form field whose name ends with the given control path.</summary>
+        private static string Name(SiteClient c, string suffix)
+        {
+            Match m = Regex.Match(c.Html, "name=\"([^\"]*\\$" + Regex.Escape(suffix) + ")\"");
+            Assert.True(m.Success, "no field " + suffix + " on " + c.Url);
+            return m.Groups[1].Value;
+        }
+
+        /// <summary>A Shamsi date some days ahead that is not a Friday.</summary>
+        private static string Day(int ahead)
+        {
+            DateTime d = DateTime.Today.AddDays(ahead);
+            if (d.DayOfWeek == DayOfWeek.Friday)
+                d = d.AddDays(20);
+            return ShDate.DateToStr(d);
+        }
+
+        private object Scalar(string sql, params object[] args)
+        {
+            string port = Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433";
+            using (var con = new SqlConnection("Data Source=127.0.0.1," + port + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false"))
+            using (var cmd = new SqlCommand(sql, con))
+            {
+                for (int i = 0; i < args.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, args[i]);
+                con.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        private double CurEmpNo(double empNo, string description)
+        {
+            return Convert.ToDouble(Scalar("SELECT CurEmp_NO FROM Requests WHERE EMP_NO = @p0 AND Description = @p1", empNo, description));
+        }
+    }
+}
