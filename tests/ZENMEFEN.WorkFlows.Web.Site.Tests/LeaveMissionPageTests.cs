@@ -12,11 +12,11 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
     /// request, which lands in his grid and in the inbox of his manager 1002; he edits and deletes his own pending one.
     /// </summary>
     [Collection("site")]
-    public class EmployeeRequestPageTests
+    public class LeaveMissionPageTests
     {
         private readonly SiteFixture _site;
 
-        public EmployeeRequestPageTests(SiteFixture site)
+        public LeaveMissionPageTests(SiteFixture site)
         {
             _site = site;
         }
@@ -24,7 +24,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void DailyLeaveIsFiledShownInTheGridAndSentToTheDelegate()
         {
-            var c = File("1004", "Employee/DailyRequest.aspx", "DailyRequest1$BtnOk", new Dictionary<string, string>
+            var c = File("1004", "Employee/DailyRequest.aspx", 1, "DailyRequest1$BtnOk", new Dictionary<string, string>
             {
                 { "EditStartDate$AnotherDate2", Day(1) }, { "EditEndDate$AnotherDate2", Day(1) }, { "EditDescription", "m2 daily leave" }
             });
@@ -37,7 +37,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void DailyMissionIsFiledShownInTheGridAndSentToTheManager()
         {
-            var c = File("1004", "Employee/DailyDuty.aspx", "DailyDuty1$BtnOk", new Dictionary<string, string>
+            var c = File("1004", "Employee/DailyDuty.aspx", 2, "DailyDuty1$BtnOk", new Dictionary<string, string>
             {
                 { "EditStartDate$AnotherDate2", Day(2) }, { "EditEndDate$AnotherDate2", Day(2) },
                 { "Edit_Source", "تهران" }, { "Edit_Distination", "قم" }, { "Edit_Description", "m2 daily mission" }
@@ -50,7 +50,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void HourlyLeaveIsFiledShownInTheGridAndSentToTheManager()
         {
-            var c = File("1005", "Employee/TimeLeave.aspx", "TimeLeave1$BtnOK", new Dictionary<string, string>
+            var c = File("1005", "Employee/TimeLeave.aspx", 3, "TimeLeave1$BtnOK", new Dictionary<string, string>
             {
                 { "EditRequestDate$AnotherDate2", Day(4) }, { "EditStartTime", "10:00" }, { "EditDuration", "01:30" },
                 { "EditEndTime", "11:30" }, { "Edit_Description", "m2 hourly leave" }
@@ -63,7 +63,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void HourlyMissionIsFiledShownInTheGridAndSentToTheManager()
         {
-            var c = File("1005", "Employee/TimeDuty.aspx", "TimeDuty1$BtnOk", new Dictionary<string, string>
+            var c = File("1005", "Employee/TimeDuty.aspx", 9, "TimeDuty1$BtnOk", new Dictionary<string, string>
             {
                 { "EditRequestDate$AnotherDate2", Day(5) }, { "EditStartTime", "09:00" }, { "EditDuration", "02:00" },
                 { "EditEndTime", "11:00" }, { "Edit_Description", "m2 hourly mission" }
@@ -76,7 +76,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void ExitWithoutReturnIsFiledShownInTheGridAndSentToTheManager()
         {
-            var c = File("1005", "Employee/TimeDutyNoReturn.aspx", "TimeDutyNoReturn1$BtnOk", new Dictionary<string, string>
+            var c = File("1005", "Employee/TimeDutyNoReturn.aspx", 12, "TimeDutyNoReturn1$BtnOk", new Dictionary<string, string>
             {
                 { "EditRequestDate$AnotherDate2", Day(6) }, { "EditStartTime", "14:00" }, { "EditEndTime", "16:00" },
                 { "Edit_Description", "m2 no return" }
@@ -89,7 +89,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void OwnPendingRequestIsEditedThenDeletedFromTheGrid()
         {
-            var c = File("1004", "Employee/TimeDuty.aspx", "TimeDuty1$BtnOk", new Dictionary<string, string>
+            var c = File("1004", "Employee/TimeDuty.aspx", 9, "TimeDuty1$BtnOk", new Dictionary<string, string>
             {
                 { "EditRequestDate$AnotherDate2", Day(8) }, { "EditStartTime", "08:00" }, { "EditDuration", "01:00" },
                 { "EditEndTime", "09:00" }, { "Edit_Description", "m2 to edit" }
@@ -106,12 +106,24 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         /// <summary>
-        /// As the user: GETs the page, opens the editor for a new request (the grid's add button), fills the editor's
-        /// fields (named by the end of their names) and clicks its save button.
+        /// As the user, allowed the page's action (as the administrator grants it) while the page is first opened:
+        /// GETs the page, opens the editor for a new request (the grid's add button), fills the editor's fields
+        /// (named by the end of their names) and clicks its save button.
         /// </summary>
-        private SiteClient File(string user, string page, string button, Dictionary<string, string> fields)
+        private SiteClient File(string user, string page, int action, string button, Dictionary<string, string> fields)
         {
-            var c = new SiteClient(_site.BaseUrl, user).Get(page);
+            SiteClient c;
+            bool granted = Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = @p1) "
+                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (@p0, @p1)", action, double.Parse(user)) == 1;
+            try
+            {
+                c = new SiteClient(_site.BaseUrl, user).Get(page);
+            }
+            finally
+            {
+                if (granted)
+                    Execute("DELETE FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = @p1", action, double.Parse(user));
+            }
             string add = Name(c, "Requests1$BtnAdd");
             c.PostBack(null, new Dictionary<string, string> { { add + ".x", "1" }, { add + ".y", "1" } });
             c.PostBack(Name(c, button), Fields(c, fields));
@@ -162,6 +174,16 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
         private object Scalar(string sql, params object[] args)
         {
+            return Run(sql, args, cmd => cmd.ExecuteScalar());
+        }
+
+        private int Execute(string sql, params object[] args)
+        {
+            return (int)Run(sql, args, cmd => cmd.ExecuteNonQuery());
+        }
+
+        private object Run(string sql, object[] args, Func<SqlCommand, object> run)
+        {
             string port = Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433";
             using (var con = new SqlConnection("Data Source=127.0.0.1," + port + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false"))
             using (var cmd = new SqlCommand(sql, con))
@@ -169,7 +191,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 for (int i = 0; i < args.Length; i++)
                     cmd.Parameters.AddWithValue("@p" + i, args[i]);
                 con.Open();
-                return cmd.ExecuteScalar();
+                return run(cmd);
             }
         }
 
