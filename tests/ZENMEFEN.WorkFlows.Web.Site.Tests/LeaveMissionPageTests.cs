@@ -35,6 +35,23 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void DailyLeaveOverAFridayIsFiledAndTheEditorNamesOnlyThatHoliday()
+        {
+            DateTime friday = DateTime.Today.AddDays(10);
+            while (friday.DayOfWeek != DayOfWeek.Friday)
+                friday = friday.AddDays(1);
+            var c = File("1004", "Employee/DailyRequest.aspx", 1, "DailyRequest1$BtnOk", new Dictionary<string, string>
+            {
+                { "EditStartDate$AnotherDate2", ShDate.DateToStr(friday.AddDays(-1)) }, { "EditEndDate$AnotherDate2", ShDate.DateToStr(friday) },
+                { "EditDescription", "m2 over friday" }
+            });
+
+            // the group's Friday shift is the rest shift: the notice stays open over the editor, the request is filed
+            Assert.Equal("تاریخ " + ShDate.DateToStr(friday) + " استراحت میباشد", c.TextOf(Regex.Match(c.Html, "id=\"([^\"]*_TdHoliday)\"").Groups[1].Value));
+            Assert.Equal("2", Scalar("SELECT Duration FROM Requests WHERE EMP_NO = 1004 AND Description = @p0", "m2 over friday"));
+        }
+
+        [Fact]
         public void DailyMissionIsFiledShownInTheGridAndSentToTheManager()
         {
             var c = File("1004", "Employee/DailyDuty.aspx", 2, "DailyDuty1$BtnOk", new Dictionary<string, string>
