@@ -179,7 +179,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
                 var goback = Page.ClientScript.GetPostBackEventReference(BtnOkHours, str);
                 l.Attributes["onclick"] = goback;
-                l.Attributes["style"] += "cursor:pointer;cursor:hand;";
+                l.Attributes["style"] += "cursor:pointer;";
                 PHShowHours.Controls.Add(l);
             }
             if (PHShowHours.Controls.Count > 0)

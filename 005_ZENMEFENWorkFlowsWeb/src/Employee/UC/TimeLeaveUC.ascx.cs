@@ -214,7 +214,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 		        Label label = new Label {Text = time_};
 		        string jscript = Page.ClientScript.GetPostBackEventReference(this.BtnOkHours, time_);
 		        label.Attributes["onclick"] = jscript;
-		        label.Attributes["style"] += "cursor:pointer;cursor:hand;";
+		        label.Attributes["style"] += "cursor:pointer;";
                 PHShowHours.Controls.Add(label);
 		    }
             if (PHShowHours.Controls.Count > 0)
