@@ -18,26 +18,19 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         public EmployeeRequestPageTests(SiteFixture site)
         {
             _site = site;
-            // What the administrator grants on the permission pages: 1004 may file these requests (4 punch
-            // correction, 5 overtime, 6 shift swap, 7 leave addition, 8 forgotten punch, 13 punch type) and see
-            // his attendance sheet (11, an action the seed leaves without permission).
-            foreach (int action in new[] { 4, 5, 6, 7, 8, 11, 13 })
-                Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = " + action + " AND EmpNo = 1004) "
-                    + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (" + action + ", 1004)");
-            Execute("UPDATE [Action] SET IsPermission = 1 WHERE ActionId = 11");
         }
 
         [Theory]
-        [InlineData("OvertimeRequest", "OvertimeRequest1", 103, "EditOverTime=02:00", "EditDescription")]
-        [InlineData("LeaveAdditionRequest", "LeaveAdditionRequest1", 104, "EditDuration=0002:00", "EditDescription")]
-        [InlineData("ForgottenInOutRequest", "ForgottenInOutRequest1", 100, "EditTime=09:10", "Edit_Description")]
-        [InlineData("InOutCorrectionRequest", "InOutCorrectionRequest1", 101, "EditOldTime=07:24;EditNewTime=07:05", "Edit_Description")]
-        [InlineData("InOutTypeCorrectionRequest", "InOutTypeCorrectionRequest1", 105, "EditOldTime=15:35", "Edit_Description")]
-        [InlineData("ShiftReplaceRequest", "UC_ShiftReplaceRequest1", 102, "EditDuration=1;EditNewGroup=2", "EditDescription")]
-        public void EmployeeFilesARequestThatWaitsForHisManager(string page, string editor, int card, string values, string descriptionBox)
+        [InlineData("OvertimeRequest", 5, "OvertimeRequest1", 103, "EditOverTime=02:00", "EditDescription")]
+        [InlineData("LeaveAdditionRequest", 7, "LeaveAdditionRequest1", 104, "EditDuration=0002:00", "EditDescription")]
+        [InlineData("ForgottenInOutRequest", 8, "ForgottenInOutRequest1", 100, "EditTime=09:10", "Edit_Description")]
+        [InlineData("InOutCorrectionRequest", 4, "InOutCorrectionRequest1", 101, "EditOldTime=07:24;EditNewTime=07:05", "Edit_Description")]
+        [InlineData("InOutTypeCorrectionRequest", 13, "InOutTypeCorrectionRequest1", 105, "EditOldTime=15:35", "Edit_Description")]
+        [InlineData("ShiftReplaceRequest", 6, "UC_ShiftReplaceRequest1", 102, "EditDuration=1;EditNewGroup=2", "EditDescription")]
+        public void EmployeeFilesARequestThatWaitsForHisManager(string page, int action, string editor, int card, string values, string descriptionBox)
         {
             string description = "m3 " + page;
-            var client = OpenNewRequest(page);
+            var client = OpenNewRequest(page, action);
             string prefix = "ctl00$ContentPlaceHolder1$" + editor + "$";
             var fields = new Dictionary<string, string> { { prefix + descriptionBox, description } };
             foreach (string pair in values.Split(';'))
@@ -55,7 +48,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void OvertimeOfNoDurationIsRefused()
         {
-            var client = OpenNewRequest("OvertimeRequest");
+            var client = OpenNewRequest("OvertimeRequest", 5);
 
             client.PostBack("ctl00$ContentPlaceHolder1$OvertimeRequest1$BtnOk", new Dictionary<string, string>
             {
@@ -70,7 +63,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void MonthlySheetShowsTheSeededPunchesOfAzar1405()
         {
-            var client = new SiteClient(_site.BaseUrl, "1004").Get("Employee/ShowDateFile.aspx");
+            var client = OpenSheet("1004");
             for (int i = 0; i < 3 && client.TextOf("ctl00_ContentPlaceHolder1_lblMonth") != "آذر 1405"; i++)
                 ClickImage(client, "ctl00$ContentPlaceHolder1$BtnPreviousMonth");
 
@@ -88,9 +81,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void ManagerPicksHisEmployeeOnTheMonthlySheet()
         {
-            Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = 1002) "
-                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (11, 1002)");
-            var client = new SiteClient(_site.BaseUrl, "1002").Get("Employee/ShowDateFile.aspx");
+            var client = OpenSheet("1002");
             Assert.Contains("<option value=\"1004#1\">1004 علی احمدی</option>", client.Html);
             Assert.Contains("<option value=\"1005#1\">1005 زهرا حسینی</option>", client.Html);
 
@@ -104,7 +95,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void PunchPickedFromTheDaysListFillsTheForgottenTime()
         {
-            var client = OpenNewRequest("ForgottenInOutRequest");
+            var client = OpenNewRequest("ForgottenInOutRequest", 8);
             client.PostBack("ctl00$ContentPlaceHolder1$ForgottenInOutRequest1$BtnSowHours");
             Match punch = Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*BtnOkHours)&#39;,&#39;(\\d\\d:\\d\\d)([^&]*)&#39;\\)");
             Assert.True(punch.Success, "no punch listed");
@@ -149,13 +140,47 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 Assert.DoesNotContain("title=\"انتخاب درخواست " + id + "\"", client.Html);
         }
 
-        private SiteClient OpenNewRequest(string page)
+        /// <summary>
+        /// Opens the request page as 1004 and clicks the grid's new-request button. The action is granted as the
+        /// administrator does it only while the page is first loaded: the session keeps the actions it read then.
+        /// </summary>
+        private SiteClient OpenNewRequest(string page, int action)
         {
-            var client = new SiteClient(_site.BaseUrl, "1004").Get("Employee/" + page + ".aspx");
+            SiteClient client;
+            bool granted = Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = " + action + " AND EmpNo = 1004) "
+                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (" + action + ", 1004)") == 1;
+            try
+            {
+                client = new SiteClient(_site.BaseUrl, "1004").Get("Employee/" + page + ".aspx");
+            }
+            finally
+            {
+                if (granted)
+                    Execute("DELETE FROM EmpRequestActions WHERE ActionId = " + action + " AND EmpNo = 1004");
+            }
             Assert.EndsWith("/Employee/" + page + ".aspx", client.Url.AbsolutePath);
             ClickImage(client, "ctl00$ContentPlaceHolder1$Requests1$BtnAdd");
             Assert.StartsWith("ثبت درخواست جدید", client.TextOf("ctl00_ContentPlaceHolder1_LblDesc"));
             return client;
+        }
+
+        /// <summary>The attendance sheet: action 11, which the seed leaves without permission, granted while it opens.</summary>
+        private SiteClient OpenSheet(string user)
+        {
+            bool permitted = Execute("UPDATE [Action] SET IsPermission = 1 WHERE ActionId = 11 AND IsPermission = 0") == 1;
+            bool granted = Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = " + user + ") "
+                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (11, " + user + ")") == 1;
+            try
+            {
+                return new SiteClient(_site.BaseUrl, user).Get("Employee/ShowDateFile.aspx");
+            }
+            finally
+            {
+                if (granted)
+                    Execute("DELETE FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = " + user);
+                if (permitted)
+                    Execute("UPDATE [Action] SET IsPermission = 0 WHERE ActionId = 11");
+            }
         }
 
         private static void ClickImage(SiteClient client, string name)
@@ -178,13 +203,13 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             }
         }
 
-        private void Execute(string sql)
+        private int Execute(string sql)
         {
             using (var connection = new SqlConnection(ConnectionString))
             using (var command = new SqlCommand(sql, connection))
             {
                 connection.Open();
-                command.ExecuteNonQuery();
+                return command.ExecuteNonQuery();
             }
         }
 
