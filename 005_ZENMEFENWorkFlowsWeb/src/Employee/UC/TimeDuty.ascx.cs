@@ -277,6 +277,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             else
             {
                 lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
+                ControlBinde();
 
             }
         }
