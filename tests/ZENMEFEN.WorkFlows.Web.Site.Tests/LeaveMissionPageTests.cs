@@ -122,27 +122,57 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.DoesNotContain("m2 edited", Grid(c));
         }
 
+        [Fact]
+        public void AfterViewingAnApprovedMissionANewOneCanStillBeFiled()
+        {
+            var c = Open("1005", "Employee/TimeDuty.aspx", 9);
+            string status = Name(c, "Requests1$EditStatus");
+            c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", status }, { status, "1" } });
+            c.PostBack(Regex.Match(c.Html, "name=\"([^\"]*\\$GrdRequestArchive\\$[^\"]*\\$BtnOk)\"").Groups[1].Value);
+            Assert.DoesNotContain("TimeDuty1$BtnOk", c.Html);
+            c.PostBack(Name(c, "TimeDuty1$BtnCancel"));
+
+            Save(Add(c), "Employee/TimeDuty.aspx", "TimeDuty1$BtnOk", new Dictionary<string, string>
+            {
+                { "EditRequestDate$AnotherDate2", Day(7) }, { "EditStartTime", "13:00" }, { "EditDuration", "01:00" },
+                { "EditEndTime", "14:00" }, { "Edit_Description", "m2 after view" }
+            });
+            Assert.Equal(1002.0, CurEmpNo(1005, "m2 after view"));
+        }
+
         /// <summary>
-        /// As the user, allowed the page's action (as the administrator grants it) while the page is first opened:
-        /// GETs the page, opens the editor for a new request (the grid's add button), fills the editor's fields
-        /// (named by the end of their names) and clicks its save button.
+        /// As the user: GETs the page, opens the editor for a new request (the grid's add button), fills the editor's
+        /// fields (named by the end of their names) and clicks its save button.
         /// </summary>
         private SiteClient File(string user, string page, int action, string button, Dictionary<string, string> fields)
         {
-            SiteClient c;
+            return Save(Add(Open(user, page, action)), page, button, fields);
+        }
+
+        /// <summary>GETs the page as the user, allowed the page's action (as the administrator grants it) meanwhile.</summary>
+        private SiteClient Open(string user, string page, int action)
+        {
             bool granted = Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = @p1) "
                 + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (@p0, @p1)", action, double.Parse(user)) == 1;
             try
             {
-                c = new SiteClient(_site.BaseUrl, user).Get(page);
+                return new SiteClient(_site.BaseUrl, user).Get(page);
             }
             finally
             {
                 if (granted)
                     Execute("DELETE FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = @p1", action, double.Parse(user));
             }
+        }
+
+        private static SiteClient Add(SiteClient c)
+        {
             string add = Name(c, "Requests1$BtnAdd");
-            c.PostBack(null, new Dictionary<string, string> { { add + ".x", "1" }, { add + ".y", "1" } });
+            return c.PostBack(null, new Dictionary<string, string> { { add + ".x", "1" }, { add + ".y", "1" } });
+        }
+
+        private static SiteClient Save(SiteClient c, string page, string button, Dictionary<string, string> fields)
+        {
             c.PostBack(Name(c, button), Fields(c, fields));
             Assert.True(c.Url.AbsolutePath.EndsWith(page), c.Url + ": " + c.TextOf("Lbl_ErrorTypeName") + " " + c.TextOf("Lbl_ErrorMessageEng") + " " + c.TextOf("Txt_ErrorDetail"));
             return c;
