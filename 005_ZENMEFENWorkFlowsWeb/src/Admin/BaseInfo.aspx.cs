@@ -89,7 +89,7 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
                 lblErr.Text = @"!کد وسیله نادرست می باشد";
                 return;
             }
-            if (WorkFlowsDatabase.Instance.BaseInfo.IsExist(vBaseCode))
+            if (BtnSave.CommandArgument != "Edit" && WorkFlowsDatabase.Instance.BaseInfo.IsExist(vBaseCode))
             {
                 lblErr.Visible = true;
                 lblErr.Text = @"کد وسیله تردد تکراری می باشد";
