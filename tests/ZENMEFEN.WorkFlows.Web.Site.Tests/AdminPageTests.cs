@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Text.RegularExpressions;
+using Xunit;
+using ZENMEFEN.Tools;
+
+namespace ZENMEFEN.WorkFlows.Web.Site.Tests
+{
+    /// <summary>The system administrator's setting pages (Admin/*), each job as the admin does it in the browser.</summary>
+    [Collection("site")]
+    public class AdminPageTests
+    {
+        private const string P = "ctl00$ContentPlaceHolder1$";
+        private readonly SiteFixture _site;
+
+        public AdminPageTests(SiteFixture site)
+        {
+            _site = site;
+        }
+
+        [Fact]
+        public void AdminSavesTheSystemSettings()
+        {
+            var client = Admin("Admin/Settings.aspx");
+            Assert.Equal("00:15:00", Value(client, P + "EditTolerance"));
+            try
+            {
+                client.PostBack(P + "BtnSave", new Dictionary<string, string>
+                {
+                    { P + "EditTolerance", "00:20:00" },
+                    { P + "EditLimitMonthShowDaily", "4" },
+                    { P + "EditDomain", "corp.local" }
+                });
+
+                Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
+                Assert.Equal("20|4|corp.local", Scalar("SELECT CAST(WF_Tolerance AS VARCHAR(10)) + '|' + CAST(WF_LimitMonthShowDaily AS VARCHAR(10)) + '|' + WF_Domain FROM PARMFILE"));
+            }
+            finally
+            {
+                Execute("UPDATE PARMFILE SET WF_Tolerance = 15, WF_LimitMonthShowDaily = 3, WF_Domain = NULL");
+            }
+        }
+
+        [Fact]
+        public void AdminChangesTheFlagsOfAnAction()
+        {
+            var client = Admin("Admin/SetPermission.aspx");
+            string row = GridRowIndex(client.Html, "GrdAction", ">11<");
+            try
+            {
+                client.PostBack(null, Event(P + "GrdAction", "Edit$" + row));
+                client.PostBack(null, new Dictionary<string, string>(Event(P + "GrdAction", "Update$" + row))
+                {
+                    { InputName(client.Html, "EditLimitCount"), "7" },
+                    { InputName(client.Html, "EditPrintAccess"), "on" }
+                });
+
+                Assert.Equal("7|1", Scalar("SELECT CAST(LimitCount AS VARCHAR(10)) + '|' + CAST(PrintAccess AS VARCHAR(1)) FROM [Action] WHERE ActionId = 11"));
+            }
+            finally
+            {
+                Execute("UPDATE [Action] SET LimitCount = 100, PrintAccess = 0 WHERE ActionId = 11");
+            }
+        }
+
+        [Fact]
+        public void AdminAddsAnAdminUser()
+        {
+            var client = Admin("Admin/InsertUsers.aspx");
+
+            client.PostBack(P + "InsertUsers1$BtnOk", new Dictionary<string, string>
+            {
+                { P + "InsertUsers1$Edit_USERS_ID", "m5admin" },
+                { P + "InsertUsers1$Edit_USERS_PASSWORD", "s3cret" },
+                { P + "InsertUsers1$Edit_USERS_PASSWORD0", "s3cret" }
+            });
+
+            Assert.Contains("m5admin", client.TextOf("ctl00_ContentPlaceHolder1_InsertUsers1_GrdUsers"));
+            Assert.Equal(UtilitiesTools.EncryptPassword("s3cret", "m5admin", 12), Scalar("SELECT USERS_PASSWORD FROM Users WHERE USERS_ID = 'm5admin'"));
+        }
+
+        [Fact]
+        public void AdminSetsAnEmployeesPassword()
+        {
+            var client = Admin("Admin/ChangeEmployeesPassword.aspx");
+            const string uc = P + "ChangeEmployeesPassword1$ChangePass1$";
+
+            client.PostBack(InputName(client.Html, "BtnOk", ">1009<"));
+            Assert.Equal("1009", client.TextOf("ctl00_ContentPlaceHolder1_ChangeEmployeesPassword1_ChangePass1_lblEmpNo"));
+            client.PostBack(null, new Dictionary<string, string>
+            {
+                { "__EVENTTARGET", uc + "Btn_Login" },
+                { uc + "RTxt_Pass", "pw-1009" },
+                { uc + "RTxt_Pass0", "pw-1009" }
+            });
+
+            Assert.Equal(UtilitiesTools.EncryptPassword("pw-1009", "1009", 12), Scalar("SELECT WFUserPass FROM EMPLOYEE WHERE EMP_NO = 1009"));
+        }
+
+        [Fact]
+        public void AdminAllowsAndDeniesAnEmployeeAnAction()
+        {
+            var client = Admin("Admin/SetAccessEmp.aspx");
+
+            client.PostBack(null, Image(P + "btnAdd", InputName(client.Html, "chbSelect", ">1007<", "GrdFreeEmployees")));
+            Assert.Equal("1", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM EmpRequestActions WHERE ActionId = 1 AND EmpNo = 1007"));
+            Assert.NotNull(InputName(client.Html, "chbSelect", ">1007<", "GrdUnFreeEmployees"));
+
+            client.PostBack(null, Image(P + "BtnDel", InputName(client.Html, "chbSelect", ">1007<", "GrdUnFreeEmployees")));
+            Assert.Equal("0", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM EmpRequestActions WHERE ActionId = 1 AND EmpNo = 1007"));
+        }
+
+        [Fact]
+        public void AdminDeniesAndAllowsAnEmployeeALimitedCard()
+        {
+            var client = Admin("Admin/SetAccessEmpPerCards.aspx");
+            Assert.Contains("selected=\"selected\" value=\"21\"", client.Html);
+
+            client.PostBack(null, Image(P + "BtnDel", InputName(client.Html, "chbSelect", ">1007<", "GrdUnFreeEmployees")));
+            Assert.Equal("1", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WF_EmpCard WHERE Card_NO = 21 AND Emp_NO = 1007"));
+
+            client.PostBack(null, Image(P + "btnAdd", InputName(client.Html, "chbSelect", ">1007<", "GrdFreeEmployees")));
+            Assert.Equal("0", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WF_EmpCard WHERE Card_NO = 21 AND Emp_NO = 1007"));
+        }
+
+        [Fact]
+        public void AdminSetsASpecialInboxManager()
+        {
+            var client = Admin("Admin/SetEmpEmgr.aspx");
+            try
+            {
+                client.PostBack(null, new Dictionary<string, string>(Event(P + "EditManagers", "")) { { P + "EditManagers", "1007" } });
+                client.PostBack(null, Image(P + "BtnSave", InputName(client.Html, "chbSelect", ">1008<", "GrdSeletableEmployees"),
+                    new Dictionary<string, string> { { P + "Edit_Leave", "3" } }));
+
+                Assert.Equal("1007|3", Scalar("SELECT CAST(EmpMngr AS VARCHAR(10)) + '|' + CAST(LEAVE AS VARCHAR(10)) FROM EMPLOYEE WHERE EMP_NO = 1008"));
+                Assert.Contains("جعفری - سارا - 1007", client.Html);
+            }
+            finally
+            {
+                Execute("UPDATE EMPLOYEE SET EmpMngr = NULL, LEAVE = NULL WHERE EMP_NO = 1008");
+            }
+        }
+
+        [Fact]
+        public void AdminDefinesAParallelApprover()
+        {
+            var client = Admin("Admin/ManageParallelApprove.aspx");
+            try
+            {
+                client.PostBack(P + "btnSaveForCards", new Dictionary<string, string>
+                {
+                    { P + "cmbCards", "17" },
+                    { P + "cmbEmployee", "1003" },
+                    { P + "cmbSection", "3" }
+                });
+
+                Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblError"));
+                Assert.Equal("1", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003 AND SecNo = 3"));
+            }
+            finally
+            {
+                Execute("DELETE FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003");
+            }
+        }
+
+        [Fact]
+        public void AdminAddsEditsAndDeletesABaseInfoValue()
+        {
+            var client = Admin("Admin/BaseInfo.aspx");
+
+            client.PostBack(P + "BtnSave", new Dictionary<string, string> { { P + "EditBaseValue", "دوچرخه" }, { P + "EditBaseCode", "7" } });
+            Assert.Equal("دوچرخه", Scalar("SELECT BaseValue FROM WFBase WHERE BaseCode = 7"));
+
+            client.PostBack(null, Event(P + "GrdBaseInfo", "Select$" + GridRowIndex(client.Html, "GrdBaseInfo", ">7<")));
+            Assert.Equal("7", Value(client, P + "EditBaseCode"));
+            client.PostBack(P + "BtnSave", new Dictionary<string, string> { { P + "EditBaseValue", "موتور" } });
+            Assert.Equal("موتور", Scalar("SELECT BaseValue FROM WFBase WHERE BaseCode = 7"));
+
+            client.PostBack(null, Event(P + "GrdBaseInfo", "Select$" + GridRowIndex(client.Html, "GrdBaseInfo", ">7<")));
+            client.PostBack(P + "BtnDelete");
+            Assert.Null(Scalar("SELECT BaseValue FROM WFBase WHERE BaseCode = 7"));
+        }
+
+        [Fact]
+        public void AdminSavesAPrintSetting()
+        {
+            var client = Admin("Admin/PrintSetting.aspx");
+            try
+            {
+                client.PostBack(P + "btnSave", new Dictionary<string, string>
+                {
+                    { P + "EditActions", "2" },
+                    { P + "EditHeaderName", "برگ ماموریت" },
+                    { P + "EditContext", "سطر یک\nسطر دو" }
+                });
+
+                Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblError"));
+                Assert.Equal("برگ ماموریت|سطر یک<br />سطر دو", Scalar("SELECT HeaderName + '|' + Context FROM WFPrintSetting WHERE ActionId = 2"));
+            }
+            finally
+            {
+                Execute("DELETE FROM WFPrintSetting WHERE ActionId = 2");
+            }
+        }
+
+        private SiteClient Admin(string page)
+        {
+            var client = new SiteClient(_site.BaseUrl, "admin").Get(page);
+            Assert.EndsWith("/" + page, client.Url.AbsolutePath);
+            return client;
+        }
+
+        private static Dictionary<string, string> Event(string target, string argument)
+        {
+            return new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", argument } };
+        }
+
+        /// <summary>An image button's click (name.x/name.y) with a ticked row check box and other fields.</summary>
+        private static Dictionary<string, string> Image(string button, string checkBox, Dictionary<string, string> fields = null)
+        {
+            var all = fields ?? new Dictionary<string, string>();
+            all[button + ".x"] = "5";
+            all[button + ".y"] = "5";
+            all[checkBox] = "on";
+            return all;
+        }
+
+        /// <summary>Name of the input whose name ends in $<paramref name="id"/>, in the grid row holding <paramref name="rowText"/>.</summary>
+        private static string InputName(string html, string id, string rowText = null, string grid = null)
+        {
+            foreach (Match row in Regex.Matches(html, "<tr\\b.*?</tr>", RegexOptions.Singleline))
+            {
+                Match input = Regex.Match(row.Value, "name=\"([^\"]*\\$" + id + ")\"");
+                if (input.Success && (rowText == null || row.Value.Contains(rowText)) && (grid == null || input.Groups[1].Value.Contains("$" + grid + "$")))
+                    return input.Groups[1].Value;
+            }
+            return null;
+        }
+
+        /// <summary>Index of the data row of the grid that holds <paramref name="rowText"/> (its Select$/Edit$ argument).</summary>
+        private static string GridRowIndex(string html, string grid, string rowText)
+        {
+            Match table = Regex.Match(html, "<table[^>]*id=\"[^\"]*_" + grid + "\".*?</table>", RegexOptions.Singleline);
+            MatchCollection rows = Regex.Matches(table.Value, "<tr\\b.*?</tr>", RegexOptions.Singleline);
+            for (int i = 1; i < rows.Count; i++)
+                if (rows[i].Value.Contains(rowText))
+                    return (i - 1).ToString();
+            throw new InvalidOperationException(rowText + " not in " + grid);
+        }
+
+        private static string Value(SiteClient client, string name)
+        {
+            Match tag = Regex.Match(client.Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
+            Match m = Regex.Match(tag.Value, "value=\"([^\"]*)\"");
+            return m.Success ? System.Web.HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
+        }
+
+        private string ConnectionString
+        {
+            get
+            {
+                return "Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433")
+                    + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false";
+            }
+        }
+
+        private string Scalar(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                object value = command.ExecuteScalar();
+                return value == null || value is DBNull ? null : Convert.ToString(value);
+            }
+        }
+
+        private void Execute(string sql)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var command = new SqlCommand(sql, connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+}
