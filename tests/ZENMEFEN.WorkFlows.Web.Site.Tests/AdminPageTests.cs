@@ -24,6 +24,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         {
             var client = Admin("Admin/Settings.aspx");
             Assert.Equal("00:15:00", Value(client, P + "EditTolerance"));
+            string saved = Scalar("SELECT ISNULL(WF_Domain, '') FROM PARMFILE");
             try
             {
                 client.PostBack(P + "BtnSave", new Dictionary<string, string>
@@ -34,12 +35,28 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 });
 
                 Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
-                Assert.Equal("20|4|corp.local", Scalar("SELECT CAST(WF_Tolerance AS VARCHAR(10)) + '|' + CAST(WF_LimitMonthShowDaily AS VARCHAR(10)) + '|' + WF_Domain FROM PARMFILE"));
+                Assert.Equal("20|4|corp.local", Scalar(ParmfileValues));
             }
             finally
             {
-                Execute("UPDATE PARMFILE SET WF_Tolerance = 15, WF_LimitMonthShowDaily = 3, WF_Domain = NULL");
+                Execute("UPDATE PARMFILE SET WF_Tolerance = 15, WF_LimitMonthShowDaily = 3, WF_Domain = '" + saved + "'");
             }
+        }
+
+        [Theory]
+        [InlineData("EditExpireDay", "0", "مقدار آرشیو نمی تواند 0 باشد")]
+        [InlineData("EditLimitMonthShowDaily", "256", "سقف محدودیت ماه برای نمایش تردد 255  می باشد")]
+        [InlineData("EditRegisterTolerance", "x", "مقدار مدت انتظار تایید را صحیح وارد نمایید")]
+        [InlineData("EditTolerance", "x", "مقدار تلرانس را صحیح وارد نمایید")]
+        public void SettingsRefuseAWrongValueAndSaveNothing(string field, string value, string message)
+        {
+            var client = Admin("Admin/Settings.aspx");
+            string saved = Scalar(ParmfileValues);
+
+            client.PostBack(P + "BtnSave", new Dictionary<string, string> { { P + field, value }, { P + "EditDomain", "corp.local" } });
+
+            Assert.Equal(message, client.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
+            Assert.Equal(saved, Scalar(ParmfileValues));
         }
 
         [Fact]
@@ -78,6 +95,17 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
             Assert.Contains("m5admin", client.TextOf("ctl00_ContentPlaceHolder1_InsertUsers1_GrdUsers"));
             Assert.Equal(UtilitiesTools.EncryptPassword("s3cret", "m5admin", 12), Scalar("SELECT USERS_PASSWORD FROM Users WHERE USERS_ID = 'm5admin'"));
+        }
+
+        [Fact]
+        public void AnAdminUserNeedsAName()
+        {
+            var client = Admin("Admin/InsertUsers.aspx");
+
+            client.PostBack(P + "InsertUsers1$BtnOk", new Dictionary<string, string> { { P + "InsertUsers1$Edit_USERS_PASSWORD", "s3cret" } });
+
+            Assert.Equal("لطفا نام کاربری را وارد نمایید", client.TextOf("ctl00_ContentPlaceHolder1_InsertUsers1_lblConfirm"));
+            Assert.Equal("2", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM Users WHERE USERS_ID <> 'm5admin'"));
         }
 
         [Fact]
@@ -184,6 +212,17 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void ANewBaseInfoValueNeedsAFreeCode()
+        {
+            var client = Admin("Admin/BaseInfo.aspx");
+
+            client.PostBack(P + "BtnSave", new Dictionary<string, string> { { P + "EditBaseValue", "تاکسی" }, { P + "EditBaseCode", "2" } });
+
+            Assert.Equal("کد وسیله تردد تکراری می باشد", client.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
+            Assert.Equal("سرویس اداره", Scalar("SELECT BaseValue FROM WFBase WHERE BaseCode = 2"));
+        }
+
+        [Fact]
         public void AdminSavesAPrintSetting()
         {
             var client = Admin("Admin/PrintSetting.aspx");
@@ -204,6 +243,8 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 Execute("DELETE FROM WFPrintSetting WHERE ActionId = 2");
             }
         }
+
+        private const string ParmfileValues = "SELECT CAST(WF_Tolerance AS VARCHAR(10)) + '|' + CAST(WF_LimitMonthShowDaily AS VARCHAR(10)) + '|' + ISNULL(WF_Domain, '') FROM PARMFILE";
 
         private SiteClient Admin(string page)
         {
