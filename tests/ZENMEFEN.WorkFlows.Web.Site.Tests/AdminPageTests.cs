@@ -186,6 +186,12 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
                 Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblError"));
                 Assert.Equal("1", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003 AND SecNo = 3"));
+
+                // a chosen row comes back into the editor, its approver included, and saving it changes that row
+                client.Get("Admin/ManageParallelApprove.aspx").PostBack(null, Event(P + "GrdParallelApprove", "Select$" + GridRowIndex(client.Html, "GrdParallelApprove", ">1003<")));
+                Assert.Matches("<option selected=\"selected\" value=\"1003\">", client.Html);
+                client.PostBack(P + "btnSaveForCards", new Dictionary<string, string> { { P + "cmbSection", "4" } });
+                Assert.Equal("4", Scalar("SELECT CAST(SecNo AS VARCHAR(5)) FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003"));
             }
             finally
             {

@@ -324,6 +324,7 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
                     cmbEmployee.Items.Insert(0, new ListItem(empNo + " " + GrdParallelApprove.SelectedDataKey.Values["FullName"], empNo.ToString(CultureInfo.InvariantCulture)));
                     cmbEmployee.SelectedIndex = 0;
                 }
+                cmbEmployee.SelectedValue = empNo.ToString(CultureInfo.InvariantCulture);
 
 
                 cmbSection.SelectedValue = secNo.ToString();
@@ -512,6 +513,7 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
                     ddlEmpNo.Items.Insert(0, new ListItem(empNo + " " + grdSectionParallelApprove.SelectedDataKey.Values["FullName"], empNo.ToString()));
                     ddlEmpNo.SelectedIndex = 0;
                 }
+                ddlEmpNo.SelectedValue = empNo.ToString();
 
 
                 ddlSection.SelectedValue = secNo.ToString();
