@@ -99,16 +99,6 @@ namespace AjaxControlToolkit
         [Browsable(false)]
         public ITemplate Content { get; set; }
 
-        public AccordionContentPanel HeaderContainer
-        {
-            get { EnsureChildControls(); return _header; }
-        }
-
-        public AccordionContentPanel ContentContainer
-        {
-            get { EnsureChildControls(); return _content; }
-        }
-
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);

@@ -42,12 +42,6 @@ namespace AjaxControlToolkit
             set { ViewState["MaskType"] = value; }
         }
 
-        public bool ClearMaskOnLostFocus { get; set; }
-
-        public string MessageValidatorTip { get; set; }
-
-        public bool ErrorTooltipEnabled { get; set; }
-
         internal TextBox FindTarget()
         {
             for (Control c = NamingContainer ?? Page; c != null; c = c.NamingContainer)
@@ -118,8 +112,6 @@ namespace AjaxControlToolkit
         public string MaximumValueMessage { get; set; }
 
         public string MinimumValueMessage { get; set; }
-
-        public string TooltipMessage { get; set; }
 
         public MaskedEditValidator()
         {

@@ -36,10 +36,6 @@ namespace AjaxControlToolkit
             set { ViewState["BackgroundCssClass"] = value; }
         }
 
-        public string BehaviorID { get; set; }
-
-        public bool DropShadow { get; set; }
-
         /// <summary>Whether the popup is shown in this response: only when Show() was the last call of this request.</summary>
         public bool IsShown { get; private set; }
 

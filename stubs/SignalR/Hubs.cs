@@ -57,12 +57,10 @@ namespace Microsoft.AspNet.SignalR
     public class HubConnectionContext
     {
         private readonly string _hubName;
-        private readonly string _callerId;
 
-        public HubConnectionContext(string hubName, string callerId)
+        public HubConnectionContext(string hubName)
         {
             _hubName = hubName;
-            _callerId = callerId;
         }
 
         private IEnumerable<Connection> OfHub()
@@ -73,16 +71,6 @@ namespace Microsoft.AspNet.SignalR
         public dynamic All
         {
             get { return new ClientProxy(_hubName, OfHub); }
-        }
-
-        public dynamic Caller
-        {
-            get { return Client(_callerId); }
-        }
-
-        public dynamic Others
-        {
-            get { return new ClientProxy(_hubName, () => OfHub().Where(c => c.Id != _callerId)); }
         }
 
         public dynamic Client(string connectionId)
@@ -144,7 +132,7 @@ namespace Microsoft.AspNet.SignalR
         {
             public IHubContext GetHubContext<T>() where T : Hub
             {
-                return new HubContext { Clients = new HubConnectionContext(Hub.NameOf(typeof(T)), null) };
+                return new HubContext { Clients = new HubConnectionContext(Hub.NameOf(typeof(T))) };
             }
         }
 
@@ -202,7 +190,7 @@ namespace Microsoft.AspNet.SignalR
             using (var hub = (Hub)Activator.CreateInstance(HubType))
             {
                 hub.Context = Context;
-                hub.Clients = new HubConnectionContext(HubName, Id);
+                hub.Clients = new HubConnectionContext(HubName);
                 lifetimeEvent(hub).Wait();
             }
         }

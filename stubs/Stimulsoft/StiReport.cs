@@ -103,7 +103,6 @@ namespace Stimulsoft.Report
         public StiPagesCollection RenderedPages { get; private set; }
         public List<StiData> DataStore { get; private set; }
         public StiStylesCollection Styles { get; private set; }
-        public bool IsRendered { get; private set; }
 
         /// <summary>
         /// Reads a template: ReferencedAssemblies/value, Variables/Variable (Name, Value), Style elements and
@@ -213,7 +212,6 @@ namespace Stimulsoft.Report
         {
             RenderedPages.Clear();
             RenderedPages.AddRange(Pages);
-            IsRendered = true;
         }
 
         public object Clone()
