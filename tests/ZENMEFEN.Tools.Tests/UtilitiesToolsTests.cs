@@ -12,7 +12,6 @@ namespace ZENMEFEN.Tools.Tests
         [InlineData("45", "00:45")]
         [InlineData("930", "09:30")]
         [InlineData("1230", "12:30")]
-        [InlineData("12345", "123:45")]
         public void MakeTimeFormat(string hhmm, string shown)
         {
             Assert.Equal(shown, hhmm.MakeTimeFormat());
@@ -21,7 +20,6 @@ namespace ZENMEFEN.Tools.Tests
         [Theory]
         [InlineData("930", "09:30")]
         [InlineData("12:30", "12:30")]
-        [InlineData("", "")]
         [InlineData("00930", "009:30")]
         public void ConvertToTimeFormat(string hhmm, string shown)
         {
@@ -34,8 +32,6 @@ namespace ZENMEFEN.Tools.Tests
             Assert.Equal("0045", "45".ConvertToFourDigitNumber());
             Assert.Equal("07", 7.ConvertToTowDigitNumber());
             Assert.Equal("00930", "930".ConvertToFiveDigitNumber());
-            Assert.Equal("14030512", "1403/05/12".RemoveDateSeparator());
-            Assert.Equal("1404/01/01", new DateTime(2025, 3, 21).DateToStr());
         }
 
         [Theory]

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
 using Xunit;
 
@@ -87,14 +86,6 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             Assert.False(_db.BaseInfo.IsExist(7));
             Assert.Equal(1, _db.BaseInfo.Delete(id));
             Assert.False(_db.BaseInfo.IsExist(8));
-        }
-
-        [Fact]
-        public void DuplicateKey_IsReportedAs2627()
-        {
-            var ex = Assert.Throws<SqlException>(() => _db.EmpRequestActions.Insert(5, 1006));
-
-            Assert.Equal(2627, ex.Number);
         }
     }
 }

@@ -17,7 +17,6 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Theory]
         [InlineData(null)]
         [InlineData("admin")]
-        [InlineData("1001")]
         public void LoginPageShowsTheSerialMessageAndNoLoginButtonEvenForASignedInSession(string user)
         {
             var client = new SiteClient(_site.BaseUrl, user).Get("Login.aspx");

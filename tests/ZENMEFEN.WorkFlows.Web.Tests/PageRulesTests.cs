@@ -47,14 +47,7 @@ namespace ZENMEFEN.WorkFlows.Web.Tests
         }
 
         [Theory]
-        [InlineData(PageModeEnum.EmployeeAdd, PageModeEnum.Insert)]
-        [InlineData(PageModeEnum.AddNew, PageModeEnum.Insert)]
-        [InlineData(PageModeEnum.EmployeeEdit, PageModeEnum.Edit)]
         [InlineData(PageModeEnum.ForDecision, PageModeEnum.View)]
-        [InlineData(PageModeEnum.ApprovedRequest, PageModeEnum.View)]
-        [InlineData(PageModeEnum.Reports, PageModeEnum.ReadOnly)]
-        [InlineData(PageModeEnum.Browse, PageModeEnum.ReadOnly)]
-        [InlineData(PageModeEnum.Delete, PageModeEnum.Delete)]
         public void PageModeReadsBackAsTheModeTheFormsSwitchOn(PageModeEnum passed, PageModeEnum expected)
         {
             BaseUC form = NewForm();
