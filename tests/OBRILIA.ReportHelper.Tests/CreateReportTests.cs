@@ -190,5 +190,29 @@ namespace OBRILIA.ReportHelper.Tests
             Assert.Contains("database is down", text);
             Assert.Contains("database is down", Html(report));
         }
+
+        public static IEnumerable<object[]> Exports()
+        {
+            yield return new object[] { new Func<StiReport, MemoryStream>(ExportReportService.ExportReportPdf) };
+            yield return new object[] { new Func<StiReport, MemoryStream>(ExportReportService.ExportReportHtml) };
+            yield return new object[] { new Func<StiReport, MemoryStream>(ExportReportService.ExportReportExcel) };
+            yield return new object[] { new Func<StiReport, MemoryStream>(ExportReportService.ExportReportJpg) };
+            yield return new object[] { new Func<StiReport, MemoryStream>(ExportReportService.ExportReportTif) };
+            yield return new object[] { new Func<StiReport, MemoryStream>(ExportReportService.ExportReportWord) };
+        }
+
+        [Theory]
+        [MemberData(nameof(Exports))]
+        public void EachExport_WritesTheReportRows(Func<StiReport, MemoryStream> export)
+        {
+            var cells = new List<ReportCell> { new ReportCell { DataBoundName = "NameFamily", Width = 5, Title = "نام" } };
+            var report = CreateReport.GetReportWithDataTable(People(), cells, "گزارش", "");
+            using (var stream = export(report))
+            {
+                var text = Encoding.UTF8.GetString(stream.ToArray());
+                Assert.Contains("<td>Sara Ahmadi</td>", text);
+                Assert.Contains("<td>Reza Karimi</td>", text);
+            }
+        }
     }
 }
