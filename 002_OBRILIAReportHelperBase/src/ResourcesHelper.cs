@@ -35,7 +35,7 @@ namespace OBRILIA.ReportHelper.Base
 
                 // If both lookups fail, the result is null and the ResourceManager constructor
                 // below throws.
-                _resourceType = Type.GetType("OBRILIA.ReportHelper");
+                _resourceType = Type.GetType("OBRILIA.ReportHelper.MyResources, OBRILIA.ReportHelper");
 
                 return _resourceType;
             }
