@@ -234,7 +234,6 @@ namespace ZENMEFEN.WorkFlows.Web.UC
             Menu_ForgottenInOutRequest.Visible = false;
             Menu_TimeDutyNoReturn.Visible = false;
             Menu_ShowDateFile.Visible = false;
-            Menu_InOutTypeCorrectionRequest.Visible = false;
 
             foreach (System.Data.DataRow row in WorkFlowsDatabase.Instance.EmpRequestActions.GetRequestActionsByEmpNo(MC.UserData.EmpNo).Rows)
             {
@@ -289,9 +288,6 @@ namespace ZENMEFEN.WorkFlows.Web.UC
                         MC.UserData.ActionAccessPrint.TimeDutyNoReturn = printAccess;
                         Menu_TimeDutyNoReturn.Visible = true;
                         break;
-                    case ActionEnum.InOutTypeCorrection:
-                        Menu_InOutTypeCorrectionRequest.Visible = true;
-                        break;
 
                 }
             }
@@ -301,7 +297,7 @@ namespace ZENMEFEN.WorkFlows.Web.UC
                 && !Menu_OvertimeRequest.Visible && !Menu_TimeDutyNoReturn.Visible)
                 MenuEmployee_TimeRequest.Visible = false;
             if (!Menu_ShowDateFile.Visible && !Menu_ShiftReplaceRequest.Visible
-                && !Menu_ForgottenInOutRequest.Visible && !Menu_InOutCorrectionRequest.Visible && !Menu_InOutTypeCorrectionRequest.Visible)
+                && !Menu_ForgottenInOutRequest.Visible && !Menu_InOutCorrectionRequest.Visible)
                 MenuEmployee_OtherRequest.Visible = false;
 
             if (MC.UserData.IsUniq)

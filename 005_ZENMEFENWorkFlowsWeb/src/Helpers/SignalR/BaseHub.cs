@@ -12,8 +12,8 @@ namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
 	public class BaseHub : Hub
 	{
 		/// <summary>
-		/// Static so it outlives each per-call hub instance. Keyed by employee number: the newest
-		/// tab or device of the employee is the one notified.
+		/// Static so it outlives each per-call hub instance. Keyed by employee number, so a second
+		/// tab or device for the same employee does not replace the first entry.
 		/// </summary>
 		public static ConcurrentDictionary<double, string> EmpNoAndConnectionId = new ConcurrentDictionary<double, string>();
 		/// <summary>
@@ -56,22 +56,26 @@ namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
 		}
 		public override System.Threading.Tasks.Task OnConnected()
 		{
-			// The newest connection of the employee replaces an older one.
-			EmpNoAndConnectionId.AddOrUpdate(GetCurrentEmpNo(), Context.ConnectionId, (key, oldValue) => Context.ConnectionId);
+			// TryAdd leaves an existing entry for this employee untouched, so the first connection
+			// id is kept.
+			EmpNoAndConnectionId.TryAdd(GetCurrentEmpNo(), Context.ConnectionId);
 			AfterConnecting();
 			return base.OnConnected();
 		}
 		public override System.Threading.Tasks.Task OnReconnected()
 		{
-			EmpNoAndConnectionId.AddOrUpdate(GetCurrentEmpNo(), Context.ConnectionId, (key, oldValue) => Context.ConnectionId);
+			// The update delegate returns the old value, so a reconnect under a new id keeps the
+			// stored id when the key already exists.
+			EmpNoAndConnectionId.AddOrUpdate(GetCurrentEmpNo(), Context.ConnectionId, (key, oldValue) => oldValue);
 			AfterReconnecting();
 			return base.OnReconnected();
 		}
 		public override System.Threading.Tasks.Task OnDisconnected(bool stopCalled)
 		{
-			// Removes the employee's entry only while it still holds this connection's id.
-			((System.Collections.Generic.ICollection<System.Collections.Generic.KeyValuePair<double, string>>)EmpNoAndConnectionId).Remove(
-				new System.Collections.Generic.KeyValuePair<double, string>(GetCurrentEmpNo(), Context.ConnectionId));
+			string x;
+			// Removes the entry by employee number, regardless of which connection id is stored
+			// for it.
+			EmpNoAndConnectionId.TryRemove(GetCurrentEmpNo(), out x);
 			AfterDisconnecting();
 			return base.OnDisconnected(stopCalled);
 		}
