@@ -105,8 +105,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                        row["StartDate"] = (reader["StartDate"].ToString() != "" ? ((DateTime)reader["StartDate"]).DateToStr() : "");
                        row["StartHour"] = UtilitiesTools.ConvertToTimeFormat(reader["StartHour"].ToString());
                        row["SubmittedByEmployeeID"] = reader["SubmittedByEmployeeID"];
-                       // "hh:mm" is a 12-hour clock with no AM/PM marker.
-                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("hh:mm") : "");
+                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("HH:mm") : "");
                        bool isDay;
                        // A missing or unparsable IS_DAY leaves isDay false.
                        bool.TryParse(reader["IS_DAY"].ToString(), out isDay);
@@ -195,7 +194,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                        row["StartDate"] = (reader["StartDate"].ToString() != "" ? ((DateTime)reader["StartDate"]).DateToStr() : "");
                        row["StartHour"] = UtilitiesTools.ConvertToTimeFormat(reader["StartHour"].ToString());
                        row["SubmittedByEmployeeID"] = reader["SubmittedByEmployeeID"];
-                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("hh:mm") : "");
+                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("HH:mm") : "");
                        row["Type"] = reader["Type"];
                        var action = System.Convert.ToInt16(reader["Type"]);
                        bool isDay;
@@ -297,7 +296,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                        row["StartDate"] = (reader["StartDate"].ToString() != "" ? ((DateTime)reader["StartDate"]).DateToStr() : "");
                        row["StartHour"] = UtilitiesTools.ConvertToTimeFormat(reader["StartHour"].ToString());
                        row["SubmittedByEmployeeID"] = reader["SubmittedByEmployeeID"];
-                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("hh:mm") : "");
+                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("HH:mm") : "");
                        row["Type"] = reader["Type"];
                        var action = System.Convert.ToInt16(reader["Type"]);
 
@@ -412,7 +411,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                        row["StartDate"] = (reader["StartDate"].ToString() != "" ? ((DateTime)reader["StartDate"]).DateToStr() : "");
                        row["StartHour"] = UtilitiesTools.ConvertToTimeFormat(reader["StartHour"].ToString());
                        row["SubmittedByEmployeeID"] = reader["SubmittedByEmployeeID"];
-                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("hh:mm") : "");
+                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("HH:mm") : "");
                        row["Type"] = reader["Type"];
                        var action = System.Convert.ToInt16(reader["Type"]);
 
@@ -520,7 +519,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                        row["StartDate"] = (reader["StartDate"].ToString() != "" ? ((DateTime)reader["StartDate"]).DateToStr() : "");
                        row["StartHour"] = UtilitiesTools.ConvertToTimeFormat(reader["StartHour"].ToString());
                        row["SubmittedByEmployeeID"] = reader["SubmittedByEmployeeID"];
-                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("hh:mm") : "");
+                       row["SubmittedDate"] = (reader["SubmittedDate"].ToString() != "" ? ((DateTime)reader["SubmittedDate"]).DateToStr() + " " + ((DateTime)reader["SubmittedDate"]).ToString("HH:mm") : "");
                        row["Type"] = reader["Type"];
                        var action = System.Convert.ToInt16(reader["Type"]);
 
