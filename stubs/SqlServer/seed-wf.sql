@@ -71,11 +71,11 @@ INSERT INTO ActionSection (SecNo, ActionNo, Duration) VALUES (2, 1, 5)
 INSERT INTO WFParallelApprove (CardNo, SecNo, EmpNo, LimitDuration, DateModified) VALUES (57, 2, 1001, 1, '2026-11-01')
 GO
 
-INSERT INTO News (Lead, NewsValue, StartDate, EndDate, IsActive)
+INSERT INTO News (Lead, News, StartDate, EndDate, IsActive)
 VALUES (N'ساعت کاری زمستان', N'از اول دی ساعت کاری ۷:۳۰ تا ۱۵:۳۰ است.', DATEADD(day, -5, CAST(FLOOR(CAST(GETDATE() AS FLOAT)) AS DATETIME)), DATEADD(day, 10, CAST(FLOOR(CAST(GETDATE() AS FLOAT)) AS DATETIME)), 1)
-INSERT INTO News (Lead, NewsValue, StartDate, EndDate, IsActive)
+INSERT INTO News (Lead, News, StartDate, EndDate, IsActive)
 VALUES (N'تعطیلی نوروز', N'برنامه تعطیلات نوروز اعلام شد.', '2026-03-01', '2026-03-30', 1)
-INSERT INTO News (Lead, NewsValue, StartDate, EndDate, IsActive)
+INSERT INTO News (Lead, News, StartDate, EndDate, IsActive)
 VALUES (N'پیش نویس', N'خبر غیرفعال', DATEADD(day, -5, CAST(FLOOR(CAST(GETDATE() AS FLOAT)) AS DATETIME)), DATEADD(day, 10, CAST(FLOOR(CAST(GETDATE() AS FLOAT)) AS DATETIME)), 0)
 GO
 

@@ -35,7 +35,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
 
             int id = Convert.ToInt32(row["NewsId"]);
             Assert.True(_db.News.Update(id, "test-lead", "body 2", DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1), true));
-            Assert.Equal("body 2", FindNews(_db.News.GetOpenNews(), "test-lead")["NewsValue"]);
+            Assert.Equal("body 2", FindNews(_db.News.GetOpenNews(), "test-lead")["News"]);
             Assert.Null(FindNews(_db.News.GetOpenNews(), "پیش نویس"));
 
             Assert.True(_db.News.Delete(id));
