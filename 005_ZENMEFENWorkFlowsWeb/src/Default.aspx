@@ -9,7 +9,7 @@
             <ItemTemplate>
                 <li>
                     <b><%# Eval("Lead") %></b> (<%# Eval("StartDateFa") %>)<br />
-                    <%# Eval("NewsValue") %>
+                    <%# Eval("News") %>
                 </li>
             </ItemTemplate>
             <FooterTemplate></ul></FooterTemplate>
