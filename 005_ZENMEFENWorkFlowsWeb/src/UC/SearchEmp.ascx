@@ -1,4 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="SearchEmp.ascx.cs" Inherits="ZENMEFEN.WorkFlows.Web.UC.SearchEmp" %>
+<%@ Register Src="~/UC/Pager.ascx" TagPrefix="ucp" TagName="Pager" %>
 <table>
     <tr>
         <td>شماره پرسنلی</td>
@@ -20,4 +21,4 @@
         <asp:BoundField DataField="TITLE" HeaderText="واحد" SortExpression="TITLE" />
     </Columns>
 </zm:GridViewEx>
-<uc:Pager ID="custPager" runat="server" />
+<ucp:Pager ID="custPager" runat="server" />
