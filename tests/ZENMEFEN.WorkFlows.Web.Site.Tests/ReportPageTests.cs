@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+using ZENMEFEN.Tools;
+
+namespace ZENMEFEN.WorkFlows.Web.Site.Tests
+{
+    /// <summary>
+    /// The WFReports pages: each shows the rows its report computes from the seeded requests
+    /// (2026-11-22 .. 2026-12-20) and the seeded log, in the report viewer's table.
+    /// </summary>
+    [Collection("site")]
+    public class ReportPageTests
+    {
+        private const string P = "ctl00$ContentPlaceHolder1$";
+        private readonly SiteFixture _site;
+
+        public ReportPageTests(SiteFixture site)
+        {
+            _site = site;
+        }
+
+        /// <summary>The pages open on the first day of last month .. today.</summary>
+        private static DateTime From
+        {
+            get { return new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(-1); }
+        }
+
+        [Fact]
+        public void LogReportListsTheSeededLog()
+        {
+            var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTLog.aspx");
+
+            string[] row = RowWith(client, r => r.Contains("ثبت کاربر جدید"));
+            Assert.Equal(new[] { "1405/09/10 09:15", "1001", "/Admin/InsertRoles.aspx", "ثبت کاربر جدید", "1", "احمد رضایی" }, row.Skip(1));
+        }
+
+        [Fact]
+        public void RequestReportListsTheRequestsOfTheChosenAction()
+        {
+            var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTRequest.aspx");
+            client.PostBack(null, AdminRolesPageTests.Click(P + "BtnShowReport", null));
+
+            // the first action is the daily leave: 1004's daily leave of 2026-12-02 shows, his hourly leave of 2026-11-26 doesn't
+            Assert.Contains(Rows(client), r => r[0] == "1004" && r[3] == "1405/09/11" && r[5] == "تایید");
+            Assert.DoesNotContain(Rows(client), r => r[3] == "1405/09/05");
+        }
+
+        [Fact]
+        public void RequestByEmployeeReportCountsEachEmployeesRequests()
+        {
+            var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTRequestByEmp.aspx");
+            var fields = AdminRolesPageTests.Click(P + "BtnShowReport", null);
+            fields[P + "GrdEmployee$ctl01$chbAll"] = "on";
+            client.PostBack(null, fields);
+
+            string[] row = Row(client, r => r[0] == "1004");
+            int leave = Count("SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND OperationsID = 5 AND StartDate >= @from AND StartDate < @to");
+            int all = Count("SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND StartDate >= @from AND StartDate < @to");
+            Assert.True(leave >= 2, leave.ToString());
+            Assert.Equal(leave.ToString(), row[4]);
+            Assert.Equal(all.ToString(), row[7]);
+        }
+
+        [Fact]
+        public void TurnoverReportCountsWhatEachManagerApproved()
+        {
+            var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTTurnoverManager.aspx");
+            client.PostBack(null, AdminRolesPageTests.Click(P + "BtnShowReport", AdminRolesPageTests.RowBox(client, "GrdManager", "1002")));
+
+            string[] row = Row(client, r => r[1] == "1002");
+            int accepted = Count("SELECT COUNT(*) FROM Requests WHERE ApprovalByManagerEmp_No = 1002 AND IsFinalApproved = 1 AND StartDate >= @from AND StartDate < @to");
+            Assert.True(accepted >= 3, accepted.ToString());
+            Assert.Equal(accepted.ToString(), row[4]);
+            Assert.Equal(2, Rows(client).Count);
+        }
+
+        [Fact]
+        public void SectionChartCountsTheSectionsRequestsPerMonthAndCard()
+        {
+            var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTChartRequestForSections.aspx");
+            var fields = AdminRolesPageTests.Click(P + "BtnShowReport", null);
+            fields[P + "EditSections"] = "2";
+            fields[P + "EditYearMonthFrom"] = fields[P + "EditYearMonthTo"] = "1405";
+            fields[P + "EditMonthFrom"] = "9";
+            fields[P + "EditMonthTo"] = "10";
+            foreach (Match box in Regex.Matches(client.Html, "name=\"([^\"]*EditCards\\$\\d+)\" value=\"(\\d+)\""))
+                fields[box.Groups[1].Value] = box.Groups[2].Value;
+            client.PostBack(null, fields);
+
+            int leave = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests r JOIN EMPLOYEE e ON e.EMP_NO = r.EMP_NO"
+                + " WHERE e.SEC_NO = 2 AND r.Type = 57 AND r.StartDate >= @from AND r.StartDate < @to",
+                new SqlParameter("@from", ShDate.StrToDate("1405/09/01")), new SqlParameter("@to", ShDate.StrToDate("1405/10/02"))));
+            Assert.True(leave >= 2, leave.ToString());
+            Assert.Contains(Rows(client), r => r.SequenceEqual(new[] { "1405/09", leave.ToString(), "57", "مرخصی روزانه" }));
+        }
+
+        private int Count(string sql)
+        {
+            return Convert.ToInt32(SiteDb.Scalar(_site, sql, new SqlParameter("@from", From), new SqlParameter("@to", DateTime.Today.AddDays(1))));
+        }
+
+        /// <summary>Rows of the report viewer's table (header first), as cell texts.</summary>
+        private static List<string[]> Rows(SiteClient client)
+        {
+            Match viewer = Regex.Match(client.Html, "id=\"ctl00_ContentPlaceHolder1_StiWebViewer1\".*?</table>", RegexOptions.Singleline);
+            Assert.True(viewer.Success, "no report table");
+            return Regex.Matches(viewer.Value, "<tr>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>()
+                .Select(tr => Regex.Matches(tr.Groups[1].Value, "<t[dh][^>]*>(.*?)</t[dh]>", RegexOptions.Singleline).Cast<Match>()
+                    .Select(td => HttpUtility.HtmlDecode(td.Groups[1].Value).Trim()).ToArray())
+                .ToList();
+        }
+
+        private static string[] Row(SiteClient client, Func<string[], bool> match)
+        {
+            string[] row = Rows(client).Skip(1).FirstOrDefault(match);
+            Assert.True(row != null, "no such row in the report");
+            return row;
+        }
+
+        private static string[] RowWith(SiteClient client, Func<string, bool> match)
+        {
+            return Row(client, r => match(string.Join("|", r)));
+        }
+    }
+}
