@@ -152,6 +152,14 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.Contains("متن خبر آزمایشی", client.Html);
         }
 
+        [Fact]
+        public void AManagerIsSentAwayFromTheAdminPagesAndReports()
+        {
+            var client = new SiteClient(_site.BaseUrl, "1002");
+            foreach (string page in new[] { "Admin/InsertManagers.aspx", "Admin/LimitManager.aspx", "Admin/SetAccessWarden.aspx", "Admin/ManageNews.aspx", "WFReports/RPTTurnoverManager.aspx" })
+                Assert.EndsWith("/NotAccess.aspx", client.Get(page).Url.AbsolutePath);
+        }
+
         private void AddToGroup(SiteClient client, int group, string empNo)
         {
             string value = Regex.Match(client.Html, "<option[^>]*value=\"(" + group + "#[^\"]*)\"").Groups[1].Value;
