@@ -1,5 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="true" CodeBehind="SearchEmp.ascx.cs" Inherits="ZENMEFEN.WorkFlows.Web.UC.SearchEmp" %>
-<%@ Register Src="~/UC/Pager.ascx" TagPrefix="uc1" TagName="Pager" %>
+<%@ Register Src="~/UC/Pager.ascx" TagPrefix="ucp" TagName="Pager" %>
 <table>
     <tr>
         <td>شماره پرسنلی</td>
@@ -8,7 +8,7 @@
         <td><asp:TextBox ID="EditEmpName" runat="server" Width="100" /></td>
         <td>نام خانوادگی</td>
         <td><asp:TextBox ID="EditEmpFamily" runat="server" Width="100" /></td>
-        <td><asp:ImageButton ID="BtnSearchEmp" runat="server" AlternateText="جستجو" ToolTip="جستجو" CausesValidation="false" OnClick="BtnSearchEmp_Click" /></td>
+        <td><asp:ImageButton ID="BtnSearchEmp" runat="server" ImageUrl="~/Style/img/search.png" AlternateText="جستجو" ToolTip="جستجو" CausesValidation="false" OnClick="BtnSearchEmp_Click" /></td>
     </tr>
 </table>
 <zm:GridViewEx ID="GrdEmployee" runat="server" AutoGenerateColumns="false" DataKeyNames="EMP_NO" AllowSorting="true"
@@ -21,4 +21,4 @@
         <asp:BoundField DataField="TITLE" HeaderText="واحد" SortExpression="TITLE" />
     </Columns>
 </zm:GridViewEx>
-<uc1:Pager ID="custPager" runat="server" />
+<ucp:Pager ID="custPager" runat="server" />
