@@ -61,6 +61,26 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void AfterViewingAnApprovedRequestANewOneCanStillBeFiled()
+        {
+            string ot = "ctl00$ContentPlaceHolder1$OvertimeRequest1$";
+            var client = OpenNewRequest("OvertimeRequest", 5);
+            client.PostBack(ot + "BtnOk", new Dictionary<string, string> { { ot + "EditOverTime", "01:00" }, { ot + "EditDescription", "m3 approved" } });
+            Execute("UPDATE Requests SET IsFinalApproved = 1, ApprovalByManagerEmp_No = 1002 WHERE Description = N'm3 approved'");
+            string status = "ctl00$ContentPlaceHolder1$Requests1$EditStatus";
+            client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", status }, { status, "1" } });
+            Match row = Regex.Match(client.Html, "name=\"([^\"]*\\$BtnOk)\"[^>]*title=\"انتخاب درخواست " + Scalar("SELECT RequestsID FROM Requests WHERE Description = N'm3 approved'") + "\"");
+            client.PostBack(row.Groups[1].Value);
+            Assert.DoesNotContain("name=\"" + ot + "BtnOk\"", client.Html);
+            client.PostBack(ot + "BtnCancel");
+
+            ClickImage(client, "ctl00$ContentPlaceHolder1$Requests1$BtnAdd");
+            client.PostBack(ot + "BtnOk", new Dictionary<string, string> { { ot + "EditOverTime", "01:30" }, { ot + "EditDescription", "m3 after view" } });
+
+            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Requests WHERE Description = N'm3 after view' AND Duration = '130'"));
+        }
+
+        [Fact]
         public void MonthlySheetShowsTheSeededPunchesOfAzar1405()
         {
             var client = OpenSheet("1004");

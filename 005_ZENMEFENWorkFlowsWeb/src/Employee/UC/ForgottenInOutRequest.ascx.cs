@@ -65,10 +65,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             }
             LoadEditCards();
             lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
-            if (CurrentRequest != null)
-            {
-                ControlBinde();
-            }
+            // Also for a new request, so that its mode case sets the editor up.
+            ControlBinde();
             SetCountInfo();
         }
         private void SetCountInfo()
@@ -192,6 +190,14 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 case PageModeEnum.Insert:
                     Edit_Description.Enabled = true;
                     lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
+                    // A new request after a read-only view gets its editors and buttons back.
+                    EditCards.Enabled = true;
+                    EditForgetDate.Enabled = true;
+                    EditTime.Enabled = true;
+                    BtnCancel.Visible = true;
+                    BtnOk.Visible = true;
+                    EditEmpNo.Enabled = true;
+                    BtnSowHours.Visible = true;
                     break;
             }
         }

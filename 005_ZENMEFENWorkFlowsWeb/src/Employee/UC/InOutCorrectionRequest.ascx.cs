@@ -63,6 +63,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lbl_SubmittedDate.Text = ShDate.CurrentDateStr() +
                                          " " + DateTime.Now.ToString("HH:mm");
                 EditRequestDate.DateSelect = ShDate.CurrentDateStr();
+                ControlBinde();
             }
 
         }
@@ -178,6 +179,15 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
                 case PageModeEnum.AddNew:
                     Edit_Description.Enabled = true;
+                    // A new request after a read-only view gets its editors and buttons back.
+                    EditCards.Enabled = true;
+                    EditNewTime.Enabled = true;
+                    EditOldTime.Enabled = true;
+                    EditRequestDate.Enabled = true;
+                    BtnCancel.Visible = true;
+                    BtnOk.Visible = true;
+                    EditEmpNo.Enabled = true;
+                    BtnSowHours.Visible = true;
 
                     lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " +
                                              DateTime.Now.ToString("HH:mm");

@@ -70,6 +70,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             {
                 lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                 this.EditRequestDate.DateSelect = ZENMEFEN.Tools.ShDate.CurrentDateStr();
+                ControlBinde();
             }
         }
 
@@ -192,6 +193,13 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     {
                         Edit_Description.Enabled = true;
                         lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
+                        // A new request after a read-only view gets its editors and buttons back.
+                        EditOldTime.Enabled = true;
+                        EditRequestDate.Enabled = true;
+                        BtnCancel.Visible = true;
+                        BtnOk.Visible = true;
+                        EditEmpNo.Enabled = true;
+                        BtnSowHours.Visible = true;
                     }
                     break;
             }

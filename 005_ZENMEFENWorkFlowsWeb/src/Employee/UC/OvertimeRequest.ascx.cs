@@ -158,6 +158,13 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 case PageModeEnum.Add:
                     EditDescription.Enabled = true;
                     lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
+                    // A new request after a read-only view gets its editors and buttons back.
+                    EditStartDate.Enabled = true;
+                    EditOverTime.Enabled = true;
+                    EditEndDate.Enabled = true;
+                    BtnCancel.Visible = true;
+                    BtnOk.Visible = true;
+                    EditEmpNo.Enabled = true;
                     break;
                 case PageModeEnum.Edit:
                     showModalPopup.Visible = false;
@@ -322,10 +329,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 showModalPopup.Visible = false;
             }
 
-            // As in the other request editors, the mode is applied only to a loaded request: the
-            // first load (View mode) would otherwise leave a new request's editors disabled.
-            if (CurrentRequest != null)
-                ControlBinde();
+            ControlBinde();
+            // Runs after ControlBinde so that, with no request loaded, its defaults overwrite the
+            // submitted date and both dates with today.
             if (CurrentRequest == null)
             {
                 lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");

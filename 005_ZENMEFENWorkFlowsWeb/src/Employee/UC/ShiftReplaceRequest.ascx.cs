@@ -38,6 +38,15 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             {
                 BtnDelete.Visible = false;
                 ResetEditors();
+                // A new request after a read-only view gets its editors and buttons back.
+                EditDuration.ReadOnly = false;
+                EditRequestDate.Enabled = true;
+                EditCurGroup.Enabled = true;
+                EditNewGroup.Enabled = true;
+                ChkDuration.Enabled = true;
+                BtnCancel.Visible = true;
+                BtnOk.Visible = true;
+                EditEmpNo.Enabled = true;
             }
             else
                 BtnDelete.Visible = true;            

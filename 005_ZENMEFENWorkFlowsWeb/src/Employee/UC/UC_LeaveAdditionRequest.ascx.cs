@@ -78,6 +78,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             {
                 lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
                 EditRequestDate.DateSelect = ShDate.CurrentDateStr();
+                ControlBinde();
             }
             BtnCancel.CommandArgument = RequestID.ToString();
 
@@ -205,6 +206,14 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 case PageModeEnum.AddNew:
                     EditDescription.Enabled = true;
                     lbl_SubmittedDate.Text = ShDate.CurrentDateStr() + " " + DateTime.Now.ToString("HH:mm");
+                    // A new request after a read-only view gets its editors and buttons back.
+                    EditRequestDate.Enabled = true;
+                    RbAddition.Enabled = true;
+                    RbDeduction.Enabled = true;
+                    EditDuration.Enabled = true;
+                    BtnCancel.Visible = true;
+                    BtnOk.Visible = true;
+                    EditEmpNo.Enabled = true;
                     break;
                 default:
                     break;
