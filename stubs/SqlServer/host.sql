@@ -20,7 +20,9 @@ CREATE TABLE SECTIONS (
     LeaveOut INT NULL,
     WF_LimitOverTime INT NULL,
     WF_ParallelApproveEmp_No FLOAT NULL,
-    WF_ParallelApproveStartDate DATETIME NULL
+    WF_ParallelApproveStartDate DATETIME NULL,
+    SetManager BIT NOT NULL DEFAULT 1,
+    SetConferment BIT NOT NULL DEFAULT 1
 )
 GO
 
