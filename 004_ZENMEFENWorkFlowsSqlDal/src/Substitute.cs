@@ -25,7 +25,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
 
         /// <summary>
         /// The sections (SEC_NO, TITLE) whose manager has this employee as an active substitute
-        /// today.
+        /// today, and the sections he manages himself (Conferment lists them to delegate from).
         /// </summary>
         public DataTable GetSubstitute(double substituteEmpNo)
         {
