@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Web;
+using System.Web.SessionState;
+using Xunit;
+using ZENMEFEN.WorkFlows.Model;
+using ZENMEFEN.WorkFlows.SqlDal;
+
+namespace ZENMEFEN.WorkFlows.Web.Site.Tests
+{
+    /// <summary>
+    /// The manager's pages: 1002 (section 2: 1004, 1005; section 1 of 1001 above) decides requests in his inbox
+    /// (RequestsList + ShowRequestForDecision), appoints a substitute and delegates an action; the expert 1001
+    /// approves in parallel; the warden 1009 lists requests; Print.aspx shows an approved one.
+    /// </summary>
+    [Collection("site")]
+    public class ManagerPageTests
+    {
+        private const string Inbox = "ctl00$ContentPlaceHolder1$RequestsList1$";
+        private readonly SiteFixture _site;
+
+        public ManagerPageTests(SiteFixture site)
+        {
+            _site = site;
+            WorkFlowsDatabase.Instance.ConnectionString = "Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433")
+                + ";Initial Catalog=" + site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false";
+            // the DAL reads Condition.ExperesionSection from the session: an empty one for the calls made here
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(new StringWriter()));
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("m4", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+        }
+
+        [Fact]
+        public void ManagerSeesAPendingRequestInHisInbox()
+        {
+            int id = FileHourlyLeave(1005, 31, "m4 inbox");
+
+            var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/RequestsList.aspx?RS=0");
+
+            Assert.Contains("title=\"مشاهده درخواست: " + id + "\"", c.Html);
+            Assert.Contains("m4 inbox", c.Html);
+        }
+
+        [Fact]
+        public void ExpertApprovesThenManagerAcceptsAndTheLeaveIsRecorded()
+        {
+            // the seed delegates section 2's daily leave to 1005: lifted while filing, so the request reaches 1002
+            WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1005, 2, 1);
+            int id;
+            try
+            {
+                int sec = 0;
+                double cur = 0;
+                id = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, 1005, 57, ActionEnum.DailyLeave, DateTime.Today.AddDays(33), 1005, 5,
+                    "2", DateTime.Today.AddDays(34), "m4 accept");
+            }
+            finally
+            {
+                WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1005, 2, 1);
+            }
+            var expert = new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx");
+            string row = Regex.Match(expert.Html, "GrdList\\$(ctl\\d+)\\$BtnOk\"[^>]*title=\"بررسی " + id + "\"").Groups[1].Value;
+            expert.PostBack(null, ImageClick("ctl00$ContentPlaceHolder1$ParallelApproveList1$BtnAcceptGrp",
+                "ctl00$ContentPlaceHolder1$ParallelApproveList1$GrdList$" + row + "$chbSelect", "on"));
+            Assert.NotNull(WorkFlowsDatabase.Instance.RequestParallelApproval.Get(id, 1001));
+
+            var c = Decide(id, "BtnAccept");
+
+            Assert.Equal("درخواست مرخصی روزانه با موفقیت تایید شد.", Confirm(c, id).Trim());
+            Assert.Equal(true, WorkFlowsDatabase.Instance.Requests.GetDataById(id).IsFinalApproved);
+            DataTable leave = WorkFlowsDatabase.Instance.MorMam.MamGetDataByEmpNo(DateTime.Today.AddDays(33).ToOADate(), DateTime.Today.AddDays(34).ToOADate(), 1005);
+            Assert.Contains(leave.Rows.Cast<DataRow>(), r => r["BABAT"].ToString() == "m4 accept");
+        }
+
+        [Fact]
+        public void ManagerRejectsARequest()
+        {
+            int id = FileHourlyLeave(1005, 35, "m4 reject");
+
+            var c = Decide(id, "BtnReject");
+
+            Assert.Equal("با موفقیت انجام شد", Confirm(c, id));
+            Assert.Equal(false, WorkFlowsDatabase.Instance.Requests.GetDataById(id).IsFinalApproved);
+        }
+
+        [Fact]
+        public void ManagerMovesARequestUpTo1001()
+        {
+            int id = FileHourlyLeave(1005, 36, "m4 move up");
+
+            var c = Decide(id, "BtnMoveUp");
+
+            Assert.Equal("با موفقیت انجام شد", Confirm(c, id));
+            Assert.Equal(1001.0, WorkFlowsDatabase.Instance.Requests.GetDataById(id).CurEmpNo);
+            Assert.Contains("title=\"مشاهده درخواست: " + id + "\"", new SiteClient(_site.BaseUrl, "1001").Get("Employee/RequestsList.aspx?RS=0").Html);
+        }
+
+        [Fact]
+        public void ManagerRecordsHisReviewOfARequest()
+        {
+            int id = FileHourlyLeave(1005, 37, "m4 review");
+            var c = Open(id);
+            string uc = Inbox + "ucShowRequestForDecision" + id + "$";
+            c.PostBack(null, ImageClick(uc + "BtnReview"));
+
+            c.PostBack(uc + "btnSaveReview", new Dictionary<string, string> { { uc + "EditDesc", "m4 opinion" }, { uc + "Opinion", "RbAccept" } });
+
+            Assert.Equal("با موفقیت انجام شد", Confirm(c, id));
+            DataRow review = WorkFlowsDatabase.Instance.Reviews.GetManagerReviewsByRequestId(id, false).Rows.Cast<DataRow>().Single();
+            Assert.Equal("1002", review["ReviewedByEmployeeID"].ToString());
+            Assert.Equal("m4 opinion", review["Description"].ToString());
+            Assert.Equal("1", review["ReviewStatus"].ToString());
+        }
+
+        [Fact]
+        public void ManagerAppointsASubstitute()
+        {
+            const string uc = "ctl00$ContentPlaceHolder1$UC_Substitute1$";
+            var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/Substitute.aspx");
+            try
+            {
+                c.PostBack(uc + "BtnOk", new Dictionary<string, string>
+                {
+                    { uc + "Edit_SEmp_No", "1005" }, { uc + "chbAvtive", "on" },
+                    { uc + "Edit_S_FDate$AnotherDate2", Tools.ShDate.CurrentDateStr() }, { uc + "Edit_S_TDate$AnotherDate2", Tools.ShDate.DateToStr(DateTime.Today.AddDays(7)) }
+                });
+
+                Assert.Equal("با موفقیت ثبت شد", c.TextOf("ctl00_ContentPlaceHolder1_UC_Substitute1_lblConfirm"));
+                Assert.Equal("1005", WorkFlowsDatabase.Instance.Sections.GetSectionByManager(1002).Rows[0]["SEmp_No"].ToString());
+            }
+            finally
+            {
+                WorkFlowsDatabase.Instance.Substitute.UpdateIsActive(1002.0, false);
+                WorkFlowsDatabase.Instance.Employee.SetSEmp(1002, 0, "", "");
+            }
+        }
+
+        [Fact]
+        public void ManagerDelegatesHourlyLeaveOfHisSection()
+        {
+            const string p = "ctl00$ContentPlaceHolder1$";
+            var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/Conferment.aspx");
+            c.PostBack(p + "BtnAddRequest");
+            c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditActions" }, { p + "EditActions", "3" } });
+            try
+            {
+                c.PostBack(p + "BtnOk", new Dictionary<string, string>
+                {
+                    { p + "Edit_Emp_No", "1007" }, { p + "Edit_PermitValue", "01:00" },
+                    { p + "Edit_FDate$AnotherDate2", Tools.ShDate.CurrentDateStr() }, { p + "Edit_TDate$AnotherDate2", Tools.ShDate.DateToStr(DateTime.Today.AddDays(7)) }
+                });
+
+                Assert.Equal("", c.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
+                DataRow row = WorkFlowsDatabase.Instance.Conferment.GetExist(1002, 3, 2);
+                Assert.Equal("1007", row["EMP_NO"].ToString());
+                Assert.Equal("100", row["PermitValue"].ToString());
+            }
+            finally
+            {
+                WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1007, 2, 3);
+            }
+        }
+
+        [Fact]
+        public void WardenListsTodaysRequestsOfHisSections()
+        {
+            int id = FileHourlyLeave(1004, 0, "m4 warden");
+
+            var c = new SiteClient(_site.BaseUrl, "1009").Get("Employee/WardenControl.aspx");
+
+            Assert.Contains("title=\"انتخاب درخواست " + id + "\"", c.Html);
+        }
+
+        [Fact]
+        public void PrintShowsAnApprovedDailyLeave()
+        {
+            var c = new SiteClient(_site.BaseUrl, "1002").Get("Print.aspx?RID=1");
+
+            Assert.Equal("علی احمدی", c.TextOf("lblDailyFullName"));
+            Assert.Equal("مرخصی استحقاقی", c.TextOf("lblDailyDescription"));
+            Assert.Equal("تاييد", c.TextOf("lblDailyApprovalTitle"));
+            Assert.Equal("ندارد", c.TextOf("lblDailyAttachment"));
+            Assert.Null(c.TextOf("DivPrintTime"));
+        }
+
+        private int FileHourlyLeave(double empNo, int daysAhead, string description)
+        {
+            int sec = 0;
+            double cur = 0;
+            int id = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, empNo, 17, ActionEnum.TimeLeave, DateTime.Today.AddDays(daysAhead), empNo, 5,
+                "100", DateTime.Today.AddDays(daysAhead), description, 900, 1000);
+            Assert.True(id > 0, "Requests.Insert: " + id);
+            return id;
+        }
+
+        /// <summary>The inbox with the request's decision view open.</summary>
+        private SiteClient Open(int id)
+        {
+            var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/RequestsList.aspx?RS=0");
+            string row = Regex.Match(c.Html, "GrdList\\$(ctl\\d+)\\$BtnOk\"[^>]*title=\"مشاهده درخواست: " + id + "\"").Groups[1].Value;
+            Assert.NotEqual("", row);
+            return c.PostBack(null, ImageClick(Inbox + "GrdList$" + row + "$BtnOk"));
+        }
+
+        /// <summary>Clicks a decision button of the request and confirms it.</summary>
+        private SiteClient Decide(int id, string button)
+        {
+            string uc = Inbox + "ucShowRequestForDecision" + id + "$";
+            var c = Open(id);
+            c.PostBack(null, ImageClick(uc + button));
+            Assert.Contains("آیا ادامه میدهید؟", Confirm(c, id));
+            return c.PostBack(uc + "btn_okMSG");
+        }
+
+        private static string Confirm(SiteClient c, int id)
+        {
+            return c.TextOf("ctl00_ContentPlaceHolder1_RequestsList1_ucShowRequestForDecision" + id + "_lblConfirm");
+        }
+
+        /// <summary>An image button posts its click point as name.x / name.y.</summary>
+        private static Dictionary<string, string> ImageClick(string name, string field = null, string value = null)
+        {
+            var fields = new Dictionary<string, string> { { name + ".x", "1" }, { name + ".y", "1" } };
+            if (field != null)
+                fields.Add(field, value);
+            return fields;
+        }
+    }
+}
