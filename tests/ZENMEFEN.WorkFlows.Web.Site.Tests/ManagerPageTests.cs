@@ -73,7 +73,10 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.Equal("درخواست مرخصی روزانه با موفقیت تایید شد.", Confirm(c, id).Trim());
             Assert.Equal(true, WorkFlowsDatabase.Instance.Requests.GetDataById(id).IsFinalApproved);
             DataTable leave = WorkFlowsDatabase.Instance.MorMam.MamGetDataByEmpNo(DateTime.Today.AddDays(33).ToOADate(), DateTime.Today.AddDays(34).ToOADate(), 1005);
-            Assert.Contains(leave.Rows.Cast<DataRow>(), r => r["BABAT"].ToString() == "m4 accept");
+            DataRow recorded = leave.Rows.Cast<DataRow>().Single(r => r["BABAT"].ToString() == "m4 accept");
+            // the expert approved without settling a range: the leave keeps the requested days
+            Assert.Equal(DateTime.Today.AddDays(33).ToOADate(), Convert.ToDouble(recorded["S_DATE"]));
+            Assert.Equal(DateTime.Today.AddDays(34).ToOADate(), Convert.ToDouble(recorded["E_DATE"]));
         }
 
         [Fact]
@@ -173,6 +176,30 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var c = new SiteClient(_site.BaseUrl, "1009").Get("Employee/WardenControl.aspx");
 
             Assert.Contains("title=\"انتخاب درخواست " + id + "\"", c.Html);
+        }
+
+        [Fact]
+        public void WardenWithNoFilterLeftSeesTheRecentRequestsOfHisSections()
+        {
+            const string uc = "ctl00$ContentPlaceHolder1$UC_Control1$";
+            var c = new SiteClient(_site.BaseUrl, "1009").Get("Employee/WardenControl.aspx");
+
+            // dates older than his WardenDayCount (30) add no condition: only his sections, cards and window apply
+            var search = ImageClick(uc + "BtnSearch", uc + "EditFromDate$AnotherDate2", "1404/01/01");
+            search.Add(uc + "EditToDate$AnotherDate2", "1404/01/02");
+            c.PostBack(null, search);
+
+            Assert.Contains("title=\"انتخاب درخواست 5\"", c.Html);
+        }
+
+        [Fact]
+        public void ManagerOfALeafSectionSeesTheDayPunchesOfHisStaff()
+        {
+            var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/ShowDateFilePerEmp.aspx");
+
+            Assert.EndsWith("/Employee/ShowDateFilePerEmp.aspx", c.Url.AbsolutePath);
+            Assert.Contains(">1004</td><td style=\"width:150px;\">علی احمدی</td>", c.Html);
+            Assert.Contains(">1005</td><td style=\"width:150px;\">زهرا حسینی</td>", c.Html);
         }
 
         [Fact]

@@ -661,7 +661,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                                "AND (" + filterExpression + ")";
 
                 else
-                    filterExpression = " JOIN WardenSection ws ON WF_GetRequest_VI.SEC_NO=ws.SEC_NO \n " +
+                    filterExpression = " JOIN WardenSection ws ON WF_GetRequest_VI.SEC_NO=ws.SecNo \n " +
                                "JOIN WardenCards wc ON WF_GetRequest_VI.Type=wc.CardNo \n " +
                                "WHERE ws.WardenEmp_NO=" + Mc.UserData.EmpNo + "\n " +
                                "AND wc.WardenEmp_NO=" + Mc.UserData.EmpNo + "\n " +
