@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -200,6 +201,24 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.EndsWith("/Employee/ShowDateFilePerEmp.aspx", c.Url.AbsolutePath);
             Assert.Contains(">1004</td><td style=\"width:150px;\">علی احمدی</td>", c.Html);
             Assert.Contains(">1005</td><td style=\"width:150px;\">زهرا حسینی</td>", c.Html);
+        }
+
+        [Fact]
+        public void DifferenceReportShowsTheApprovedAndTheRequestedDuration()
+        {
+            int id = FileHourlyLeave(1005, 38, "m4 difference");
+            using (var cn = new SqlConnection(WorkFlowsDatabase.Instance.ConnectionString))
+            using (var cmd = new SqlCommand("UPDATE Requests SET IsFinalApproved = 1, ApprovalByManagerEmp_No = 1002, Requested_Time = '200' WHERE RequestsID = @id", cn))
+            {
+                cmd.Parameters.AddWithValue("@id", id);
+                cn.Open();
+                cmd.ExecuteNonQuery();
+            }
+
+            var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/DifrenceRequest.aspx");
+
+            Assert.EndsWith("/Employee/DifrenceRequest.aspx", c.Url.AbsolutePath);
+            Assert.Matches("<td>" + id + "</td>.*?<td>01:00</td><td>02:00</td><td>m4difference</td>", Regex.Replace(c.Html, "\\s+", ""));
         }
 
         [Fact]

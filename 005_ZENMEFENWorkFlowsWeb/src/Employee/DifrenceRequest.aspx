@@ -32,7 +32,7 @@
             <asp:BoundField DataField="StartDate" HeaderText="تاریخ" SortExpression="StartDate" />
             <asp:BoundField DataField="EmpSecTitle" HeaderText="بخش" />
             <asp:BoundField DataField="Duration" HeaderText="مدت تایید شده" />
-            <asp:BoundField DataField="Requested_Time" HeaderText="مدت درخواست شده" />
+            <asp:BoundField DataField="PrimeryDuration" HeaderText="مدت درخواست شده" />
             <asp:BoundField DataField="Description" HeaderText="توضیحات" />
         </Columns>
     </zm:GridViewEx>
