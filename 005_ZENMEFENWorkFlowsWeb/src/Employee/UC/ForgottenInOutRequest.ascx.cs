@@ -319,7 +319,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 string jscriptStr = Page.ClientScript.GetPostBackEventReference(BtnOkHours, Time);
                 lbl1.Attributes["onclick"] = jscriptStr;
                 //Cursor Hand 
-                lbl1.Attributes["style"] += "cursor:pointer;cursor:hand;";
+                lbl1.Attributes["style"] += "cursor:pointer;";
 
                 //To add the dynamically generated lables to the Controls List 
                 //of placeholder control in the aspx page.
@@ -331,8 +331,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         protected void BtnOkHours_Click(object sender, ImageClickEventArgs e)
         {
             TBL_ShowHours.Visible = false;
-            if (Page.Request.Params["__EVENTARGUMENT"] != null)
-                EditTime.Text = Page.Request.Params["__EVENTARGUMENT"];
+            // The argument is the clicked label, "HH:mm   card title": only the time goes into the box.
+            if (Page.Request.Params["__EVENTARGUMENT"] != null && Page.Request.Params["__EVENTARGUMENT"].Length >= 5)
+                EditTime.Text = Page.Request.Params["__EVENTARGUMENT"].Substring(0, 5);
 
         }
 
