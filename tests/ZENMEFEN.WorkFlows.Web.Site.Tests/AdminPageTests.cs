@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZENMEFEN.Tools;
@@ -24,7 +23,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         {
             var client = Admin("Admin/Settings.aspx");
             Assert.Equal("00:15:00", Value(client, P + "EditTolerance"));
-            string saved = Scalar("SELECT ISNULL(WF_Domain, '') FROM PARMFILE");
+            string saved = Convert.ToString(SiteDb.Scalar(_site, "SELECT ISNULL(WF_Domain, '') FROM PARMFILE"));
             try
             {
                 client.PostBack(P + "BtnSave", new Dictionary<string, string>
@@ -35,11 +34,11 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 });
 
                 Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
-                Assert.Equal("20|4|corp.local", Scalar(ParmfileValues));
+                Assert.Equal("20|4|corp.local", Convert.ToString(SiteDb.Scalar(_site, ParmfileValues)));
             }
             finally
             {
-                Execute("UPDATE PARMFILE SET WF_Tolerance = 15, WF_LimitMonthShowDaily = 3, WF_Domain = '" + saved + "'");
+                SiteDb.Execute(_site, "UPDATE PARMFILE SET WF_Tolerance = 15, WF_LimitMonthShowDaily = 3, WF_Domain = @p0", saved);
             }
         }
 
@@ -51,12 +50,12 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         public void SettingsRefuseAWrongValueAndSaveNothing(string field, string value, string message)
         {
             var client = Admin("Admin/Settings.aspx");
-            string saved = Scalar(ParmfileValues);
+            string saved = Convert.ToString(SiteDb.Scalar(_site, ParmfileValues));
 
             client.PostBack(P + "BtnSave", new Dictionary<string, string> { { P + field, value }, { P + "EditDomain", "corp.local" } });
 
             Assert.Equal(message, client.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
-            Assert.Equal(saved, Scalar(ParmfileValues));
+            Assert.Equal(saved, Convert.ToString(SiteDb.Scalar(_site, ParmfileValues)));
         }
 
         [Fact]
@@ -73,11 +72,11 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                     { InputName(client.Html, "EditPrintAccess"), "on" }
                 });
 
-                Assert.Equal("7|1", Scalar("SELECT CAST(LimitCount AS VARCHAR(10)) + '|' + CAST(PrintAccess AS VARCHAR(1)) FROM [Action] WHERE ActionId = 11"));
+                Assert.Equal("7|1", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(LimitCount AS VARCHAR(10)) + '|' + CAST(PrintAccess AS VARCHAR(1)) FROM [Action] WHERE ActionId = 11")));
             }
             finally
             {
-                Execute("UPDATE [Action] SET LimitCount = 100, PrintAccess = 0 WHERE ActionId = 11");
+                SiteDb.Execute(_site, "UPDATE [Action] SET LimitCount = 100, PrintAccess = 0 WHERE ActionId = 11");
             }
         }
 
@@ -94,7 +93,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             });
 
             Assert.Contains("m5admin", client.TextOf("ctl00_ContentPlaceHolder1_InsertUsers1_GrdUsers"));
-            Assert.Equal(UtilitiesTools.EncryptPassword("s3cret", "m5admin", 12), Scalar("SELECT USERS_PASSWORD FROM Users WHERE USERS_ID = 'm5admin'"));
+            Assert.Equal(UtilitiesTools.EncryptPassword("s3cret", "m5admin", 12), Convert.ToString(SiteDb.Scalar(_site, "SELECT USERS_PASSWORD FROM Users WHERE USERS_ID = 'm5admin'")));
         }
 
         [Fact]
@@ -105,7 +104,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             client.PostBack(P + "InsertUsers1$BtnOk", new Dictionary<string, string> { { P + "InsertUsers1$Edit_USERS_PASSWORD", "s3cret" } });
 
             Assert.Equal("لطفا نام کاربری را وارد نمایید", client.TextOf("ctl00_ContentPlaceHolder1_InsertUsers1_lblConfirm"));
-            Assert.Equal("2", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM Users WHERE USERS_ID <> 'm5admin'"));
+            Assert.Equal("2", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM Users WHERE USERS_ID <> 'm5admin'")));
         }
 
         [Fact]
@@ -123,7 +122,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 { uc + "RTxt_Pass0", "pw-1009" }
             });
 
-            Assert.Equal(UtilitiesTools.EncryptPassword("pw-1009", "1009", 12), Scalar("SELECT WFUserPass FROM EMPLOYEE WHERE EMP_NO = 1009"));
+            Assert.Equal(UtilitiesTools.EncryptPassword("pw-1009", "1009", 12), Convert.ToString(SiteDb.Scalar(_site, "SELECT WFUserPass FROM EMPLOYEE WHERE EMP_NO = 1009")));
         }
 
         [Fact]
@@ -132,11 +131,11 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var client = Admin("Admin/SetAccessEmp.aspx");
 
             client.PostBack(null, Image(P + "btnAdd", InputName(client.Html, "chbSelect", ">1007<", "GrdFreeEmployees")));
-            Assert.Equal("1", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM EmpRequestActions WHERE ActionId = 1 AND EmpNo = 1007"));
+            Assert.Equal("1", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM EmpRequestActions WHERE ActionId = 1 AND EmpNo = 1007")));
             Assert.NotNull(InputName(client.Html, "chbSelect", ">1007<", "GrdUnFreeEmployees"));
 
             client.PostBack(null, Image(P + "BtnDel", InputName(client.Html, "chbSelect", ">1007<", "GrdUnFreeEmployees")));
-            Assert.Equal("0", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM EmpRequestActions WHERE ActionId = 1 AND EmpNo = 1007"));
+            Assert.Equal("0", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM EmpRequestActions WHERE ActionId = 1 AND EmpNo = 1007")));
         }
 
         [Fact]
@@ -146,10 +145,10 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.Contains("selected=\"selected\" value=\"21\"", client.Html);
 
             client.PostBack(null, Image(P + "BtnDel", InputName(client.Html, "chbSelect", ">1007<", "GrdUnFreeEmployees")));
-            Assert.Equal("1", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WF_EmpCard WHERE Card_NO = 21 AND Emp_NO = 1007"));
+            Assert.Equal("1", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WF_EmpCard WHERE Card_NO = 21 AND Emp_NO = 1007")));
 
             client.PostBack(null, Image(P + "btnAdd", InputName(client.Html, "chbSelect", ">1007<", "GrdFreeEmployees")));
-            Assert.Equal("0", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WF_EmpCard WHERE Card_NO = 21 AND Emp_NO = 1007"));
+            Assert.Equal("0", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WF_EmpCard WHERE Card_NO = 21 AND Emp_NO = 1007")));
         }
 
         [Fact]
@@ -162,12 +161,12 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 client.PostBack(null, Image(P + "BtnSave", InputName(client.Html, "chbSelect", ">1008<", "GrdSeletableEmployees"),
                     new Dictionary<string, string> { { P + "Edit_Leave", "3" } }));
 
-                Assert.Equal("1007|3", Scalar("SELECT CAST(EmpMngr AS VARCHAR(10)) + '|' + CAST(LEAVE AS VARCHAR(10)) FROM EMPLOYEE WHERE EMP_NO = 1008"));
+                Assert.Equal("1007|3", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(EmpMngr AS VARCHAR(10)) + '|' + CAST(LEAVE AS VARCHAR(10)) FROM EMPLOYEE WHERE EMP_NO = 1008")));
                 Assert.Contains("جعفری - سارا - 1007", client.Html);
             }
             finally
             {
-                Execute("UPDATE EMPLOYEE SET EmpMngr = NULL, LEAVE = NULL WHERE EMP_NO = 1008");
+                SiteDb.Execute(_site, "UPDATE EMPLOYEE SET EmpMngr = NULL, LEAVE = NULL WHERE EMP_NO = 1008");
             }
         }
 
@@ -185,17 +184,17 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 });
 
                 Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblError"));
-                Assert.Equal("1", Scalar("SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003 AND SecNo = 3"));
+                Assert.Equal("1", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(COUNT(1) AS VARCHAR(5)) FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003 AND SecNo = 3")));
 
                 // a chosen row comes back into the editor, its approver included, and saving it changes that row
                 client.Get("Admin/ManageParallelApprove.aspx").PostBack(null, Event(P + "GrdParallelApprove", "Select$" + GridRowIndex(client.Html, "GrdParallelApprove", ">1003<")));
                 Assert.Matches("<option selected=\"selected\" value=\"1003\">", client.Html);
                 client.PostBack(P + "btnSaveForCards", new Dictionary<string, string> { { P + "cmbSection", "4" } });
-                Assert.Equal("4", Scalar("SELECT CAST(SecNo AS VARCHAR(5)) FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003"));
+                Assert.Equal("4", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(SecNo AS VARCHAR(5)) FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003")));
             }
             finally
             {
-                Execute("DELETE FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003");
+                SiteDb.Execute(_site, "DELETE FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003");
             }
         }
 
@@ -205,16 +204,16 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var client = Admin("Admin/BaseInfo.aspx");
 
             client.PostBack(P + "BtnSave", new Dictionary<string, string> { { P + "EditBaseValue", "دوچرخه" }, { P + "EditBaseCode", "7" } });
-            Assert.Equal("دوچرخه", Scalar("SELECT BaseValue FROM WFBase WHERE BaseCode = 7"));
+            Assert.Equal("دوچرخه", Convert.ToString(SiteDb.Scalar(_site, "SELECT BaseValue FROM WFBase WHERE BaseCode = 7")));
 
             client.PostBack(null, Event(P + "GrdBaseInfo", "Select$" + GridRowIndex(client.Html, "GrdBaseInfo", ">7<")));
             Assert.Equal("7", Value(client, P + "EditBaseCode"));
             client.PostBack(P + "BtnSave", new Dictionary<string, string> { { P + "EditBaseValue", "موتور" } });
-            Assert.Equal("موتور", Scalar("SELECT BaseValue FROM WFBase WHERE BaseCode = 7"));
+            Assert.Equal("موتور", Convert.ToString(SiteDb.Scalar(_site, "SELECT BaseValue FROM WFBase WHERE BaseCode = 7")));
 
             client.PostBack(null, Event(P + "GrdBaseInfo", "Select$" + GridRowIndex(client.Html, "GrdBaseInfo", ">7<")));
             client.PostBack(P + "BtnDelete");
-            Assert.Null(Scalar("SELECT BaseValue FROM WFBase WHERE BaseCode = 7"));
+            Assert.Null(SiteDb.Scalar(_site, "SELECT BaseValue FROM WFBase WHERE BaseCode = 7"));
         }
 
         [Fact]
@@ -225,7 +224,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             client.PostBack(P + "BtnSave", new Dictionary<string, string> { { P + "EditBaseValue", "تاکسی" }, { P + "EditBaseCode", "2" } });
 
             Assert.Equal("کد وسیله تردد تکراری می باشد", client.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
-            Assert.Equal("سرویس اداره", Scalar("SELECT BaseValue FROM WFBase WHERE BaseCode = 2"));
+            Assert.Equal("سرویس اداره", Convert.ToString(SiteDb.Scalar(_site, "SELECT BaseValue FROM WFBase WHERE BaseCode = 2")));
         }
 
         [Fact]
@@ -242,11 +241,11 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 });
 
                 Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblError"));
-                Assert.Equal("برگ ماموریت|سطر یک<br />سطر دو", Scalar("SELECT HeaderName + '|' + Context FROM WFPrintSetting WHERE ActionId = 2"));
+                Assert.Equal("برگ ماموریت|سطر یک<br />سطر دو", Convert.ToString(SiteDb.Scalar(_site, "SELECT HeaderName + '|' + Context FROM WFPrintSetting WHERE ActionId = 2")));
             }
             finally
             {
-                Execute("DELETE FROM WFPrintSetting WHERE ActionId = 2");
+                SiteDb.Execute(_site, "DELETE FROM WFPrintSetting WHERE ActionId = 2");
             }
         }
 
@@ -302,36 +301,6 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Match tag = Regex.Match(client.Html, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>");
             Match m = Regex.Match(tag.Value, "value=\"([^\"]*)\"");
             return m.Success ? System.Web.HttpUtility.HtmlDecode(m.Groups[1].Value) : null;
-        }
-
-        private string ConnectionString
-        {
-            get
-            {
-                return "Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433")
-                    + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false";
-            }
-        }
-
-        private string Scalar(string sql)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(sql, connection))
-            {
-                connection.Open();
-                object value = command.ExecuteScalar();
-                return value == null || value is DBNull ? null : Convert.ToString(value);
-            }
-        }
-
-        private void Execute(string sql)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(sql, connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -31,13 +30,13 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
             client.PostBack(uc + "BtnOk", new Dictionary<string, string> { { uc + "Edit_EmpManager", "1002" }, { uc + "Edit_LimitOvertime", "005:00" } });
             Assert.Equal("با موفقیت انجام شد", client.TextOf("ctl00_ContentPlaceHolder1_InsertManagers1_lblConfirm"));
-            Assert.Equal(1002.0, Convert.ToDouble(Scalar("SELECT EmpManager FROM SECTIONS WHERE SEC_NO = 1")));
-            Assert.Equal(500, Convert.ToInt32(Scalar("SELECT WF_LimitOverTime FROM SECTIONS WHERE SEC_NO = 1")));
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM ManagerReplace WHERE SecNo = 1 AND OldManagerEmpNo = 1001 AND NewManagerEmpNo = 1002")));
+            Assert.Equal(1002.0, Convert.ToDouble(SiteDb.Scalar(_site, "SELECT EmpManager FROM SECTIONS WHERE SEC_NO = 1")));
+            Assert.Equal(500, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT WF_LimitOverTime FROM SECTIONS WHERE SEC_NO = 1")));
+            Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM ManagerReplace WHERE SecNo = 1 AND OldManagerEmpNo = 1001 AND NewManagerEmpNo = 1002")));
 
             // the seeded manager back
             client.PostBack(uc + "BtnOk", new Dictionary<string, string> { { uc + "Edit_EmpManager", "1001" }, { uc + "Edit_LimitOvertime", "000:00" } });
-            Assert.Equal(1001.0, Convert.ToDouble(Scalar("SELECT EmpManager FROM SECTIONS WHERE SEC_NO = 1")));
+            Assert.Equal(1001.0, Convert.ToDouble(SiteDb.Scalar(_site, "SELECT EmpManager FROM SECTIONS WHERE SEC_NO = 1")));
         }
 
         [Fact]
@@ -48,9 +47,9 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             client.PostBack(P + "Btn_Save", new Dictionary<string, string> { { P + "Edit_DailyLeave", "4" }, { P + "Edit_TimeLeave", "02:30" } });
 
             Assert.Contains("jAlert('با موفقیت ثبت شد!'", client.Html);
-            Assert.Equal(11, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM LimitedManager WHERE Manager_EmpNO = 1003 AND Sec_No = 3")));
-            Assert.Equal("4", Scalar("SELECT LimitDuration FROM LimitedManager WHERE Manager_EmpNO = 1003 AND Sec_No = 3 AND ActionID = 1").ToString());
-            Assert.Equal("230", Scalar("SELECT LimitDuration FROM LimitedManager WHERE Manager_EmpNO = 1003 AND Sec_No = 3 AND ActionID = 3").ToString());
+            Assert.Equal(11, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM LimitedManager WHERE Manager_EmpNO = 1003 AND Sec_No = 3")));
+            Assert.Equal("4", SiteDb.Scalar(_site, "SELECT LimitDuration FROM LimitedManager WHERE Manager_EmpNO = 1003 AND Sec_No = 3 AND ActionID = 1").ToString());
+            Assert.Equal("230", SiteDb.Scalar(_site, "SELECT LimitDuration FROM LimitedManager WHERE Manager_EmpNO = 1003 AND Sec_No = 3 AND ActionID = 3").ToString());
         }
 
         [Fact]
@@ -58,15 +57,15 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         {
             var client = new SiteClient(_site.BaseUrl, "admin").Get("Admin/InsertSupervisor.aspx");
             client.PostBack(null, Click(P + "InsertSupervisor1$btnAdd", RowBox(client, "GrdEmployee", "1005")));
-            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT IS_KARMAND FROM EMPLOYEE WHERE EMP_NO = 1005")));
+            Assert.Equal(2, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT IS_KARMAND FROM EMPLOYEE WHERE EMP_NO = 1005")));
             client.PostBack(null, Click(P + "InsertSupervisor1$btnDel", RowBox(client, "GrdSupervisor", "1005")));
-            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT IS_KARMAND FROM EMPLOYEE WHERE EMP_NO = 1005")));
+            Assert.Equal(0, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT IS_KARMAND FROM EMPLOYEE WHERE EMP_NO = 1005")));
 
             const string uc = P + "EmployeeSupervisor1$";
             client.Get("Admin/EmployeeSupervisor.aspx");
             client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", uc + "EditSupervisor" }, { uc + "EditSupervisor", "1009" } });
             client.PostBack(null, Click(uc + "btnAdd", RowBox(client, "GrdEmployees", "1006")));
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM EmployeeManagers WHERE ManagerEmpNo = 1009 AND OperationsID = 6 AND EMP_NO = 1006")));
+            Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM EmployeeManagers WHERE ManagerEmpNo = 1009 AND OperationsID = 6 AND EMP_NO = 1006")));
             Assert.NotNull(RowBox(client, "GrdSelectedEmployees", "1006"));
         }
 
@@ -75,13 +74,13 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         {
             var client = new SiteClient(_site.BaseUrl, "admin").Get("Admin/InsertPrintViewer.aspx");
             client.PostBack(null, Click(P + "InsertPrintViewer1$btnAdd", RowBox(client, "GrdEmployee", "1003")));
-            Assert.True(Convert.ToBoolean(Scalar("SELECT IsPrintViewer FROM EMPLOYEE WHERE EMP_NO = 1003")));
+            Assert.True(Convert.ToBoolean(SiteDb.Scalar(_site, "SELECT IsPrintViewer FROM EMPLOYEE WHERE EMP_NO = 1003")));
 
             const string uc = P + "EmployeePrintViewer1$";
             client.Get("Admin/EmployeePrintViewer.aspx");
             client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", uc + "EditSupervisor" }, { uc + "EditSupervisor", "1003" } });
             client.PostBack(null, Click(uc + "btnAdd", RowBox(client, "GrdEmployees", "1006")));
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM EmployeeManagers WHERE ManagerEmpNo = 1003 AND OperationsID = 7 AND EMP_NO = 1006")));
+            Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM EmployeeManagers WHERE ManagerEmpNo = 1003 AND OperationsID = 7 AND EMP_NO = 1006")));
         }
 
         [Fact]
@@ -89,7 +88,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         {
             var client = new SiteClient(_site.BaseUrl, "admin").Get("Admin/InsertWarden.aspx");
             client.PostBack(null, Click(P + "InsertWarden1$btnAdd", RowBox(client, "GrdEmployee", "1007")));
-            Assert.True(Convert.ToBoolean(Scalar("SELECT IsWarden FROM EMPLOYEE WHERE EMP_NO = 1007")));
+            Assert.True(Convert.ToBoolean(SiteDb.Scalar(_site, "SELECT IsWarden FROM EMPLOYEE WHERE EMP_NO = 1007")));
 
             client.Get("Admin/SetAccessWarden.aspx");
             client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", P + "Cmb_Warden" }, { P + "Cmb_Warden", "1007" } });
@@ -101,9 +100,9 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             });
 
             Assert.Equal("با موفقیت ثبت شد", client.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM WardenSection WHERE WardenEmp_NO = 1007 AND SecNo = 4")));
-            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM WardenCards WHERE WardenEmp_NO = 1007 AND CardNo = 57")));
-            Assert.Equal(30, Convert.ToInt32(Scalar("SELECT WardenDayCount FROM EMPLOYEE WHERE EMP_NO = 1007")));
+            Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM WardenSection WHERE WardenEmp_NO = 1007 AND SecNo = 4")));
+            Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM WardenCards WHERE WardenEmp_NO = 1007 AND CardNo = 57")));
+            Assert.Equal(30, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT WardenDayCount FROM EMPLOYEE WHERE EMP_NO = 1007")));
         }
 
         [Fact]
@@ -119,17 +118,17 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", P + "UserAccessTime1$gridViewTimes$ctl08$LBtnDayNo" } });
             client.PostBack(P + "BtnSave", null);
 
-            int group = Convert.ToInt32(Scalar("SELECT AccessTimeGroupID FROM WFAccessTimeGroup WHERE GroupName = N'گروه آزمایشی' AND GroupStatus = 2"));
-            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM WFUserAccessTime WHERE AccessTimeGroupID = " + group + " AND DayNo = 7 AND (H1 = 1 OR H12 = 1 OR H24 = 1)")));
-            Assert.Equal(6, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM WFUserAccessTime WHERE AccessTimeGroupID = " + group + " AND H1 = 1 AND H12 = 1 AND H24 = 1")));
+            int group = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT AccessTimeGroupID FROM WFAccessTimeGroup WHERE GroupName = N'گروه آزمایشی' AND GroupStatus = 2"));
+            Assert.Equal(0, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM WFUserAccessTime WHERE AccessTimeGroupID = @p0 AND DayNo = 7 AND (H1 = 1 OR H12 = 1 OR H24 = 1)", group)));
+            Assert.Equal(6, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM WFUserAccessTime WHERE AccessTimeGroupID = @p0 AND H1 = 1 AND H12 = 1 AND H24 = 1", group)));
 
-            int seeded = Convert.ToInt32(Scalar("SELECT AccessTimeGroupID FROM EMPLOYEE WHERE EMP_NO = 1008"));
+            int seeded = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT AccessTimeGroupID FROM EMPLOYEE WHERE EMP_NO = 1008"));
             client.Get("Admin/UsersAccessTimeGroup.aspx");
             AddToGroup(client, group, "1008");
-            Assert.Equal(group, Convert.ToInt32(Scalar("SELECT AccessTimeGroupID FROM EMPLOYEE WHERE EMP_NO = 1008")));
+            Assert.Equal(group, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT AccessTimeGroupID FROM EMPLOYEE WHERE EMP_NO = 1008")));
             Assert.Equal("نوع بازه : بر اساس بازه زماني", client.TextOf("ctl00_ContentPlaceHolder1_LblGroupStatus"));
             AddToGroup(client, seeded, "1008");
-            Assert.Equal(seeded, Convert.ToInt32(Scalar("SELECT AccessTimeGroupID FROM EMPLOYEE WHERE EMP_NO = 1008")));
+            Assert.Equal(seeded, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT AccessTimeGroupID FROM EMPLOYEE WHERE EMP_NO = 1008")));
         }
 
         [Fact]
@@ -188,26 +187,6 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             if (box != null)
                 fields[box] = "on";
             return fields;
-        }
-
-        private object Scalar(string sql)
-        {
-            return SiteDb.Scalar(_site, sql);
-        }
-    }
-
-    internal static class SiteDb
-    {
-        public static object Scalar(SiteFixture site, string sql, params SqlParameter[] parameters)
-        {
-            using (var connection = new SqlConnection("Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433")
-                + ";Initial Catalog=" + site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false"))
-            using (var command = new SqlCommand(sql, connection))
-            {
-                command.Parameters.AddRange(parameters);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
         }
     }
 }

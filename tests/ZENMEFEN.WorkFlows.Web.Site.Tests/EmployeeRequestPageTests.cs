@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -41,8 +40,8 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.EndsWith("/Employee/" + page + ".aspx", client.Url.AbsolutePath);
             Assert.Equal("display:none", Regex.Match(client.Html, "id=\"ctl00_ContentPlaceHolder1_PnlprogrammaticPopup\" style=\"([^\"]*)\"").Groups[1].Value);
             Assert.Contains(description, client.TextOf("ctl00_ContentPlaceHolder1_Requests1_GrdRequestArchive"));
-            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND [Type] = " + card
-                + " AND CurEmp_NO = 1002 AND IsFinalApproved IS NULL AND Description = N'" + description + "'"));
+            Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND [Type] = @p0"
+                + " AND CurEmp_NO = 1002 AND IsFinalApproved IS NULL AND Description = @p1", card, description)));
         }
 
         [Fact]
@@ -57,7 +56,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             });
 
             Assert.Equal("مدت درخواست را وارد نمایید.", client.TextOf("ctl00_ContentPlaceHolder1_OvertimeRequest1_lblErr"));
-            Assert.Equal(0, Scalar("SELECT COUNT(*) FROM Requests WHERE Description = N'm3 no duration'"));
+            Assert.Equal(0, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests WHERE Description = N'm3 no duration'")));
         }
 
         [Fact]
@@ -66,10 +65,10 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             string ot = "ctl00$ContentPlaceHolder1$OvertimeRequest1$";
             var client = OpenNewRequest("OvertimeRequest", 5);
             client.PostBack(ot + "BtnOk", new Dictionary<string, string> { { ot + "EditOverTime", "01:00" }, { ot + "EditDescription", "m3 approved" } });
-            Execute("UPDATE Requests SET IsFinalApproved = 1, ApprovalByManagerEmp_No = 1002 WHERE Description = N'm3 approved'");
+            SiteDb.Execute(_site, "UPDATE Requests SET IsFinalApproved = 1, ApprovalByManagerEmp_No = 1002 WHERE Description = N'm3 approved'");
             string status = "ctl00$ContentPlaceHolder1$Requests1$EditStatus";
             client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", status }, { status, "1" } });
-            Match row = Regex.Match(client.Html, "name=\"([^\"]*\\$BtnOk)\"[^>]*title=\"انتخاب درخواست " + Scalar("SELECT RequestsID FROM Requests WHERE Description = N'm3 approved'") + "\"");
+            Match row = Regex.Match(client.Html, "name=\"([^\"]*\\$BtnOk)\"[^>]*title=\"انتخاب درخواست " + Convert.ToInt32(SiteDb.Scalar(_site, "SELECT RequestsID FROM Requests WHERE Description = N'm3 approved'")) + "\"");
             client.PostBack(row.Groups[1].Value);
             Assert.DoesNotContain("name=\"" + ot + "BtnOk\"", client.Html);
             client.PostBack(ot + "BtnCancel");
@@ -77,7 +76,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             ClickImage(client, "ctl00$ContentPlaceHolder1$Requests1$BtnAdd");
             client.PostBack(ot + "BtnOk", new Dictionary<string, string> { { ot + "EditOverTime", "01:30" }, { ot + "EditDescription", "m3 after view" } });
 
-            Assert.Equal(1, Scalar("SELECT COUNT(*) FROM Requests WHERE Description = N'm3 after view' AND Duration = '130'"));
+            Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests WHERE Description = N'm3 after view' AND Duration = '130'")));
         }
 
         [Fact]
@@ -167,8 +166,8 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         private SiteClient OpenNewRequest(string page, int action)
         {
             SiteClient client;
-            bool granted = Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = " + action + " AND EmpNo = 1004) "
-                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (" + action + ", 1004)") == 1;
+            bool granted = SiteDb.Execute(_site, "IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = 1004) "
+                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (@p0, 1004)", action) == 1;
             try
             {
                 client = new SiteClient(_site.BaseUrl, "1004").Get("Employee/" + page + ".aspx");
@@ -176,7 +175,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             finally
             {
                 if (granted)
-                    Execute("DELETE FROM EmpRequestActions WHERE ActionId = " + action + " AND EmpNo = 1004");
+                    SiteDb.Execute(_site, "DELETE FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = 1004", action);
             }
             Assert.EndsWith("/Employee/" + page + ".aspx", client.Url.AbsolutePath);
             ClickImage(client, "ctl00$ContentPlaceHolder1$Requests1$BtnAdd");
@@ -187,9 +186,9 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         /// <summary>The attendance sheet: action 11, which the seed leaves without permission, granted while it opens.</summary>
         private SiteClient OpenSheet(string user)
         {
-            bool permitted = Execute("UPDATE [Action] SET IsPermission = 1 WHERE ActionId = 11 AND IsPermission = 0") == 1;
-            bool granted = Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = " + user + ") "
-                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (11, " + user + ")") == 1;
+            bool permitted = SiteDb.Execute(_site, "UPDATE [Action] SET IsPermission = 1 WHERE ActionId = 11 AND IsPermission = 0") == 1;
+            bool granted = SiteDb.Execute(_site, "IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = @p0) "
+                + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (11, @p0)", double.Parse(user)) == 1;
             try
             {
                 return new SiteClient(_site.BaseUrl, user).Get("Employee/ShowDateFile.aspx");
@@ -197,9 +196,9 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             finally
             {
                 if (granted)
-                    Execute("DELETE FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = " + user);
+                    SiteDb.Execute(_site, "DELETE FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = @p0", double.Parse(user));
                 if (permitted)
-                    Execute("UPDATE [Action] SET IsPermission = 0 WHERE ActionId = 11");
+                    SiteDb.Execute(_site, "UPDATE [Action] SET IsPermission = 0 WHERE ActionId = 11");
             }
         }
 
@@ -212,35 +211,6 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         {
             Match row = Regex.Match(html, "<tr>\\s*<td[^>]*ShamsiDate=.*?</tr>", RegexOptions.Singleline);
             return Regex.Replace(row.Value, "<[^>]*>", " ").Trim();
-        }
-
-        private string ConnectionString
-        {
-            get
-            {
-                return "Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433")
-                    + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false";
-            }
-        }
-
-        private int Execute(string sql)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(sql, connection))
-            {
-                connection.Open();
-                return command.ExecuteNonQuery();
-            }
-        }
-
-        private int Scalar(string sql)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(sql, connection))
-            {
-                connection.Open();
-                return Convert.ToInt32(command.ExecuteScalar());
-            }
         }
     }
 }

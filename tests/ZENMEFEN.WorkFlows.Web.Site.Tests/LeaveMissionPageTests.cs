@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZENMEFEN.Tools;
@@ -48,7 +47,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
             // the group's Friday shift is the rest shift: the notice stays open over the editor, the request is filed
             Assert.Equal("تاریخ " + ShDate.DateToStr(friday) + " استراحت میباشد", c.TextOf(Regex.Match(c.Html, "id=\"([^\"]*_TdHoliday)\"").Groups[1].Value));
-            Assert.Equal("2", Scalar("SELECT Duration FROM Requests WHERE EMP_NO = 1004 AND Description = @p0", "m2 over friday"));
+            Assert.Equal("2", SiteDb.Scalar(_site, "SELECT Duration FROM Requests WHERE EMP_NO = 1004 AND Description = @p0", "m2 over friday"));
         }
 
         [Fact]
@@ -111,14 +110,14 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 { "EditRequestDate$AnotherDate2", Day(8) }, { "EditStartTime", "08:00" }, { "EditDuration", "01:00" },
                 { "EditEndTime", "09:00" }, { "Edit_Description", "m2 to edit" }
             });
-            int id = Convert.ToInt32(Scalar("SELECT RequestsID FROM Requests WHERE EMP_NO = 1004 AND Description = @p0", "m2 to edit"));
+            int id = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT RequestsID FROM Requests WHERE EMP_NO = 1004 AND Description = @p0", "m2 to edit"));
 
             Select(c, id).PostBack(Name(c, "TimeDuty1$BtnOk"), Fields(c, new Dictionary<string, string> { { "Edit_Description", "m2 edited" } }));
-            Assert.Equal("m2 edited", Scalar("SELECT Description FROM Requests WHERE RequestsID = @p0", id));
+            Assert.Equal("m2 edited", SiteDb.Scalar(_site, "SELECT Description FROM Requests WHERE RequestsID = @p0", id));
             Assert.Contains("m2 edited", Grid(c));
 
             Select(c, id).PostBack(Name(c, "TimeDuty1$BtnDelete"));
-            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM Requests WHERE RequestsID = @p0", id)));
+            Assert.Equal(0, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests WHERE RequestsID = @p0", id)));
             Assert.DoesNotContain("m2 edited", Grid(c));
         }
 
@@ -152,7 +151,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         /// <summary>GETs the page as the user, allowed the page's action (as the administrator grants it) meanwhile.</summary>
         private SiteClient Open(string user, string page, int action)
         {
-            bool granted = Execute("IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = @p1) "
+            bool granted = SiteDb.Execute(_site, "IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = @p1) "
                 + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (@p0, @p1)", action, double.Parse(user)) == 1;
             try
             {
@@ -161,7 +160,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             finally
             {
                 if (granted)
-                    Execute("DELETE FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = @p1", action, double.Parse(user));
+                    SiteDb.Execute(_site, "DELETE FROM EmpRequestActions WHERE ActionId = @p0 AND EmpNo = @p1", action, double.Parse(user));
             }
         }
 
@@ -219,32 +218,9 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             return ShDate.DateToStr(d);
         }
 
-        private object Scalar(string sql, params object[] args)
-        {
-            return Run(sql, args, cmd => cmd.ExecuteScalar());
-        }
-
-        private int Execute(string sql, params object[] args)
-        {
-            return (int)Run(sql, args, cmd => cmd.ExecuteNonQuery());
-        }
-
-        private object Run(string sql, object[] args, Func<SqlCommand, object> run)
-        {
-            string port = Environment.GetEnvironmentVariable("ZENMEFEN_TDSPORT") ?? "1433";
-            using (var con = new SqlConnection("Data Source=127.0.0.1," + port + ";Initial Catalog=" + _site.DatabaseName + ";User ID=sa;Password=sa;Pooling=false"))
-            using (var cmd = new SqlCommand(sql, con))
-            {
-                for (int i = 0; i < args.Length; i++)
-                    cmd.Parameters.AddWithValue("@p" + i, args[i]);
-                con.Open();
-                return run(cmd);
-            }
-        }
-
         private double CurEmpNo(double empNo, string description)
         {
-            return Convert.ToDouble(Scalar("SELECT CurEmp_NO FROM Requests WHERE EMP_NO = @p0 AND Description = @p1", empNo, description));
+            return Convert.ToDouble(SiteDb.Scalar(_site, "SELECT CurEmp_NO FROM Requests WHERE EMP_NO = @p0 AND Description = @p1", empNo, description));
         }
     }
 }

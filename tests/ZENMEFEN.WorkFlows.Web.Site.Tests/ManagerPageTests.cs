@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -207,13 +206,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         public void DifferenceReportShowsTheApprovedAndTheRequestedDuration()
         {
             int id = FileHourlyLeave(1005, 38, "m4 difference");
-            using (var cn = new SqlConnection(WorkFlowsDatabase.Instance.ConnectionString))
-            using (var cmd = new SqlCommand("UPDATE Requests SET IsFinalApproved = 1, ApprovalByManagerEmp_No = 1002, Requested_Time = '200' WHERE RequestsID = @id", cn))
-            {
-                cmd.Parameters.AddWithValue("@id", id);
-                cn.Open();
-                cmd.ExecuteNonQuery();
-            }
+            SiteDb.Execute(_site, "UPDATE Requests SET IsFinalApproved = 1, ApprovalByManagerEmp_No = 1002, Requested_Time = '200' WHERE RequestsID = @p0", id);
 
             var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/DifrenceRequest.aspx");
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -59,8 +58,8 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             client.PostBack(null, fields);
 
             string[] row = Row(client, r => r[0] == "1004");
-            int leave = Count("SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND OperationsID = 5 AND StartDate >= @from AND StartDate < @to");
-            int all = Count("SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND StartDate >= @from AND StartDate < @to");
+            int leave = Count("SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND OperationsID = 5 AND StartDate >= @p0 AND StartDate < @p1");
+            int all = Count("SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND StartDate >= @p0 AND StartDate < @p1");
             Assert.True(leave >= 2, leave.ToString());
             Assert.Equal(leave.ToString(), row[4]);
             Assert.Equal(all.ToString(), row[7]);
@@ -73,7 +72,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             client.PostBack(null, AdminRolesPageTests.Click(P + "BtnShowReport", AdminRolesPageTests.RowBox(client, "GrdManager", "1002")));
 
             string[] row = Row(client, r => r[1] == "1002");
-            int accepted = Count("SELECT COUNT(*) FROM Requests WHERE ApprovalByManagerEmp_No = 1002 AND IsFinalApproved = 1 AND StartDate >= @from AND StartDate < @to");
+            int accepted = Count("SELECT COUNT(*) FROM Requests WHERE ApprovalByManagerEmp_No = 1002 AND IsFinalApproved = 1 AND StartDate >= @p0 AND StartDate < @p1");
             Assert.True(accepted >= 3, accepted.ToString());
             Assert.Equal(accepted.ToString(), row[4]);
             Assert.Equal(2, Rows(client).Count);
@@ -93,15 +92,15 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             client.PostBack(null, fields);
 
             int leave = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests r JOIN EMPLOYEE e ON e.EMP_NO = r.EMP_NO"
-                + " WHERE e.SEC_NO = 2 AND r.Type = 57 AND r.StartDate >= @from AND r.StartDate < @to",
-                new SqlParameter("@from", ShDate.StrToDate("1405/09/01")), new SqlParameter("@to", ShDate.StrToDate("1405/10/02"))));
+                + " WHERE e.SEC_NO = 2 AND r.Type = 57 AND r.StartDate >= @p0 AND r.StartDate < @p1",
+                ShDate.StrToDate("1405/09/01"), ShDate.StrToDate("1405/10/02")));
             Assert.True(leave >= 2, leave.ToString());
             Assert.Contains(Rows(client), r => r.SequenceEqual(new[] { "1405/09", leave.ToString(), "57", "مرخصی روزانه" }));
         }
 
         private int Count(string sql)
         {
-            return Convert.ToInt32(SiteDb.Scalar(_site, sql, new SqlParameter("@from", From), new SqlParameter("@to", DateTime.Today.AddDays(1))));
+            return Convert.ToInt32(SiteDb.Scalar(_site, sql, From, DateTime.Today.AddDays(1)));
         }
 
         /// <summary>Rows of the report viewer's table (header first), as cell texts.</summary>
