@@ -7,7 +7,8 @@ export MONO_IOMAP=all
 dotnet build ZENMEFEN.WorkFlows.slnx -nologo -v q || exit 1
 [ -x ./stubs/SqlServer/db.sh ] && { ./stubs/SqlServer/db.sh start || exit 1; }
 if [ -z "${DISPLAY:-}" ] && command -v Xvfb >/dev/null; then
-  Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 & XVFB=$!; export DISPLAY=:99; sleep 1
+  n=99; while [ -e /tmp/.X$n-lock ]; do n=$((n+1)); done
+  Xvfb :$n -screen 0 1280x1024x24 >/dev/null 2>&1 & XVFB=$!; export DISPLAY=:$n; sleep 1
 fi
 pkgs=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$pkgs/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
