@@ -24,7 +24,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [InlineData("LeaveAdditionRequest", 7, "LeaveAdditionRequest1", 104, "EditDuration=0002:00", "EditDescription")]
         [InlineData("ForgottenInOutRequest", 8, "ForgottenInOutRequest1", 100, "EditTime=09:10", "Edit_Description")]
         [InlineData("InOutCorrectionRequest", 4, "InOutCorrectionRequest1", 101, "EditOldTime=07:24;EditNewTime=07:05", "Edit_Description")]
-        [InlineData("InOutTypeCorrectionRequest", 13, "InOutTypeCorrectionRequest1", 105, "EditOldTime=15:35", "Edit_Description")]
+        [InlineData("InOutTypeCorrectionRequest", 13, "InOutTypeCorrectionRequest1", 5, "EditOldTime=15:35", "Edit_Description")]
         [InlineData("ShiftReplaceRequest", 6, "UC_ShiftReplaceRequest1", 102, "EditDuration=1;EditNewGroup=2", "EditDescription")]
         public void EmployeeFilesARequestThatWaitsForHisManager(string page, int action, string editor, int card, string values, string descriptionBox)
         {
@@ -111,11 +111,14 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 client.TextOf("ctl00_ContentPlaceHolder1_GrdShowDataFile"));
         }
 
-        [Fact]
-        public void PunchPickedFromTheDaysListFillsTheForgottenTime()
+        [Theory]
+        [InlineData("ForgottenInOutRequest", 8, "EditTime")]
+        [InlineData("TimeLeave", 3, "EditStartTime")]
+        [InlineData("TimeDuty", 9, "EditStartTime")]
+        public void PunchPickedFromTheDaysListFillsTheTimeBox(string page, int action, string timeBox)
         {
-            var client = OpenNewRequest("ForgottenInOutRequest", 8);
-            client.PostBack("ctl00$ContentPlaceHolder1$ForgottenInOutRequest1$BtnSowHours");
+            var client = OpenNewRequest(page, action);
+            client.PostBack(Regex.Match(client.Html, "name=\"([^\"]*\\$BtnSowHours)\"").Groups[1].Value);
             Match punch = Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*BtnOkHours)&#39;,&#39;(\\d\\d:\\d\\d)([^&]*)&#39;\\)");
             Assert.True(punch.Success, "no punch listed");
 
@@ -125,8 +128,61 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 { "__EVENTARGUMENT", punch.Groups[2].Value + punch.Groups[3].Value }
             });
 
-            Assert.Matches("<input[^>]*value=\"" + punch.Groups[2].Value + "\"[^>]*name=\"[^\"]*EditTime\"", client.Html);
+            Assert.Matches("<input[^>]*value=\"" + punch.Groups[2].Value + "\"[^>]*name=\"[^\"]*\\$" + timeBox + "\"", client.Html);
             Assert.DoesNotContain("TBL_ShowHours", client.Html);
+        }
+
+        [Fact]
+        public void PunchTypeCorrectionIsListedAndOpenedAsItsOwnKind()
+        {
+            string forgotten = "ctl00$ContentPlaceHolder1$ForgottenInOutRequest1$";
+            OpenNewRequest("ForgottenInOutRequest", 8).PostBack(forgotten + "BtnOk", new Dictionary<string, string>
+            {
+                { forgotten + "EditTime", "08:10" }, { forgotten + "Edit_Description", "m16 forgotten" }
+            });
+            string editor = "ctl00$ContentPlaceHolder1$InOutTypeCorrectionRequest1$";
+            var client = OpenNewRequest("InOutTypeCorrectionRequest", 13).PostBack(editor + "BtnOk", new Dictionary<string, string>
+            {
+                { editor + "EditOldTime", "16:05" }, { editor + "Edit_Description", "m16 type correction" }
+            });
+
+            // the page's grid lists type corrections only
+            string grid = client.TextOf("ctl00_ContentPlaceHolder1_Requests1_GrdRequestArchive");
+            Assert.Contains("m16 type correction", grid);
+            Assert.DoesNotContain("m16 forgotten", grid);
+
+            // the archive opens it in the type-correction form
+            int id = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT RequestsID FROM Requests WHERE Description = N'm16 type correction'"));
+            var archive = new SiteClient(_site.BaseUrl, "1004").Get("Employee/RequestsArchive.aspx");
+            archive.PostBack(Regex.Match(archive.Html, "name=\"([^\"]*\\$BtnOk)\"[^>]*title=\"انتخاب درخواست " + id + "\"").Groups[1].Value);
+            Assert.Matches("<input[^>]*value=\"16:05\"[^>]*name=\"[^\"]*\\$EditOldTime\"", archive.Html);
+            Assert.DoesNotContain("$EditOverTime\"", archive.Html);
+        }
+
+        [Fact]
+        public void LeaveAdditionOpensWithItsOwnKindChecked()
+        {
+            string editor = "ctl00$ContentPlaceHolder1$LeaveAdditionRequest1$";
+            var client = OpenNewRequest("LeaveAdditionRequest", 7);
+            client.PostBack(editor + "BtnOk", new Dictionary<string, string>
+            {
+                { editor + "AdditionType", "RbDeduction" }, { editor + "EditDuration", "0001:00" }, { editor + "EditDescription", "m16 decrease" }
+            });
+            ClickImage(client, "ctl00$ContentPlaceHolder1$Requests1$BtnAdd");
+            client.PostBack(editor + "BtnOk", new Dictionary<string, string>
+            {
+                { editor + "AdditionType", "RbAddition" }, { editor + "EditDuration", "0001:00" }, { editor + "EditDescription", "m16 increase" }
+            });
+
+            foreach (string kind in new[] { "decrease", "increase", "decrease" })
+            {
+                int id = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT RequestsID FROM Requests WHERE Description = @p0", "m16 " + kind));
+                client.PostBack(Regex.Match(client.Html, "name=\"([^\"]*\\$BtnOk)\"[^>]*title=\"انتخاب درخواست " + id + "\"").Groups[1].Value);
+                MatchCollection checkedBoxes = Regex.Matches(client.Html, "<input id=\"[^\"]*_(Rb\\w+)\" type=\"radio\"[^>]*checked=\"checked\"");
+                Assert.Single(checkedBoxes);
+                Assert.Equal(kind == "decrease" ? "RbDeduction" : "RbAddition", checkedBoxes[0].Groups[1].Value);
+                client.PostBack(editor + "BtnCancel");
+            }
         }
 
         [Fact]

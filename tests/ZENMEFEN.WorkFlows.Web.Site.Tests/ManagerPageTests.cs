@@ -91,6 +91,61 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void ExpertRejectsFromTheOpenedRequestAndFindsItUnderRejected()
+        {
+            int sec = 0;
+            double cur = 0;
+            int id;
+            // lifted while filing, as above, so the request reaches 1002 and the expert's list
+            WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1005, 2, 1);
+            try
+            {
+                id = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, 1005, 57, ActionEnum.DailyLeave, DateTime.Today.AddDays(41), 1005, 5,
+                    "2", DateTime.Today.AddDays(42), "m16 parallel reject");
+            }
+            finally
+            {
+                WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1005, 2, 1);
+            }
+            const string list = "ctl00$ContentPlaceHolder1$ParallelApproveList1$";
+            var expert = new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx");
+            string row = Regex.Match(expert.Html, "GrdList\\$(ctl\\d+)\\$BtnOk\"[^>]*title=\"بررسی " + id + "\"").Groups[1].Value;
+            // the list finds the clicked button by the event target, as the browser's partial postback names it
+            expert.PostBack(null, Event(list + "GrdList$" + row + "$BtnOk"));
+            string uc = Regex.Match(expert.Html, "name=\"(" + Regex.Escape(list) + "uc\\d+\\$)BtnReject\"").Groups[1].Value;
+            expert.PostBack(null, Event(uc + "BtnReject"));
+            expert.PostBack(null, Event(uc + "btn_okMSG"));
+
+            Assert.Contains("title=\"بررسی " + id + "\"", new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx?RSP=2").Html);
+            Assert.DoesNotContain("title=\"بررسی " + id + "\"", new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx").Html);
+        }
+
+        [Fact]
+        public void ManagerApprovesAPunchTypeCorrectionAndThePunchTakesItsCard()
+        {
+            int punch = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT MAX(TIME_) FROM DataFile WHERE EMP_NO = 1005 AND DATE_ = @p0", DateTime.Today.ToOADate()));
+            int sec = 0;
+            double cur = 0;
+            int id = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, 1005, 5, ActionEnum.InOutTypeCorrectionRequest, DateTime.Today, 1005, 2,
+                "0", null, "m16 type correction", punch, punch);
+
+            Assert.Matches("<input[^>]*value=\"" + punch.ToString("00:00") + "\"[^>]*name=\"[^\"]*InOutTypeCorrectionRequest" + id + "\\$EditOldTime\"", Open(id).Html);
+            // a type correction needs the manager's punch-correction limit (action 4), which the seed leaves unset
+            SiteDb.Execute(_site, "INSERT INTO LimitedManager (Manager_EmpNO, Sec_No, ActionID, LimitDuration, LimitDurationPerMonth) VALUES (1002, 2, 4, 1, 1)");
+            try
+            {
+                Decide(id, "BtnAccept");
+            }
+            finally
+            {
+                SiteDb.Execute(_site, "DELETE FROM LimitedManager WHERE Manager_EmpNO = 1002 AND ActionID = 4");
+            }
+
+            Assert.Equal(true, WorkFlowsDatabase.Instance.Requests.GetDataById(id).IsFinalApproved);
+            Assert.Equal("5", Convert.ToString(SiteDb.Scalar(_site, "SELECT STATUS FROM DataFile WHERE EMP_NO = 1005 AND DATE_ = @p0 AND TIME_ = @p1", DateTime.Today.ToOADate(), punch)));
+        }
+
+        [Fact]
         public void ManagerMovesARequestUpTo1001()
         {
             int id = FileHourlyLeave(1005, 36, "m4 move up");
@@ -166,6 +221,31 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             {
                 WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1007, 2, 3);
             }
+        }
+
+        [Fact]
+        public void DelegationRefusalsKeepTheirMessage()
+        {
+            const string p = "ctl00$ContentPlaceHolder1$";
+            var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/Conferment.aspx");
+            c.PostBack(p + "BtnAddRequest");
+            var fields = new Dictionary<string, string>
+            {
+                { p + "Edit_Emp_No", "1007" }, { p + "Edit_PermitValue", "" },
+                { p + "Edit_FDate$AnotherDate2", Tools.ShDate.CurrentDateStr() }, { p + "Edit_TDate$AnotherDate2", Tools.ShDate.DateToStr(DateTime.Today.AddDays(7)) }
+            };
+
+            // the seed delegates section 2's daily leave (action 1) to 1005 already
+            c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditActions" }, { p + "EditActions", "1" } });
+            fields[p + "Edit_PermitValue"] = "001";
+            c.PostBack(p + "BtnOk", fields);
+            Assert.EndsWith("قبلا به شماره پرسنلی 1005 تفویض شده است", c.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
+
+            c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditActions" }, { p + "EditActions", "3" } });
+            fields[p + "Edit_PermitValue"] = "";
+            c.PostBack(p + "BtnOk", fields);
+            Assert.Equal("مقدار را مشخص کنید", c.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
+            Assert.Null(WorkFlowsDatabase.Instance.Conferment.GetExist(1002, 3, 2));
         }
 
         [Fact]
@@ -258,6 +338,11 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         private static string Confirm(SiteClient c, int id)
         {
             return c.TextOf("ctl00_ContentPlaceHolder1_RequestsList1_ucShowRequestForDecision" + id + "_lblConfirm");
+        }
+
+        private static Dictionary<string, string> Event(string target)
+        {
+            return new Dictionary<string, string> { { "__EVENTTARGET", target } };
         }
 
         /// <summary>An image button posts its click point as name.x / name.y.</summary>

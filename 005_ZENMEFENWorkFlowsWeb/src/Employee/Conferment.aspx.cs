@@ -215,8 +215,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
 					// typed.
 					if (Edit_PermitValue.Text.Replace("-", "") == "")
 					{
-						lblErr.Text = "مقدار را مشخص کنید";
 						SetPermitEditor("0");
+						lblErr.Text = "مقدار را مشخص کنید";
 						return;
 					}
 					// Mask characters are stripped, so "01:30" becomes 130 and "005" becomes 5.
@@ -237,8 +237,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
 					var existsRow = WorkFlowLdm.Instance.Conferment.GetExist(Mc.UserData.EmpNo, actionId, secNo);
 					if (existsRow != null)
 					{
-						lblErr.Text = "عملکرد " + EditActions.SelectedItem.Text + " ، قبلا به شماره پرسنلی " + existsRow["EMP_NO"] + " تفویض شده است";
 						SetPermitEditor("0");
+						lblErr.Text = "عملکرد " + EditActions.SelectedItem.Text + " ، قبلا به شماره پرسنلی " + existsRow["EMP_NO"] + " تفویض شده است";
 						return;
 					}
 					result = WorkFlowLdm.Instance.Conferment.Insert(Mc.UserData.EmpNo, empNo, secNo, actionId, permitValue, Edit_FDate.Date, Edit_TDate.Date);

@@ -3,6 +3,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using ZENMEFEN.WorkFlows.Model;
+using ZENMEFEN.WorkFlows.Model.Ext;
 using ZENMEFEN.WorkFlows.SqlDal;
 using ZENMEFEN.Tools;
 using ZENMEFEN.WorkFlows.Web.UC;
@@ -246,17 +247,17 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             {
                 // The same time is passed as both start and end hour, since a correction refers to
                 // a single punch.
-                c = this.Mc.RequestInsert(CurrentEmpNo, (short)WFCardNoEnum.InOutTypeCorrection,
+                c = this.Mc.RequestInsert(CurrentEmpNo, (short)RequestTypeEnum.InOutTypeCorrectionRequest,
                     ActionEnum.InOutTypeCorrectionRequest, EditRequestDate.Date,
-                    Mc.UserData.EmpNo, 1, "0", null, Edit_Description.Text,
+                    Mc.UserData.EmpNo, 2, "0", null, Edit_Description.Text,
                     OldTime, OldTime, StatusEnum.New, IoStatusEnum.New);
             }
             else if (PageMode == PageModeEnum.Edit)
             {
                 c = WorkFlowsDatabase.Instance.Requests.Update(RequestID, CurrentEmpNo, DateTime.Now,
-                    (short)WFCardNoEnum.InOutTypeCorrection, EditRequestDate.Date, null,
+                    (short)RequestTypeEnum.InOutTypeCorrectionRequest, EditRequestDate.Date, null,
                     OldTime, OldTime, "0", Mc.UserData.EmpNo,
-                    1, Edit_Description.Text,
+                    2, Edit_Description.Text,
                     ActionEnum.InOutTypeCorrectionRequest, false);
             }
 
@@ -446,9 +447,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     foreach (System.Web.UI.WebControls.ListItem itm in Mc.SelectEmp)
                     {
                         EmpNo = Convert.ToDouble(itm.Value);
-                        if (Mc.RequestInsert(EmpNo, (short)WFCardNoEnum.InOutTypeCorrection,
+                        if (Mc.RequestInsert(EmpNo, (short)RequestTypeEnum.InOutTypeCorrectionRequest,
                             ActionEnum.InOutTypeCorrectionRequest,
-                            EditRequestDate.Date, Mc.UserData.EmpNo, 1, "0", null,
+                            EditRequestDate.Date, Mc.UserData.EmpNo, 2, "0", null,
                             Edit_Description.Text, OldTime, OldTime,
                             StatusEnum.New, IoStatusEnum.New) > 0)
                         {

@@ -35,6 +35,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     case ActionEnum.ForgottenInOut:
                         cardNo = 100;
                         break;
+                    case ActionEnum.InOutTypeCorrection:
+                        cardNo = 5;
+                        break;
                 }
                 return cardNo;
             }

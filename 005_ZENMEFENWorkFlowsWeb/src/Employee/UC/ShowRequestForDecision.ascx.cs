@@ -199,7 +199,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                         inOutCorrectionRequest.SettingPage(PageMode);
                         PH_Container.Controls.Add(inOutCorrectionRequest);
                         break;
-                    case WFCardNoEnum.InOutTypeCorrection:
+                    case (WFCardNoEnum)Model.Ext.RequestTypeEnum.InOutTypeCorrectionRequest:
                         InOutTypeCorrectionRequest inOutTypeCorrectionRequest = (InOutTypeCorrectionRequest)LoadControl("~/Employee/UC/InOutTypeCorrectionRequest.ascx");
                         inOutTypeCorrectionRequest.ID = "InOutTypeCorrectionRequest" + RequestID.ToString();
                         inOutTypeCorrectionRequest.CurrentRequest = this.CurrentRequest;
@@ -536,10 +536,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             if (IsParallel)
             {
 
-                // The last argument here is the negation of IsParallel, which is always false
-                // inside this branch. The parallel Insert calls in Accept and ac_CancelUserControl
-                // pass the negation of IsParallelForSection instead.
-                if (WorkFlowsDatabase.Instance.RequestParallelApproval.Insert(CurrentRequest.RequestsId, Mc.UserData.EmpNo, false, DateTime.Now, 0,!IsParallel))
+                // The last argument is the negation of IsParallelForSection, as in the parallel
+                // Insert calls of Accept and ac_CancelUserControl.
+                if (WorkFlowsDatabase.Instance.RequestParallelApproval.Insert(CurrentRequest.RequestsId, Mc.UserData.EmpNo, false, DateTime.Now, 0,!IsParallelForSection))
                 {
                     Message(true, "با موفقیت انجام شد", "RejectOK");
 

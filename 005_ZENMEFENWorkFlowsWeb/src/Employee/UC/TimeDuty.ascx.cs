@@ -197,9 +197,10 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         }
         protected void BtnOkHours_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            if (Page.Request.Params["__EVENTARGUMENT"] != null)
+            // The argument is the clicked label, "HH:mm   card title": only the time goes into the box.
+            if (Page.Request.Params["__EVENTARGUMENT"] != null && Page.Request.Params["__EVENTARGUMENT"].Length >= 5)
             {
-                EditStartTime.Text = Page.Request.Params["__EVENTARGUMENT"];
+                EditStartTime.Text = Page.Request.Params["__EVENTARGUMENT"].Substring(0, 5);
             }
             TBL_ShowHours.Visible = false;
         }

@@ -225,8 +225,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 		protected void BtnOkHours_Click(object sender, ImageClickEventArgs e)
 		{
 			this.TBL_ShowHours.Visible = false;
-			if (Page.Request.Params["__EVENTARGUMENT"] != null)
-				EditStartTime.Text = Page.Request.Params["__EVENTARGUMENT"];
+			// The argument is the clicked label, "HH:mm   card title": only the time goes into the box.
+			if (Page.Request.Params["__EVENTARGUMENT"] != null && Page.Request.Params["__EVENTARGUMENT"].Length >= 5)
+				EditStartTime.Text = Page.Request.Params["__EVENTARGUMENT"].Substring(0, 5);
 		}
 
 		#endregion

@@ -119,10 +119,12 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 if (CurrentRequest.StartHour.ToString().Equals("0"))
                 {
                     RbAddition.Checked = true;
+                    RbDeduction.Checked = false;
                 }
                 else if (CurrentRequest.StartHour.ToString().Equals("1"))
                 {
                     RbDeduction.Checked = true;
+                    RbAddition.Checked = false;
                 }
                 if (!_isMorDay)
                 {
