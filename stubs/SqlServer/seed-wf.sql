@@ -23,6 +23,8 @@ GO
 -- supervisor 1009 (relation 6) over 1004 and 1005
 INSERT INTO EmployeeManagers (ManagerEmpNo, OperationsID, EMP_NO) VALUES (1009, 6, 1004)
 INSERT INTO EmployeeManagers (ManagerEmpNo, OperationsID, EMP_NO) VALUES (1009, 6, 1005)
+-- print viewer 1001 prints the requests of 1004
+INSERT INTO EmployeeManagers (ManagerEmpNo, OperationsID, EMP_NO) VALUES (1001, 7, 1004)
 GO
 
 -- manager 1002 delegates daily leave (action 1) of section 2 to 1005, in force around today

@@ -40,6 +40,36 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void ReplacingAManagerRevokesHisDelegationsAndLeavesRevokedOnesRevoked()
+        {
+            const string uc = P + "InsertManagers1$";
+            SiteDb.Execute(_site, "INSERT INTO Conferment (EmpManager, EMP_NO, SEC_NO, ActionID, PermitValue, StartDate, EndDate, IsDelete) "
+                + "VALUES (1003, 1006, 3, 3, 100, '2026-01-01', '2030-01-01', 0)");
+            SiteDb.Execute(_site, "INSERT INTO Conferment (EmpManager, EMP_NO, SEC_NO, ActionID, PermitValue, StartDate, EndDate, IsDelete) "
+                + "VALUES (1003, 1009, 3, 1, 1, '2026-01-01', '2030-01-01', 1)");
+            try
+            {
+                var client = new SiteClient(_site.BaseUrl, "admin").Get("Admin/InsertManagers.aspx");
+                client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", uc + "GrdManager" }, { "__EVENTARGUMENT", "Select$2" } });
+                Assert.Equal("فنی", client.TextOf("ctl00_ContentPlaceHolder1_InsertManagers1_lblSec"));
+
+                client.PostBack(uc + "BtnOk", new Dictionary<string, string> { { uc + "Edit_EmpManager", "1006" }, { uc + "Edit_LimitOvertime", "001:00" }, { uc + "chbRevokeConferment", "on" } });
+
+                Assert.Equal("با موفقیت انجام شد", client.TextOf("ctl00_ContentPlaceHolder1_InsertManagers1_lblConfirm"));
+                Assert.Equal(2, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Conferment WHERE SEC_NO = 3 AND IsDelete = 1")));
+            }
+            finally
+            {
+                // the seeded manager back
+                var client = new SiteClient(_site.BaseUrl, "admin").Get("Admin/InsertManagers.aspx");
+                client.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", uc + "GrdManager" }, { "__EVENTARGUMENT", "Select$2" } });
+                client.PostBack(uc + "BtnOk", new Dictionary<string, string> { { uc + "Edit_EmpManager", "1003" }, { uc + "Edit_LimitOvertime", "001:00" } });
+                SiteDb.Execute(_site, "DELETE FROM Conferment WHERE SEC_NO = 3");
+            }
+            Assert.Equal(1003.0, Convert.ToDouble(SiteDb.Scalar(_site, "SELECT EmpManager FROM SECTIONS WHERE SEC_NO = 3")));
+        }
+
+        [Fact]
         public void AdminSetsTheLimitsOfAManagerForHisSection()
         {
             var client = new SiteClient(_site.BaseUrl, "admin").Get("Admin/LimitManager.aspx");

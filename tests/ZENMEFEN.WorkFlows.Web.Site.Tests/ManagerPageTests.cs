@@ -286,12 +286,24 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         public void DifferenceReportShowsTheApprovedAndTheRequestedDuration()
         {
             int id = FileHourlyLeave(1005, 38, "m4 difference");
-            SiteDb.Execute(_site, "UPDATE Requests SET IsFinalApproved = 1, ApprovalByManagerEmp_No = 1002, Requested_Time = '200' WHERE RequestsID = @p0", id);
+            // two hours asked for, one approved
+            SiteDb.Execute(_site, "UPDATE Requests SET IsFinalApproved = 1, ApprovalByManagerEmp_No = 1002, Duration = '200', Requested_Time = '100' WHERE RequestsID = @p0", id);
 
             var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/DifrenceRequest.aspx");
 
             Assert.EndsWith("/Employee/DifrenceRequest.aspx", c.Url.AbsolutePath);
             Assert.Matches("<td>" + id + "</td>.*?<td>01:00</td><td>02:00</td><td>m4difference</td>", Regex.Replace(c.Html, "\\s+", ""));
+        }
+
+        [Fact]
+        public void PrintViewerListsTheApprovedRequestsOfHisEmployeesOnly()
+        {
+            // the seed assigns 1004 to print viewer 1001 (Admin/EmployeePrintViewer.aspx)
+            var c = new SiteClient(_site.BaseUrl, "1001").Get("Employee/PrintViewer.aspx");
+
+            Assert.EndsWith("/Employee/PrintViewer.aspx", c.Url.AbsolutePath);
+            Assert.Contains("Print.aspx?RID=1\"", c.Html);
+            Assert.DoesNotContain("Print.aspx?RID=2\"", c.Html);
         }
 
         [Fact]

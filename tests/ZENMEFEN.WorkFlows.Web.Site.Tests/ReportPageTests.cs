@@ -79,21 +79,21 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
-        public void SectionChartCountsTheSectionsRequestsPerMonthAndCard()
+        public void SectionChartCountsTheRequestsOfEverySectionPerMonthAndCard()
         {
             var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTChartRequestForSections.aspx");
             var fields = AdminRolesPageTests.Click(P + "BtnShowReport", null);
-            fields[P + "EditSections"] = "2";
+            // "همه" (all sections), Azar to Azar: the whole month
+            fields[P + "EditSections"] = "-1";
             fields[P + "EditYearMonthFrom"] = fields[P + "EditYearMonthTo"] = "1405";
-            fields[P + "EditMonthFrom"] = "9";
-            fields[P + "EditMonthTo"] = "10";
+            fields[P + "EditMonthFrom"] = fields[P + "EditMonthTo"] = "9";
             foreach (Match box in Regex.Matches(client.Html, "name=\"([^\"]*EditCards\\$\\d+)\" value=\"(\\d+)\""))
                 fields[box.Groups[1].Value] = box.Groups[2].Value;
             client.PostBack(null, fields);
 
-            int leave = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests r JOIN EMPLOYEE e ON e.EMP_NO = r.EMP_NO"
-                + " WHERE e.SEC_NO = 2 AND r.Type = 57 AND r.StartDate >= @p0 AND r.StartDate < @p1",
-                ShDate.StrToDate("1405/09/01"), ShDate.StrToDate("1405/10/02")));
+            int leave = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests r"
+                + " WHERE r.Type = 57 AND r.StartDate >= @p0 AND r.StartDate < @p1",
+                ShDate.StrToDate("1405/09/01"), ShDate.StrToDate("1405/10/01")));
             Assert.True(leave >= 2, leave.ToString());
             Assert.Contains(Rows(client), r => r.SequenceEqual(new[] { "1405/09", leave.ToString(), "57", "مرخصی روزانه" }));
         }

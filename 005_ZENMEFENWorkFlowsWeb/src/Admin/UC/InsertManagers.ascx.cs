@@ -143,7 +143,8 @@ namespace ZENMEFEN.WorkFlows.Web.Admin.UC
                         #region حذف تفویض امضا
                         if (chbRevokeConferment.Checked)
                         {
-                            // Each delegation held under the old manager is deleted. Requests
+                            // Each delegation held under the old manager is deleted; Delete toggles
+                            // the flag, so those already revoked are left as they are. Requests
                             // currently sitting with the delegate are then moved to the same
                             // target, using the grid's section number rather than the
                             // delegation's.
@@ -152,7 +153,8 @@ namespace ZENMEFEN.WorkFlows.Web.Admin.UC
                             {
                                 var confermentEmpNo = Convert.ToDouble(r["EMP_NO"]);
                                 var _secNo = Convert.ToInt32(r["SEC_NO"]);
-                                WorkFlowsDatabase.Instance.Conferment.Delete(Convert.ToDouble(r["EmpManager"]), confermentEmpNo, _secNo, Convert.ToInt32(r["ActionID"]));
+                                if (!Convert.ToBoolean(r["IsDelete"]))
+                                    WorkFlowsDatabase.Instance.Conferment.Delete(Convert.ToDouble(r["EmpManager"]), confermentEmpNo, _secNo, Convert.ToInt32(r["ActionID"]));
                                 //عوض کردن مجوز های ارجاعات
                                 WorkFlowsDatabase.Instance.Requests.ChangeCurEmp_NO(secNo, rbtnTransferNewManager.Checked ? newManager : OtherManager, confermentEmpNo);
                             }
