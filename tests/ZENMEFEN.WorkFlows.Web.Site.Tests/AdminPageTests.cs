@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZENMEFEN.Tools;
@@ -171,6 +172,35 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void SpecialInboxPagesTheEmployeesAsItsPagerCounts()
+        {
+            for (int n = 2001; n <= 2012; n++)
+                SiteDb.Execute(_site, "INSERT INTO EMPLOYEE (EMP_NO, NAME, FAMILY, SEC_NO) VALUES (@p0, N'آزمون', N'صفحه', 2)", n);
+            try
+            {
+                var client = Admin("Admin/SetEmpEmgr.aspx");
+                string[] first = GridEmployees(client);
+                Assert.Equal(10, first.Length);
+                Assert.Equal("صفحه 1 از 3", client.TextOf("ctl00_ContentPlaceHolder1_custPager_status"));
+
+                client.PostBack(null, Event(P + "custPager$next", ""));
+
+                Assert.Equal(10, GridEmployees(client).Length);
+                Assert.Empty(GridEmployees(client).Intersect(first));
+                Assert.Equal("صفحه 2 از 3", client.TextOf("ctl00_ContentPlaceHolder1_custPager_status"));
+            }
+            finally
+            {
+                SiteDb.Execute(_site, "DELETE FROM EMPLOYEE WHERE EMP_NO BETWEEN 2001 AND 2012");
+            }
+        }
+
+        private static string[] GridEmployees(SiteClient client)
+        {
+            return Regex.Matches(client.Html, "_LblEmpNo[^\"]*\">(\\d+)<").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+        }
+
+        [Fact]
         public void AdminDefinesAParallelApprover()
         {
             var client = Admin("Admin/ManageParallelApprove.aspx");
@@ -246,6 +276,26 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             finally
             {
                 SiteDb.Execute(_site, "DELETE FROM WFPrintSetting WHERE ActionId = 2");
+            }
+        }
+
+        [Fact]
+        public void AdminUploadsTheCompanyLogoAndThePrintShowsIt()
+        {
+            byte[] logo = { 0xFF, 0xD8, 0xFF, 0xE0, 0x00, 0x10, 0x4A, 0x46, 0x49, 0x46, 0x00, 0xFF, 0xD9 };
+            string saved = System.IO.Path.Combine(System.IO.Path.GetTempPath(), _site.DatabaseName, "root", "images", "CompanyLogo.jpeg");
+            try
+            {
+                var client = Admin("Admin/Settings.aspx");
+                client.PostFile(P + "btnUploadLogo", P + "FileUploadControl", "logo.jpg", "image/jpeg", logo);
+
+                Assert.Equal("ارسال فایل انجام شد", client.TextOf("ctl00_ContentPlaceHolder1_lblErrLogo"));
+                Assert.Equal(logo, client.Get("images/CompanyLogo.jpeg").Body);
+                Assert.Matches("<img id=\"imgLogoDaily\" src=\"images/CompanyLogo.jpeg\"", new SiteClient(_site.BaseUrl, "1002").Get("Print.aspx?RID=1").Html);
+            }
+            finally
+            {
+                System.IO.File.Delete(saved);
             }
         }
 

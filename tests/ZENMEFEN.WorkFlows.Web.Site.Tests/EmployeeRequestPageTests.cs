@@ -98,6 +98,24 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void MonthlySheetFilesAnHourlyLeaveFromACellAndExportsToExcel()
+        {
+            var client = OpenSheet("1004");
+            string day = Tools.ShDate.DateToStr(DateTime.Today.AddDays(12));
+
+            // a cell's request as the sheet's script collects it: [card]#[operation]#[time]#[date]#[row]#[column]#[duration]#[auto]
+            var fields = new Dictionary<string, string> { { "ctl00$ContentPlaceHolder1$HdnValues", "17#5#10:00#" + day + "#1#3#01:00#False" } };
+            fields["ctl00$ContentPlaceHolder1$BtnSave.x"] = fields["ctl00$ContentPlaceHolder1$BtnSave.y"] = "5";
+            client.PostBack(null, fields);
+            Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND [Type] = 17 AND OperationsID = 5"
+                + " AND StartHour = 1000 AND EndHour = 1100 AND StartDate = @p0", DateTime.Today.AddDays(12))));
+
+            ClickImage(client, "ctl00$ContentPlaceHolder1$btnExportToExcel");
+            Assert.StartsWith("application/ms-excel", client.ContentType);
+            Assert.Contains("GrdShowDataFile", client.Html);
+        }
+
+        [Fact]
         public void ManagerPicksHisEmployeeOnTheMonthlySheet()
         {
             var client = OpenSheet("1002");

@@ -44,11 +44,32 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
         public SiteClient Get(string path)
         {
-            return Send(new Uri(_base, path), null);
+            return Send(new Uri(_base, path), null, null);
         }
 
         /// <summary>Posts the last page's form back; <paramref name="fields"/> replace or add inputs by name.</summary>
         public SiteClient PostBack(string buttonName, IDictionary<string, string> fields = null)
+        {
+            var values = FormValues(buttonName, fields);
+            string body = string.Join("&", values.Select(v => HttpUtility.UrlEncode(v.Key) + "=" + HttpUtility.UrlEncode(v.Value)));
+            return Send(FormAction(), Encoding.UTF8.GetBytes(body), "application/x-www-form-urlencoded");
+        }
+
+        /// <summary>Posts the last page's form back as multipart/form-data with one file in <paramref name="fileField"/>.</summary>
+        public SiteClient PostFile(string buttonName, string fileField, string fileName, string contentType, byte[] data, IDictionary<string, string> fields = null)
+        {
+            const string boundary = "----site-test-boundary";
+            var body = new MemoryStream();
+            Action<string> write = text => { byte[] b = Encoding.UTF8.GetBytes(text); body.Write(b, 0, b.Length); };
+            foreach (var v in FormValues(buttonName, fields))
+                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + v.Key + "\"\r\n\r\n" + v.Value + "\r\n");
+            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileField + "\"; filename=\"" + fileName + "\"\r\nContent-Type: " + contentType + "\r\n\r\n");
+            body.Write(data, 0, data.Length);
+            write("\r\n--" + boundary + "--\r\n");
+            return Send(FormAction(), body.ToArray(), "multipart/form-data; boundary=" + boundary);
+        }
+
+        private List<KeyValuePair<string, string>> FormValues(string buttonName, IDictionary<string, string> fields)
         {
             string html = Html;
             var values = new List<KeyValuePair<string, string>>();
@@ -80,10 +101,13 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             }
             if (buttonName != null)
                 values.Add(new KeyValuePair<string, string>(buttonName, "x"));
-            Match form = Regex.Match(html, @"<form\b[^>]*>", RegexOptions.IgnoreCase);
-            Uri action = new Uri(Url, Attr(form.Value, "action") ?? Url.AbsolutePath);
-            string body = string.Join("&", values.Select(v => HttpUtility.UrlEncode(v.Key) + "=" + HttpUtility.UrlEncode(v.Value)));
-            return Send(action, body);
+            return values;
+        }
+
+        private Uri FormAction()
+        {
+            Match form = Regex.Match(Html, @"<form\b[^>]*>", RegexOptions.IgnoreCase);
+            return new Uri(Url, Attr(form.Value, "action") ?? Url.AbsolutePath);
         }
 
         /// <summary>Text of the element with the given id (tags removed, entities decoded).</summary>
@@ -93,16 +117,15 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             return m.Success ? HttpUtility.HtmlDecode(Regex.Replace(m.Groups[2].Value, "<[^>]*>", " ")).Trim() : null;
         }
 
-        private SiteClient Send(Uri url, string form)
+        private SiteClient Send(Uri url, byte[] data, string contentType)
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.CookieContainer = _cookies;
             request.Timeout = 120000;
-            if (form != null)
+            if (data != null)
             {
                 request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                byte[] data = Encoding.UTF8.GetBytes(form);
+                request.ContentType = contentType;
                 using (Stream s = request.GetRequestStream())
                     s.Write(data, 0, data.Length);
             }

@@ -37,7 +37,7 @@
         نام خانوادگی <asp:TextBox ID="EditEmFamily" runat="server" />
         <asp:ImageButton ID="BtnSearchEmp" runat="server" AlternateText="جستجو" OnClick="BtnSearchEmp_Click" />
     </div>
-    <zm:GridViewEx ID="GrdSeletableEmployees" runat="server" AutoGenerateColumns="false" PageSize="20" DataKeyNames="EMP_NO"
+    <zm:GridViewEx ID="GrdSeletableEmployees" runat="server" AutoGenerateColumns="false" PageSize="10" DataKeyNames="EMP_NO"
         OnDataSourceRequested="GrdSeletableEmployees_DataSourceRequested" OnRowDataBound="GrdSeletableEmployees_RowDataBound"
         OnRowEditing="GrdSeletableEmployees_RowEditing" OnRowCancelingEdit="GrdSeletableEmployees_RowCancelingEdit"
         OnRowUpdating="GrdSeletableEmployees_RowUpdating">

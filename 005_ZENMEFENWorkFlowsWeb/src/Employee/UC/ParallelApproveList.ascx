@@ -44,7 +44,7 @@
     </tr>
 </table>
 <div id="trNormalRequest" runat="server"><asp:Label ID="lblNormalRequestCnt" runat="server" /></div>
-<zm:GridViewEx ID="GrdList" runat="server" AutoGenerateColumns="false" AllowSorting="true" PageSize="20" DataKeyNames="RequestsID"
+<zm:GridViewEx ID="GrdList" runat="server" AutoGenerateColumns="false" AllowSorting="true" PageSize="10" DataKeyNames="RequestsID"
     OnDataSourceRequested="GrdList_DataSourceRequested" OnRowDataBound="GrdList_RowDataBound" OnDataBound="GrdList_DataBound">
     <Columns>
         <asp:TemplateField>

@@ -48,7 +48,7 @@
         <td colspan="2"><asp:ImageButton ID="BtnSaveExcel" runat="server" AlternateText="Excel" ImageUrl="~/images/excel.png" OnClick="BtnSaveExcel_Click" /></td>
     </tr>
 </table>
-<zm:GridViewEx ID="GrdRequestArchive" runat="server" AutoGenerateColumns="false" AllowSorting="true" PageSize="20" DataKeyNames="RequestsID"
+<zm:GridViewEx ID="GrdRequestArchive" runat="server" AutoGenerateColumns="false" AllowSorting="true" PageSize="10" DataKeyNames="RequestsID"
     OnDataSourceRequested="GrdRequestArchive_DataSourceRequested" OnRowDataBound="GrdRequestArchive_RowDataBound" OnRowCommand="GrdRequestArchive_RowCommand">
     <Columns>
         <asp:TemplateField HeaderText="مشاهده">

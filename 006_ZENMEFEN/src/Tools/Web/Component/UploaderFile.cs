@@ -98,7 +98,13 @@ namespace ZENMEFEN.Tools.Web.Component
         [Browsable(false)]
         public HttpPostedFile PostedFile
         {
-            get { return Context.Request.Files[FileContainerClientID]; }
+            // The browser posts the file under the input's name, its UniqueID (inside a naming container
+            // that is not the ClientID).
+            get
+            {
+                EnsureChildControls();
+                return Context.Request.Files[FileControl.UniqueID];
+            }
         }
 
         [Description("به نام فایل تولید شده توسط کنترل اضافه می گردد")]
@@ -138,6 +144,7 @@ namespace ZENMEFEN.Tools.Web.Component
             if (CssClassFileSelect.Trim() != "")
                 c.Attributes.Add("class", CssClassFileSelect);
             c.Disabled = !Enabled;
+            FileControl = c;
 
 
             Controls.Add(c);
