@@ -308,7 +308,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             return client;
         }
 
-        private static Dictionary<string, string> Event(string target, string argument)
+        internal static Dictionary<string, string> Event(string target, string argument)
         {
             return new Dictionary<string, string> { { "__EVENTTARGET", target }, { "__EVENTARGUMENT", argument } };
         }

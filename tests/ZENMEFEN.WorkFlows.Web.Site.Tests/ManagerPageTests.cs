@@ -111,10 +111,10 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var expert = new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx");
             string row = Regex.Match(expert.Html, "GrdList\\$(ctl\\d+)\\$BtnOk\"[^>]*title=\"بررسی " + id + "\"").Groups[1].Value;
             // the list finds the clicked button by the event target, as the browser's partial postback names it
-            expert.PostBack(null, Event(list + "GrdList$" + row + "$BtnOk"));
+            expert.PostBack(null, AdminPageTests.Event(list + "GrdList$" + row + "$BtnOk", ""));
             string uc = Regex.Match(expert.Html, "name=\"(" + Regex.Escape(list) + "uc\\d+\\$)BtnReject\"").Groups[1].Value;
-            expert.PostBack(null, Event(uc + "BtnReject"));
-            expert.PostBack(null, Event(uc + "btn_okMSG"));
+            expert.PostBack(null, AdminPageTests.Event(uc + "BtnReject", ""));
+            expert.PostBack(null, AdminPageTests.Event(uc + "btn_okMSG", ""));
 
             Assert.Contains("title=\"بررسی " + id + "\"", new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx?RSP=2").Html);
             Assert.DoesNotContain("title=\"بررسی " + id + "\"", new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx").Html);
@@ -350,11 +350,6 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         private static string Confirm(SiteClient c, int id)
         {
             return c.TextOf("ctl00_ContentPlaceHolder1_RequestsList1_ucShowRequestForDecision" + id + "_lblConfirm");
-        }
-
-        private static Dictionary<string, string> Event(string target)
-        {
-            return new Dictionary<string, string> { { "__EVENTTARGET", target } };
         }
 
         /// <summary>An image button posts its click point as name.x / name.y.</summary>
