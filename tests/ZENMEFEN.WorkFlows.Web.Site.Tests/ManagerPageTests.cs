@@ -224,6 +224,34 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void ARevokedDelegationIsRestoredByItsButtonNotAddedAgain()
+        {
+            const string p = "ctl00$ContentPlaceHolder1$";
+            SiteDb.Execute(_site, "INSERT INTO Conferment (EmpManager, EMP_NO, SEC_NO, ActionID, PermitValue, StartDate, EndDate, IsDelete) "
+                + "VALUES (1002, 1003, 2, 3, 100, @p0, @p1, 1)", DateTime.Today, DateTime.Today.AddDays(7));
+            try
+            {
+                var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/Conferment.aspx");
+                c.PostBack(p + "BtnAddRequest");
+                c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditActions" }, { p + "EditActions", "3" } });
+                c.PostBack(p + "BtnOk", new Dictionary<string, string>
+                {
+                    { p + "Edit_Emp_No", "1003" }, { p + "Edit_PermitValue", "01:00" },
+                    { p + "Edit_FDate$AnotherDate2", Tools.ShDate.CurrentDateStr() }, { p + "Edit_TDate$AnotherDate2", Tools.ShDate.DateToStr(DateTime.Today.AddDays(7)) }
+                });
+                Assert.Equal("عملیات انجام نشد.مشکل در ثبت اطلاعات", c.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
+
+                c.PostBack(Regex.Match(c.Html, "<td>1003</td>.*?name=\"([^\"]*BtnIsDelete)\" value=\"فعال شود\"", RegexOptions.Singleline).Groups[1].Value);
+                Assert.Equal("1003", WorkFlowsDatabase.Instance.Conferment.GetExist(1002, 3, 2)["EMP_NO"].ToString());
+                Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Conferment WHERE EmpManager = 1002 AND EMP_NO = 1003")));
+            }
+            finally
+            {
+                SiteDb.Execute(_site, "DELETE FROM Conferment WHERE EmpManager = 1002 AND EMP_NO = 1003");
+            }
+        }
+
+        [Fact]
         public void DelegationRefusalsKeepTheirMessage()
         {
             const string p = "ctl00$ContentPlaceHolder1$";
@@ -293,6 +321,12 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
             Assert.EndsWith("/Employee/DifrenceRequest.aspx", c.Url.AbsolutePath);
             Assert.Matches("<td>" + id + "</td>.*?<td>01:00</td><td>02:00</td><td>m4difference</td>", Regex.Replace(c.Html, "\\s+", ""));
+
+            // a search between two days keeps the requests that start between them
+            var search = ImageClick("ctl00$ContentPlaceHolder1$BtnSearchEmp", "ctl00$ContentPlaceHolder1$EditFromDate$AnotherDate2", Tools.ShDate.DateToStr(DateTime.Today.AddDays(37)));
+            search.Add("ctl00$ContentPlaceHolder1$EditToDate$AnotherDate2", Tools.ShDate.DateToStr(DateTime.Today.AddDays(38)));
+            c.PostBack(null, search);
+            Assert.Contains("<td>" + id + "</td>", c.Html);
         }
 
         [Fact]

@@ -178,9 +178,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
                     sFilter += " and ";
                 }
 
-                // The date is compared as a string, so this relies on DateSelect using a sortable
-                // format that matches the stored column.
-                sFilter += "StartDate >='" + EditFromDate.DateSelect + "'";
+                // The DateTime column is compared with yyyy-MM-dd text.
+                sFilter += "StartDate >='" + EditFromDate.Date.ToString("yyyy-MM-dd") + "'";
             }
 
             if (EditToDate.IsValid && !string.IsNullOrEmpty(EditToDate.DateSelect))
@@ -190,9 +189,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
                     sFilter += " and ";
                 }
 
-                // The end date is moved 12 hours later so requests that start later that day still
-                // match, assuming DateToStr with true includes the time.
-                sFilter += "StartDate <='" + ShDate.DateToStr(EditToDate.Date.AddHours(12), true) + "'";
+                // The end date is moved 12 hours later and compared as yyyy-MM-dd text, as the start date is.
+                sFilter += "StartDate <='" + EditToDate.Date.AddHours(12).ToString("yyyy-MM-dd") + "'";
             }
 
             if (!string.IsNullOrEmpty(EditEmpInfo.Text))
