@@ -1,23 +1,23 @@
 -- SQL Server stand-in (TDS endpoint over PostgreSQL): seed rows of the workflow tables (run after the workflow script).
 -- Sections: 1 (manager 1001) <- 2 (1002), 3 (1003) <- 4 (1007). Supervisor 1009 (IS_KARMAND 2, also warden).
 
--- requests of Azar 1405
+-- requests around the day the database is created (#t of seed.sql: D is that day; times are minutes into a day)
 INSERT INTO Requests (EMP_NO, SubmittedDate, [Type], StartDate, EndDate, StartHour, EndHour, Duration, SubmittedByEmployeeID, IsFinalApproved, ApprovalByManagerEmp_No, ApprovalDate, OperationsID, Description, CurEmp_NO, CurSection, AcceptCode)
-VALUES (1004, '2026-11-29 09:30', 57, '2026-12-02', '2026-12-03', NULL, NULL, '2', 1004, 1, 1002, '2026-11-30 10:00', 5, N'مرخصی استحقاقی', 1002, 2, 0)
+SELECT 1004, DATEADD(minute, 570, t.D - 15), 57, t.D - 12, t.D - 11, NULL, NULL, '2', 1004, 1, 1002, DATEADD(minute, 600, t.D - 14), 5, N'مرخصی استحقاقی', 1002, 2, 0 FROM #t t
 INSERT INTO Requests (EMP_NO, SubmittedDate, [Type], StartDate, EndDate, StartHour, EndHour, Duration, SubmittedByEmployeeID, IsFinalApproved, ApprovalByManagerEmp_No, ApprovalDate, OperationsID, Description, CurEmp_NO, CurSection, AcceptCode)
-VALUES (1005, '2026-11-30 08:10', 21, '2026-12-01', '2026-12-01', 1000, 1200, '200', 1005, 1, 1002, '2026-12-01 13:00', 3, N'ماموریت بانک', 1002, 2, 0)
+SELECT 1005, DATEADD(minute, 490, t.D - 14), 21, t.D - 13, t.D - 13, 1000, 1200, '200', 1005, 1, 1002, DATEADD(minute, 780, t.D - 13), 3, N'ماموریت بانک', 1002, 2, 0 FROM #t t
 INSERT INTO Requests (EMP_NO, SubmittedDate, [Type], StartDate, EndDate, StartHour, EndHour, Duration, SubmittedByEmployeeID, IsFinalApproved, ApprovalByManagerEmp_No, ApprovalDate, OperationsID, Description, CurEmp_NO, CurSection, AcceptCode)
-VALUES (1004, '2026-11-25 11:00', 17, '2026-11-26', '2026-11-26', 1400, 1530, '130', 1004, 1, 1002, '2026-11-26 12:00', 5, N'مرخصی ساعتی', 1002, 2, 0)
+SELECT 1004, DATEADD(minute, 660, t.D - 19), 17, t.D - 18, t.D - 18, 1400, 1530, '130', 1004, 1, 1002, DATEADD(minute, 720, t.D - 18), 5, N'مرخصی ساعتی', 1002, 2, 0 FROM #t t
 INSERT INTO Requests (EMP_NO, SubmittedDate, [Type], StartDate, EndDate, StartHour, EndHour, Duration, SubmittedByEmployeeID, IsFinalApproved, ApprovalByManagerEmp_No, ApprovalDate, OperationsID, Description, CurEmp_NO, CurSection, AcceptCode)
-VALUES (1005, '2026-12-10 09:00', 57, '2026-12-20', '2026-12-21', NULL, NULL, '2', 1005, NULL, NULL, NULL, 5, N'سفر', 1002, 2, NULL)
+SELECT 1005, DATEADD(minute, 540, t.D - 4), 57, t.D + 6, t.D + 7, NULL, NULL, '2', 1005, NULL, NULL, NULL, 5, N'سفر', 1002, 2, NULL FROM #t t
 INSERT INTO Requests (EMP_NO, SubmittedDate, [Type], StartDate, EndDate, StartHour, EndHour, Duration, SubmittedByEmployeeID, IsFinalApproved, ApprovalByManagerEmp_No, ApprovalDate, OperationsID, Description, CurEmp_NO, CurSection, AcceptCode)
-VALUES (1006, '2026-12-08 16:00', 100, '2026-12-08', '2026-12-08', 1530, NULL, NULL, 1006, 0, 1003, '2026-12-09 08:00', 2, N'فراموشی خروج', 1003, 3, 9)
+SELECT 1006, DATEADD(minute, 960, t.D - 6), 100, t.D - 6, t.D - 6, 1530, NULL, NULL, 1006, 0, 1003, DATEADD(minute, 480, t.D - 5), 2, N'فراموشی خروج', 1003, 3, 9 FROM #t t
 INSERT INTO Requests (EMP_NO, SubmittedDate, [Type], StartDate, EndDate, StartHour, EndHour, Duration, SubmittedByEmployeeID, IsFinalApproved, ApprovalByManagerEmp_No, ApprovalDate, OperationsID, Description, CurEmp_NO, CurSection, AcceptCode)
-VALUES (1008, '2026-12-12 10:00', 61, '2026-12-15', '2026-12-15', NULL, NULL, '1', 1008, NULL, NULL, NULL, 3, N'ماموریت کارخانه', 1003, 3, NULL)
+SELECT 1008, DATEADD(minute, 600, t.D - 2), 61, t.D + 1, t.D + 1, NULL, NULL, '1', 1008, NULL, NULL, NULL, 3, N'ماموریت کارخانه', 1003, 3, NULL FROM #t t
 GO
 
 INSERT INTO Reviews (RequestID, ReviewedByEmployeeID, Description, ReviewStatus, ReviewDate, Is_ShowPersonal)
-VALUES (4, 1001, N'نظر مدیر ارشد خواسته شد', 4, '2026-12-11 09:00', 1)
+SELECT 4, 1001, N'نظر مدیر ارشد خواسته شد', 4, DATEADD(minute, 540, t.D - 3), 1 FROM #t t
 GO
 
 -- supervisor 1009 (relation 6) over 1004 and 1005
@@ -95,12 +95,12 @@ GO
 INSERT INTO WF_Help (PageName, HelpPageName) VALUES (N'Default.aspx', N'Help/Default.htm')
 GO
 
-INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) VALUES (N'ثبت کاربر جدید', N'/Admin/InsertRoles.aspx', 1001, N'احمد رضایی', '2026-12-01 09:15')
-INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) VALUES (N'ویرایش کاربر', N'/Admin/InsertRoles.aspx', 1001, N'احمد رضایی', '2026-12-05 11:40')
-INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) VALUES (N'ورود', N'/Login.aspx', 1004, N'علی احمدی', '2026-11-10 08:00')
+INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) SELECT N'ثبت کاربر جدید', N'/Admin/InsertRoles.aspx', 1001, N'احمد رضایی', DATEADD(minute, 555, t.D - 13) FROM #t t
+INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) SELECT N'ویرایش کاربر', N'/Admin/InsertRoles.aspx', 1001, N'احمد رضایی', DATEADD(minute, 700, t.D - 9) FROM #t t
+INSERT INTO WF_Log (LogMsg, CurrentPage, EMP_NO, FullName, LogDate) SELECT N'ورود', N'/Login.aspx', 1004, N'علی احمدی', DATEADD(minute, 480, t.D - 34) FROM #t t
 GO
 
-INSERT INTO MoveUp (RequestID, FromMgrNo, ToMgrNo, CardNo, FromSecNo, ToSecNo, MoveDate) VALUES (6, 1007, 1003, 61, 4, 3, '2026-12-13 09:00')
+INSERT INTO MoveUp (RequestID, FromMgrNo, ToMgrNo, CardNo, FromSecNo, ToSecNo, MoveDate) SELECT 6, 1007, 1003, 61, 4, 3, DATEADD(minute, 540, t.D - 1) FROM #t t
 GO
 UPDATE Requests SET MoveUpCnt = 1 WHERE RequestsID = 6
 GO

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Xunit;
+using ZENMEFEN.Tools;
 
 namespace ZENMEFEN.WorkFlows.SqlDal.Tests
 {
@@ -41,17 +42,21 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         [Fact]
         public void MonthSheet_PlacesPunchesAndLeaveDays()
         {
-            // 1004 in Azar 1405 (46348 = 2026-11-22 .. 46377): two punches a working day, daily leave on 46358-46359
+            // 1004 over the days 22 .. 8 days ago: two punches a working day (none on Fridays, OADate % 7 = 6),
+            // daily leave 12 and 11 days ago
+            double from = DateTime.Today.AddDays(-22).ToOADate();
             int maxCol;
-            var sheet = _db.DataFile.GetDataByEmpNo(1004, 46348, 1, 46377, out maxCol);
+            var sheet = _db.DataFile.GetDataByEmpNo(1004, from, 1, from + 14, out maxCol);
 
             Assert.Equal(12, maxCol);
-            Assert.Equal(30, sheet.Rows.Count);
-            Assert.Equal("1405/09/01", sheet.Rows[0]["ShamsiDate"]);
-            Assert.False(sheet.Rows[0]["DF1"] is DBNull);
-            Assert.False(sheet.Rows[0]["DF2"] is DBNull);
-            Assert.True(sheet.Rows[0]["DF3"] is DBNull);
-            Assert.True(sheet.Rows[5]["DF1"] is DBNull); // 46353, a Friday
+            Assert.Equal(15, sheet.Rows.Count);
+            Assert.Equal(ShDate.DateToStr(DateTime.Today.AddDays(-22)), sheet.Rows[0]["ShamsiDate"]);
+            for (int i = 0; i < 15; i++)
+            {
+                Assert.Equal((from + i) % 7 == 6, sheet.Rows[i]["DF1"] is DBNull);
+                Assert.Equal((from + i) % 7 == 6, sheet.Rows[i]["DF2"] is DBNull);
+                Assert.True(sheet.Rows[i]["DF3"] is DBNull);
+            }
             Assert.Equal("مرخصی روزانه", sheet.Rows[10]["DayStatus"]);
             Assert.Equal("مرخصی روزانه", sheet.Rows[11]["DayStatus"]);
             Assert.True(sheet.Rows[12]["DayStatus"] is DBNull);
@@ -110,7 +115,9 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         public void ShiftSwap_ChangesTheGroupFromItsDayOn()
         {
             // 1007 works in group 2 (shift 2 one day, rest the next); from the swap day on, in group 1
-            var swap = new DateTime(2027, 1, 10);
+            var swap = DateTime.Today.AddDays(27);
+            if (swap.DayOfWeek == DayOfWeek.Friday)
+                swap = swap.AddDays(1);
             int shift = 0;
             Assert.Equal(2, _db.Groups.FindGrpsByEmpAndDate(1007, swap, 2, ref shift));
             Assert.False(_db.EmpGrps.Insert(1007, swap.ToOADate(), 1, null));

@@ -71,7 +71,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             Assert.Equal(1, p.StartDay);
             Assert.False(p.IsMorDay);
             Assert.True(p.ShowRemainKardex);
-            Assert.Equal(46426d, p.StartDateRamedan);
+            Assert.Equal(DateTime.Today.AddDays(56).ToOADate(), p.StartDateRamedan);
         }
 
         [Fact]

@@ -3,20 +3,21 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Xunit;
+using ZENMEFEN.Tools;
 using ZENMEFEN.WorkFlows.Model;
 
 namespace ZENMEFEN.WorkFlows.SqlDal.Tests
 {
     /// <summary>
-    /// The report queries on the seeded requests of 2026-11-22 .. 2026-12-03: 1004 daily leave (12-02, approved),
-    /// 1005 hourly mission (12-01, approved), 1004 hourly leave (11-26, approved), all in section 2 under 1002.
+    /// The report queries on the seeded requests of 22 .. 11 days ago: 1004 daily leave (12 days ago, approved),
+    /// 1005 hourly mission (13 days ago, approved), 1004 hourly leave (18 days ago, approved), all in section 2 under 1002.
     /// </summary>
     [Collection("db")]
     public class ReportsDbTests
     {
         private readonly WorkFlowsDatabase _db = WorkFlowsDatabase.Instance;
-        private static readonly DateTime From = new DateTime(2026, 11, 22);
-        private static readonly DateTime To = new DateTime(2026, 12, 3);
+        private static readonly DateTime From = DateTime.Today.AddDays(-22);
+        private static readonly DateTime To = DateTime.Today.AddDays(-11);
 
         public ReportsDbTests()
         {
@@ -31,7 +32,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             Assert.Single(leave);
             Assert.Equal(1004d, leave[0].EmpNo);
             Assert.Equal("اداری", leave[0].Title);
-            Assert.Equal("1405/09/11", leave[0].ShamsyStartDate);
+            Assert.Equal(ShDate.DateToStr(DateTime.Today.AddDays(-12)), leave[0].ShamsyStartDate);
         }
 
         [Fact]
@@ -67,15 +68,19 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             var month = _db.Report.GetCountRequestInMonthForSections(From, To, 2, cards);
             var week = _db.Report.GetCountRequestInWeekForSections(From, To, 2, cards);
 
-            Assert.Equal(3, month.Rows.Count);
-            Assert.All(month.Rows.Cast<DataRow>(), r => Assert.Equal("1405/09", r["PersianYearMonth"]));
-            Assert.Equal(new[] { "1405/09/01", "1405/09/08" }, week.Rows.Cast<DataRow>().Select(r => (string)r["PersianYearWeek"]).Distinct());
+            // each card in the month of its request; 1005's daily leave 6 days ahead too when it falls in To's month
+            Func<int, string> monthOf = days => ShDate.DateToStr(DateTime.Today.AddDays(days)).Substring(0, 7);
+            var expected = new[] { monthOf(-18) + " 17", monthOf(-13) + " 21", monthOf(-12) + " 57" }.ToList();
+            if (monthOf(6) == monthOf(-11))
+                expected.Add(monthOf(6) + " 57");
+            Assert.Equal(expected.Distinct().OrderBy(m => m), month.Rows.Cast<DataRow>().Select(r => r["PersianYearMonth"] + " " + r["Card_No"]).OrderBy(m => m));
+            Assert.Equal(new[] { ShDate.DateToStr(From), ShDate.DateToStr(From.AddDays(7)) }, week.Rows.Cast<DataRow>().Select(r => (string)r["PersianYearWeek"]).Distinct());
         }
 
         [Fact]
         public void GetLog_ReturnsTheLogOfTheDays()
         {
-            var log = _db.Report.GetLog(new DateTime(2026, 12, 1), new DateTime(2026, 12, 5));
+            var log = _db.Report.GetLog(DateTime.Today.AddDays(-13), DateTime.Today.AddDays(-9));
 
             Assert.Equal(2, log.Count);
         }

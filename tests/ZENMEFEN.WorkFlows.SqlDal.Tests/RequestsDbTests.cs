@@ -143,12 +143,12 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             Assert.Equal(0, _db.Requests.RequestsHourlyIsExist(DateTime.Today, 1004, 1400, 1500).NullTrueCount);
             Assert.Equal(0, _db.Requests.RequestsHourlyIsExist(DateTime.Today, 1004, 1330, 1430, id).NullTrueCount);
 
-            // seed: 1004's approved daily leave 2026-12-02..03 and 1006's rejected forgotten punch at 15:30 on 2026-12-08
-            var daily = _db.Requests.RequestsIsExist(new DateTime(2026, 12, 3), new DateTime(2026, 12, 6), 1004);
+            // seed: 1004's approved daily leave 12 .. 11 days ago and 1006's rejected forgotten punch at 15:30 6 days ago
+            var daily = _db.Requests.RequestsIsExist(DateTime.Today.AddDays(-11), DateTime.Today.AddDays(-8), 1004);
             Assert.Equal(1, daily.TrueCount);
             Assert.Equal(0, daily.NullCount);
-            Assert.Equal(0, _db.Requests.RequestsIsExist(new DateTime(2026, 12, 4), new DateTime(2026, 12, 6), 1004).NullTrueCount);
-            var forgotten = _db.Requests.RequestsIsExistByType(new DateTime(2026, 12, 8), 1006, 100, 2, 1530, 0);
+            Assert.Equal(0, _db.Requests.RequestsIsExist(DateTime.Today.AddDays(-10), DateTime.Today.AddDays(-8), 1004).NullTrueCount);
+            var forgotten = _db.Requests.RequestsIsExistByType(DateTime.Today.AddDays(-6), 1006, 100, 2, 1530, 0);
             Assert.Equal(1, forgotten.FalseCount);
             Assert.Equal(0, forgotten.NullTrueCount);
         }

@@ -80,21 +80,27 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
-        public void MonthlySheetShowsTheSeededPunchesOfAzar1405()
+        public void MonthlySheetShowsTheSeededPunchesOfLastMonth()
         {
+            DateTime last = DateTime.Today.AddDays(-Tools.ShDate.DayOf(DateTime.Today)), first = last.AddDays(1 - Tools.ShDate.DayOf(last));
+            string month = Tools.ShDate.MonthName(Tools.ShDate.MonthOf(last)) + " " + Tools.ShDate.YearOf(last);
             var client = OpenSheet("1004");
-            for (int i = 0; i < 3 && client.TextOf("ctl00_ContentPlaceHolder1_lblMonth") != "آذر 1405"; i++)
+            for (int i = 0; i < 3 && client.TextOf("ctl00_ContentPlaceHolder1_lblMonth") != month; i++)
                 ClickImage(client, "ctl00$ContentPlaceHolder1$BtnPreviousMonth");
 
-            Assert.Equal("آذر 1405", client.TextOf("ctl00_ContentPlaceHolder1_lblMonth"));
+            Assert.Equal(month, client.TextOf("ctl00_ContentPlaceHolder1_lblMonth"));
             string grid = client.TextOf("ctl00_ContentPlaceHolder1_GrdShowDataFile");
-            Assert.StartsWith("ترددهای آذر 1405 (علی احمدی)", grid);
+            Assert.StartsWith("ترددهای " + month + " (علی احمدی)", grid);
             MatchCollection days = Regex.Matches(client.Html, "ShamsiDate=\"([^\"]*)\"");
-            Assert.Equal(30, days.Count);
-            Assert.Equal("1405/09/01", days[0].Groups[1].Value);
-            Assert.Equal("1405/09/30", days[29].Groups[1].Value);
-            // 2026-11-22 (46348): in at 07:20 + (46348 + 1004) % 10, out at 15:30 + (46348 + 1004) % 7
-            Assert.Matches("^یکشنبه\\s+05/09/01\\s+07:22\\s+15:34\\s", Regex.Replace(FirstRow(client.Html), "&nbsp;", " "));
+            Assert.Equal(Tools.ShDate.DayOf(last), days.Count);
+            Assert.Equal(Tools.ShDate.DateToStr(first), days[0].Groups[1].Value);
+            Assert.Equal(Tools.ShDate.DateToStr(last), days[days.Count - 1].Groups[1].Value);
+            // the first row with punches, the month's first day but a Friday (OADate % 7 = 6):
+            // in at 07:20 + (day + 1004) % 10, out at 15:30 + (day + 1004) % 7
+            DateTime day = first.AddDays(first.ToOADate() % 7 == 6 ? 1 : 0);
+            int n = (int)day.ToOADate() + 1004;
+            Assert.Matches("^" + Tools.ShDate.DayName(Tools.ShDate.DayOfWeek(day)) + "\\s+" + Tools.ShDate.DateToStr(day).Substring(2)
+                + "\\s+07:2" + n % 10 + "\\s+15:3" + n % 7 + "\\s", Regex.Replace(FirstRow(client.Html), "&nbsp;", " "));
         }
 
         [Fact]
@@ -130,13 +136,15 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Theory]
-        [InlineData("ForgottenInOutRequest", 8, "EditTime")]
-        [InlineData("TimeLeave", 3, "EditStartTime")]
-        [InlineData("TimeDuty", 9, "EditStartTime")]
-        public void PunchPickedFromTheDaysListFillsTheTimeBox(string page, int action, string timeBox)
+        [InlineData("ForgottenInOutRequest", 8, "EditForgetDate", "EditTime")]
+        [InlineData("TimeLeave", 3, "EditRequestDate", "EditStartTime")]
+        [InlineData("TimeDuty", 9, "EditRequestDate", "EditStartTime")]
+        public void PunchPickedFromTheDaysListFillsTheTimeBox(string page, int action, string dateBox, string timeBox)
         {
             var client = OpenNewRequest(page, action);
-            client.PostBack(Regex.Match(client.Html, "name=\"([^\"]*\\$BtnSowHours)\"").Groups[1].Value);
+            string date = Regex.Match(client.Html, "name=\"([^\"]*\\$" + dateBox + "\\$AnotherDate2)\"").Groups[1].Value;
+            client.PostBack(Regex.Match(client.Html, "name=\"([^\"]*\\$BtnSowHours)\"").Groups[1].Value,
+                new Dictionary<string, string> { { date, Tools.ShDate.DateToStr(SiteDb.LastPunchDay(_site, 1004)) } });
             Match punch = Regex.Match(client.Html, "__doPostBack\\(&#39;([^&]*BtnOkHours)&#39;,&#39;(\\d\\d:\\d\\d)([^&]*)&#39;\\)");
             Assert.True(punch.Success, "no punch listed");
 

@@ -123,10 +123,11 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void ManagerApprovesAPunchTypeCorrectionAndThePunchTakesItsCard()
         {
-            int punch = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT MAX(TIME_) FROM DataFile WHERE EMP_NO = 1005 AND DATE_ = @p0", DateTime.Today.ToOADate()));
+            DateTime day = SiteDb.LastPunchDay(_site, 1005);
+            int punch = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT MAX(TIME_) FROM DataFile WHERE EMP_NO = 1005 AND DATE_ = @p0", day.ToOADate()));
             int sec = 0;
             double cur = 0;
-            int id = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, 1005, 5, ActionEnum.InOutTypeCorrectionRequest, DateTime.Today, 1005, 2,
+            int id = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, 1005, 5, ActionEnum.InOutTypeCorrectionRequest, day, 1005, 2,
                 "0", null, "m16 type correction", punch, punch);
 
             Assert.Matches("<input[^>]*value=\"" + punch.ToString("00:00") + "\"[^>]*name=\"[^\"]*InOutTypeCorrectionRequest" + id + "\\$EditOldTime\"", Open(id).Html);
@@ -142,7 +143,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             }
 
             Assert.Equal(true, WorkFlowsDatabase.Instance.Requests.GetDataById(id).IsFinalApproved);
-            Assert.Equal("5", Convert.ToString(SiteDb.Scalar(_site, "SELECT STATUS FROM DataFile WHERE EMP_NO = 1005 AND DATE_ = @p0 AND TIME_ = @p1", DateTime.Today.ToOADate(), punch)));
+            Assert.Equal("5", Convert.ToString(SiteDb.Scalar(_site, "SELECT STATUS FROM DataFile WHERE EMP_NO = 1005 AND DATE_ = @p0 AND TIME_ = @p1", day.ToOADate(), punch)));
         }
 
         [Fact]
@@ -304,6 +305,10 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         public void ManagerOfALeafSectionSeesTheDayPunchesOfHisStaff()
         {
             var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/ShowDateFilePerEmp.aspx");
+            c.PostBack("ctl00$ContentPlaceHolder1$BtnShow", new Dictionary<string, string>
+            {
+                { "ctl00$ContentPlaceHolder1$Edit_Date$AnotherDate2", Tools.ShDate.DateToStr(SiteDb.LastPunchDay(_site, 1004)) }
+            });
 
             Assert.EndsWith("/Employee/ShowDateFilePerEmp.aspx", c.Url.AbsolutePath);
             Assert.Contains(">1004</td><td style=\"width:150px;\">علی احمدی</td>", c.Html);

@@ -10,7 +10,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 {
     /// <summary>
     /// The WFReports pages: each shows the rows its report computes from the seeded requests
-    /// (2026-11-22 .. 2026-12-20) and the seeded log, in the report viewer's table.
+    /// (19 days ago .. 7 days ahead) and the seeded log, in the report viewer's table.
     /// </summary>
     [Collection("site")]
     public class ReportPageTests
@@ -35,7 +35,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTLog.aspx");
 
             string[] row = RowWith(client, r => r.Contains("ثبت کاربر جدید"));
-            Assert.Equal(new[] { "1405/09/10 09:15", "1001", "/Admin/InsertRoles.aspx", "ثبت کاربر جدید", "1", "احمد رضایی" }, row.Skip(1));
+            Assert.Equal(new[] { ShDate.DateToStr(DateTime.Today.AddDays(-13)) + " 09:15", "1001", "/Admin/InsertRoles.aspx", "ثبت کاربر جدید", "1", "احمد رضایی" }, row.Skip(1));
         }
 
         [Fact]
@@ -44,9 +44,9 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTRequest.aspx");
             client.PostBack(null, AdminRolesPageTests.Click(P + "BtnShowReport", null));
 
-            // the first action is the daily leave: 1004's daily leave of 2026-12-02 shows, his hourly leave of 2026-11-26 doesn't
-            Assert.Contains(Rows(client), r => r[0] == "1004" && r[3] == "1405/09/11" && r[5] == "تایید");
-            Assert.DoesNotContain(Rows(client), r => r[3] == "1405/09/05");
+            // the first action is the daily leave: 1004's daily leave of 12 days ago shows, his hourly leave of 18 days ago doesn't
+            Assert.Contains(Rows(client), r => r[0] == "1004" && r[3] == ShDate.DateToStr(DateTime.Today.AddDays(-12)) && r[5] == "تایید");
+            Assert.DoesNotContain(Rows(client), r => r[3] == ShDate.DateToStr(DateTime.Today.AddDays(-18)));
         }
 
         [Fact]
@@ -83,19 +83,25 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         {
             var client = new SiteClient(_site.BaseUrl, "admin").Get("WFReports/RPTChartRequestForSections.aspx");
             var fields = AdminRolesPageTests.Click(P + "BtnShowReport", null);
-            // "همه" (all sections), Azar to Azar: the whole month
+            // "همه" (all sections), from the month of the seed's daily leave of 12 days ago to that of 6 days ahead, whole months
+            DateTime from = DateTime.Today.AddDays(-12), to = DateTime.Today.AddDays(6);
             fields[P + "EditSections"] = "-1";
-            fields[P + "EditYearMonthFrom"] = fields[P + "EditYearMonthTo"] = "1405";
-            fields[P + "EditMonthFrom"] = fields[P + "EditMonthTo"] = "9";
+            fields[P + "EditYearMonthFrom"] = ShDate.YearOf(from).ToString();
+            fields[P + "EditMonthFrom"] = ShDate.MonthOf(from).ToString();
+            fields[P + "EditYearMonthTo"] = ShDate.YearOf(to).ToString();
+            fields[P + "EditMonthTo"] = ShDate.MonthOf(to).ToString();
             foreach (Match box in Regex.Matches(client.Html, "name=\"([^\"]*EditCards\\$\\d+)\" value=\"(\\d+)\""))
                 fields[box.Groups[1].Value] = box.Groups[2].Value;
             client.PostBack(null, fields);
 
             int leave = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests r"
                 + " WHERE r.Type = 57 AND r.StartDate >= @p0 AND r.StartDate < @p1",
-                ShDate.StrToDate("1405/09/01"), ShDate.StrToDate("1405/10/01")));
+                from.AddDays(1 - ShDate.DayOf(from)), ShDate.LastDayOfMoon(to).AddDays(1)));
             Assert.True(leave >= 2, leave.ToString());
-            Assert.Contains(Rows(client), r => r.SequenceEqual(new[] { "1405/09", leave.ToString(), "57", "مرخصی روزانه" }));
+            var leaveRows = Rows(client).Where(r => r[2] == "57").ToList();
+            Assert.Equal(ShDate.DateToStr(from).Substring(0, 7), leaveRows[0][0]);
+            Assert.All(leaveRows, r => Assert.Equal("مرخصی روزانه", r[3]));
+            Assert.Equal(leave, leaveRows.Sum(r => int.Parse(r[1])));
         }
 
         private int Count(string sql)

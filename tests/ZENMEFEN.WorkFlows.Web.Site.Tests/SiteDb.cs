@@ -26,6 +26,12 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             }
         }
 
+        /// <summary>The last day up to today on which the seed gives the employee punches (Fridays and rest days have none).</summary>
+        public static DateTime LastPunchDay(SiteFixture site, double empNo)
+        {
+            return DateTime.FromOADate(Convert.ToDouble(Scalar(site, "SELECT MAX(DATE_) FROM DataFile WHERE EMP_NO = @p0 AND DATE_ <= @p1", empNo, DateTime.Today.ToOADate())));
+        }
+
         private static SqlCommand Command(string sql, SqlConnection connection, object[] args)
         {
             var command = new SqlCommand(sql, connection);
