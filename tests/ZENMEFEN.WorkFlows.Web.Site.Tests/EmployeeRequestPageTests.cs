@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -119,6 +120,46 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             ClickImage(client, "ctl00$ContentPlaceHolder1$btnExportToExcel");
             Assert.StartsWith("application/ms-excel", client.ContentType);
             Assert.Contains("GrdShowDataFile", client.Html);
+        }
+
+        [Fact]
+        public void MonthlySheetFilesARightClickedCellInTheBrowser()
+        {
+            using (var browser = new Browser())
+            {
+                browser.Open(_site.BaseUrl + "Login.aspx");
+                browser.Eval("document.cookie = '" + TestSignInModule.CookieName + "=1004; path=/'");
+                OpenSheet("1004", () => browser.Open(_site.BaseUrl + "Employee/ShowDateFile.aspx"));
+
+                // the page's script: the last punch cell of the month right-clicked, its hourly mission asked for an hour
+                string cell = browser.Eval(@"(function () {
+                    window.prompt = function () { return '01:00'; };
+                    window.alert = function (m) { window.saved = m; };
+                    var cells = document.querySelectorAll('td.context'), cell = cells[cells.length - 1];
+                    cell.dispatchEvent(new MouseEvent('contextmenu', { bubbles: true }));
+                    [].filter.call(document.querySelectorAll('#SheetCards div'), function (d) { return d.textContent == 'ماموریت ساعتی'; })[0].click();
+                    document.querySelector(""input[id$='BtnSave']"").click();
+                    return cell.parentNode.cells[0].getAttribute('ShamsiDate') + ' ' + cell.textContent.replace(':', '');
+                })()");
+                Assert.Equal("عملیات با موفقیت انجام شد", browser.Eval("new Promise(function (done) {"
+                    + " setInterval(function () { if (window.saved) done(window.saved); }, 100); setTimeout(done, 30000, ''); })").Trim());
+
+                string[] dayAndTime = cell.Split(' ');
+                Assert.Equal(1, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests WHERE EMP_NO = 1004 AND [Type] = 21 AND StartDate = @p0"
+                    + " AND StartHour = @p1 AND Duration = '100'", Tools.ShDate.StrToDate(dayAndTime[0]), int.Parse(dayAndTime[1]))));
+            }
+        }
+
+        [Fact]
+        public void MonthlySheetExportsToPdf()
+        {
+            var client = OpenSheet("1004");
+            ClickImage(client, "ctl00$ContentPlaceHolder1$btnExportToPDF");
+
+            Assert.Equal("application/pdf", client.ContentType);
+            Assert.StartsWith("%PDF-", Encoding.ASCII.GetString(client.Body, 0, 5));
+            // the grid's Persian text in the embedded font
+            Assert.Contains("/FontFile2", Encoding.ASCII.GetString(client.Body));
         }
 
         [Fact]
@@ -265,14 +306,19 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             return client;
         }
 
-        /// <summary>The attendance sheet: action 11, which the seed leaves without permission, granted while it opens.</summary>
-        private SiteClient OpenSheet(string user)
+        /// <summary>The attendance sheet: action 11, which the seed leaves without permission, granted while it opens (by <paramref name="open"/> when given).</summary>
+        private SiteClient OpenSheet(string user, Action open = null)
         {
             bool permitted = SiteDb.Execute(_site, "UPDATE [Action] SET IsPermission = 1 WHERE ActionId = 11 AND IsPermission = 0") == 1;
             bool granted = SiteDb.Execute(_site, "IF NOT EXISTS (SELECT * FROM EmpRequestActions WHERE ActionId = 11 AND EmpNo = @p0) "
                 + "INSERT INTO EmpRequestActions (ActionId, EmpNo) VALUES (11, @p0)", double.Parse(user)) == 1;
             try
             {
+                if (open != null)
+                {
+                    open();
+                    return null;
+                }
                 return new SiteClient(_site.BaseUrl, user).Get("Employee/ShowDateFile.aspx");
             }
             finally

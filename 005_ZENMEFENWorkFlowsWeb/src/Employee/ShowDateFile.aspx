@@ -1,8 +1,54 @@
 <%@ Page Language="C#" MasterPageFile="~/MasterPagePW.Master" AutoEventWireup="true" CodeBehind="ShowDateFile.aspx.cs" Inherits="ZENMEFEN.WorkFlows.Web.Employee.ShowDateFile" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="head" runat="server">
     <script type="text/javascript">
-        function ShowContextMenu() { }
-        function CacheItems() { }
+        // Filing from a cell: a right-click on a punch cell (class "context") offers the cards of HdnCards
+        // ("TITLE,CARD_NO,CARD_TYPE#..."), asks for the duration and adds the cell's item to HdnValues:
+        // [card]#[card type]#[time]#[date]#[row]#[column]#[duration]#[autoconfirm], items joined by "|".
+        var sheetCards = [];
+        function CacheItems() {
+            var h = document.querySelector("input[id$='HdnCards']");
+            if (h) sheetCards = h.value ? h.value.split('#') : [];
+        }
+        function ShowContextMenu() {
+            document.oncontextmenu = function (e) {
+                var cell = e.target.closest ? e.target.closest('td.context') : null;
+                if (!cell) return true;
+                ShowCards(cell, e.pageX, e.pageY);
+                return false;
+            };
+        }
+        function ShowCards(cell, x, y) {
+            var menu = document.getElementById('SheetCards');
+            if (!menu) {
+                menu = document.createElement('div');
+                menu.id = 'SheetCards';
+                menu.style.cssText = 'position:absolute;background:#fff;border:1px solid #888;padding:2px 8px;cursor:pointer';
+                document.body.appendChild(menu);
+                document.addEventListener('click', function () { menu.style.display = 'none'; });
+            }
+            CacheItems();
+            menu.innerHTML = '';
+            sheetCards.forEach(function (c) {
+                var card = c.split(','), item = document.createElement('div');
+                item.textContent = card[0];
+                item.onclick = function () { AddItem(cell, card); };
+                menu.appendChild(item);
+            });
+            menu.style.left = x + 'px';
+            menu.style.top = y + 'px';
+            menu.style.display = 'block';
+        }
+        function AddItem(cell, card) {
+            var duration = prompt('مدت ' + card[0] + ' (hh:mm)', '01:00');
+            if (duration == null) return;
+            var row = cell.parentNode, h = document.querySelector("input[id$='HdnValues']");
+            var item = [card[1], card[2], cell.textContent.replace(/[^0-9:]/g, ''), row.cells[0].getAttribute('ShamsiDate'),
+                row.rowIndex, cell.cellIndex, duration, 'False'].join('#');
+            h.value = h.value ? h.value + '|' + item : item;
+            cell.style.backgroundColor = '#ffe680';
+            cell.title = card[0] + ' ' + duration;
+        }
+        ShowContextMenu();
         function ClearData() {
             var h = document.querySelector("input[id$='HdnValues']");
             if (h) h.value = '';

@@ -1,3 +1,4 @@
+using iTextSharp.text.pdf;
 using MD.PersianDateTime;
 using ZENMEFEN.Tools;
 using ZENMEFEN.Tools.Component;
@@ -55,6 +56,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            // the exports answer with a file, so they post the whole page rather than the update panel's part
+            foreach (Control export in new Control[] { btnExportToExcel, btnExportToPDF, btnExportToWord })
+                ScriptManager.GetCurrent(this).RegisterPostBackControl(export);
             if (!IsPostBack)
             {
                 var IsExportDataFileActive = Convert.ToBoolean(ConfigurationManager.AppSettings["IsExportDataFileActive"]);
@@ -621,6 +625,26 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
         }
         protected void btnExportToPDF_Click(object sender, ImageClickEventArgs e)
         {
+            Response.ClearContent();
+            Response.AddHeader("content-disposition", "attachment; filename=" + FileName + ".pdf");
+            Response.ContentType = "application/pdf";
+
+            // the grid's caption, header and rows, right to left, in the font file of appSetting PdfFontPath (one with Persian letters)
+            var font = new iTextSharp.text.Font(BaseFont.CreateFont(ConfigurationManager.AppSettings["PdfFontPath"], BaseFont.IDENTITY_H, BaseFont.EMBEDDED), 8);
+            var table = new PdfPTable(GrdShowDataFile.Columns.Count) { RunDirection = PdfWriter.RUN_DIRECTION_RTL, WidthPercentage = 100 };
+            table.AddCell(new PdfPCell(new iTextSharp.text.Phrase(GrdShowDataFile.Caption, font)) { Colspan = GrdShowDataFile.Columns.Count });
+            foreach (TableCell cell in GrdShowDataFile.HeaderRow.Cells)
+                table.AddCell(new PdfPCell(new iTextSharp.text.Phrase(Server.HtmlDecode(cell.Text), font)) { Colspan = Math.Max(cell.ColumnSpan, 1) });
+            foreach (GridViewRow row in GrdShowDataFile.Rows)
+                foreach (TableCell cell in row.Cells)
+                    table.AddCell(new PdfPCell(new iTextSharp.text.Phrase(Server.HtmlDecode(cell.Text).Trim(), font)));
+
+            var document = new iTextSharp.text.Document(iTextSharp.text.PageSize.A4.Rotate(), 20, 20, 20, 20);
+            PdfWriter.GetInstance(document, Response.OutputStream).CloseStream = false;
+            document.Open();
+            document.Add(table);
+            document.Close();
+            Response.End();
         }
         protected void btnExportToWord_Click(object sender, ImageClickEventArgs e)
         {
