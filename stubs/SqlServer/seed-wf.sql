@@ -27,9 +27,9 @@ INSERT INTO EmployeeManagers (ManagerEmpNo, OperationsID, EMP_NO) VALUES (1009, 
 INSERT INTO EmployeeManagers (ManagerEmpNo, OperationsID, EMP_NO) VALUES (1001, 7, 1004)
 GO
 
--- manager 1002 delegates daily leave (action 1) of section 2 to 1005, in force around today
+-- manager 1002 delegates daily leave (action 1) of section 2 to manager 1007, in force around today
 INSERT INTO Conferment (EmpManager, EMP_NO, SEC_NO, ActionID, PermitValue, StartDate, EndDate, IsDelete)
-VALUES (1002, 1005, 2, 1, 3, DATEADD(day, -10, CAST(FLOOR(CAST(GETDATE() AS FLOAT)) AS DATETIME)), DATEADD(day, 20, CAST(FLOOR(CAST(GETDATE() AS FLOAT)) AS DATETIME)), 0)
+VALUES (1002, 1007, 2, 1, 3, DATEADD(day, -10, CAST(FLOOR(CAST(GETDATE() AS FLOAT)) AS DATETIME)), DATEADD(day, 20, CAST(FLOOR(CAST(GETDATE() AS FLOAT)) AS DATETIME)), 0)
 GO
 
 -- 1006 stands in for manager 1003 around today; an old substitute of 1002 is over

@@ -35,15 +35,14 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         public void LoginReaders_SetTheRoleFlagsFromSectionsDelegationsAndSupervision()
         {
             var manager = _db.Employee.GetDataByEmpNoForLogin(1002);
-            var delegate_ = _db.Employee.GetByNationalId("0010000055");
+            var delegate_ = _db.Employee.GetByNationalId("0010000077");
             var supervisor = _db.Employee.GetByIdAndPassword("1009", "1009");
 
             Assert.True(manager.IsManager);
             Assert.True(manager.IsEmpMngr);
             Assert.False(manager.IsConferment);
-            Assert.Equal(1005d, delegate_.EmpNo);
+            Assert.Equal(1007d, delegate_.EmpNo);
             Assert.True(delegate_.IsConferment);
-            Assert.False(delegate_.IsManager);
             Assert.True(supervisor.IsSupervisor);
             Assert.True(supervisor.IsWarden);
             Assert.Equal(30, supervisor.WardenDayCount);

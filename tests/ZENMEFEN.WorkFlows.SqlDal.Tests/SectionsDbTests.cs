@@ -50,12 +50,12 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         {
             var row = _db.Conferment.GetConferment(1002, 1, 2);
             Assert.NotNull(row);
-            Assert.Equal(1005d, Convert.ToDouble(row["EMP_NO"]));
+            Assert.Equal(1007d, Convert.ToDouble(row["EMP_NO"]));
             Assert.Null(_db.Conferment.GetConferment(1002, 3, 2));
 
-            Assert.True(_db.Conferment.Delete(1002, 1005, 2, 1));
+            Assert.True(_db.Conferment.Delete(1002, 1007, 2, 1));
             Assert.Null(_db.Conferment.GetConferment(1002, 1, 2));
-            Assert.True(_db.Conferment.Delete(1002, 1005, 2, 1));
+            Assert.True(_db.Conferment.Delete(1002, 1007, 2, 1));
             Assert.NotNull(_db.Conferment.GetConferment(1002, 1, 2));
         }
     }

@@ -29,8 +29,8 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             });
 
             Assert.Contains("m2 daily leave", Grid(c));
-            // the seed has manager 1002 delegating section 2's daily leave to 1005 (Conferment)
-            Assert.Equal(1005.0, CurEmpNo(1004, "m2 daily leave"));
+            // the seed has manager 1002 delegating section 2's daily leave to 1007 (Conferment)
+            Assert.Equal(1007.0, CurEmpNo(1004, "m2 daily leave"));
         }
 
         [Fact]

@@ -48,8 +48,8 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         [Fact]
         public void ExpertApprovesThenManagerAcceptsAndTheLeaveIsRecorded()
         {
-            // the seed delegates section 2's daily leave to 1005: lifted while filing, so the request reaches 1002
-            WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1005, 2, 1);
+            // the seed delegates section 2's daily leave to 1007: lifted while filing, so the request reaches 1002
+            WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1007, 2, 1);
             int id;
             try
             {
@@ -60,7 +60,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             }
             finally
             {
-                WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1005, 2, 1);
+                WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1007, 2, 1);
             }
             var expert = new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx");
             string row = Regex.Match(expert.Html, "GrdList\\$(ctl\\d+)\\$BtnOk\"[^>]*title=\"بررسی " + id + "\"").Groups[1].Value;
@@ -77,6 +77,27 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             // the expert approved without settling a range: the leave keeps the requested days
             Assert.Equal(DateTime.Today.AddDays(33).ToOADate(), Convert.ToDouble(recorded["S_DATE"]));
             Assert.Equal(DateTime.Today.AddDays(34).ToOADate(), Convert.ToDouble(recorded["E_DATE"]));
+        }
+
+        [Fact]
+        public void DelegateDecidesADelegatedLeaveWithinHisPermit()
+        {
+            int sec = 0;
+            double cur = 0;
+            // the seed delegates section 2's daily leave to manager 1007 with a permit of 3 days
+            int over = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, 1005, 57, ActionEnum.DailyLeave, DateTime.Today.AddDays(44), 1005, 5,
+                "4", DateTime.Today.AddDays(47), "m26 over permit");
+            int within = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, 1005, 57, ActionEnum.DailyLeave, DateTime.Today.AddDays(49), 1005, 5,
+                "1", DateTime.Today.AddDays(49), "m26 within permit");
+            Assert.Equal(1007.0, WorkFlowsDatabase.Instance.Requests.GetDataById(within).CurEmpNo);
+
+            // card 57 still waits for the expert 1001 of section 2 after the manager's approval
+            Assert.StartsWith("درخواست مرخصی روزانه با موفقیت تایید شد.", Confirm(Decide(within, "BtnAccept", "1007"), within));
+            Assert.Contains("شما مجاز به تایید", Confirm(Decide(over, "BtnAccept", "1007"), over));
+
+            Assert.Equal(true, WorkFlowsDatabase.Instance.Requests.GetDataById(within).IsFinalApproved);
+            Assert.Equal("1007", SiteDb.Scalar(_site, "SELECT ApprovalByManagerEmp_No FROM Requests WHERE RequestsId = @p0", within).ToString());
+            Assert.Null(WorkFlowsDatabase.Instance.Requests.GetDataById(over).IsFinalApproved);
         }
 
         [Fact]
@@ -97,7 +118,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             double cur = 0;
             int id;
             // lifted while filing, as above, so the request reaches 1002 and the expert's list
-            WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1005, 2, 1);
+            WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1007, 2, 1);
             try
             {
                 id = WorkFlowsDatabase.Instance.Requests.Insert(ref sec, ref cur, 1005, 57, ActionEnum.DailyLeave, DateTime.Today.AddDays(41), 1005, 5,
@@ -105,7 +126,7 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             }
             finally
             {
-                WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1005, 2, 1);
+                WorkFlowsDatabase.Instance.Conferment.Delete(1002, 1007, 2, 1);
             }
             const string list = "ctl00$ContentPlaceHolder1$ParallelApproveList1$";
             var expert = new SiteClient(_site.BaseUrl, "1001").Get("Employee/ParallelApproveList.aspx");
@@ -264,11 +285,11 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 { p + "Edit_FDate$AnotherDate2", Tools.ShDate.CurrentDateStr() }, { p + "Edit_TDate$AnotherDate2", Tools.ShDate.DateToStr(DateTime.Today.AddDays(7)) }
             };
 
-            // the seed delegates section 2's daily leave (action 1) to 1005 already
+            // the seed delegates section 2's daily leave (action 1) to 1007 already
             c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditActions" }, { p + "EditActions", "1" } });
             fields[p + "Edit_PermitValue"] = "001";
             c.PostBack(p + "BtnOk", fields);
-            Assert.EndsWith("قبلا به شماره پرسنلی 1005 تفویض شده است", c.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
+            Assert.EndsWith("قبلا به شماره پرسنلی 1007 تفویض شده است", c.TextOf("ctl00_ContentPlaceHolder1_lblErr"));
 
             c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditActions" }, { p + "EditActions", "3" } });
             fields[p + "Edit_PermitValue"] = "";
@@ -368,19 +389,19 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         /// <summary>The inbox with the request's decision view open.</summary>
-        private SiteClient Open(int id)
+        private SiteClient Open(int id, string user = "1002")
         {
-            var c = new SiteClient(_site.BaseUrl, "1002").Get("Employee/RequestsList.aspx?RS=0");
+            var c = new SiteClient(_site.BaseUrl, user).Get("Employee/RequestsList.aspx?RS=0");
             string row = Regex.Match(c.Html, "GrdList\\$(ctl\\d+)\\$BtnOk\"[^>]*title=\"مشاهده درخواست: " + id + "\"").Groups[1].Value;
             Assert.NotEqual("", row);
             return c.PostBack(null, ImageClick(Inbox + "GrdList$" + row + "$BtnOk"));
         }
 
         /// <summary>Clicks a decision button of the request and confirms it.</summary>
-        private SiteClient Decide(int id, string button)
+        private SiteClient Decide(int id, string button, string user = "1002")
         {
             string uc = Inbox + "ucShowRequestForDecision" + id + "$";
-            var c = Open(id);
+            var c = Open(id, user);
             c.PostBack(null, ImageClick(uc + button));
             Assert.Contains("آیا ادامه میدهید؟", Confirm(c, id));
             return c.PostBack(uc + "btn_okMSG");
