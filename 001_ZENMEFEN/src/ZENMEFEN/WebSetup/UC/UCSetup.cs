@@ -205,12 +205,12 @@ namespace ZENMEFEN.WebSetup.UC
             if (Is64)
             {
                 cmd_run.StartInfo.Arguments = "/C copy /b .\\sdk\\*.dll %windir%\\SysWOW64\\ ";
-                cmd_run.StartInfo.Arguments += "/C regsvr32 /b %windir%\\SysWOW64\\zkemkeeper.dll ";
+                cmd_run.StartInfo.Arguments += "&& regsvr32 /b %windir%\\SysWOW64\\zkemkeeper.dll ";
             }
             else
             {
                 cmd_run.StartInfo.Arguments = "/C copy /b .\\sdk\\*.dll %windir%\\system32\\ ";
-                cmd_run.StartInfo.Arguments += "/C regsvr32 /b %windir%\\system32\\zkemkeeper.dll ";
+                cmd_run.StartInfo.Arguments += "&& regsvr32 /b %windir%\\system32\\zkemkeeper.dll ";
 
             }
             cmd_run.StartInfo.CreateNoWindow = true;
@@ -337,9 +337,9 @@ namespace ZENMEFEN.WebSetup.UC
                 foreach (DirectoryInfo subdir in dirs)
                 {
                     string temppath = Path.Combine(destDirName, subdir.Name);
-                    // The three-argument overload passes isOverwrite false, so each destination
-                    // subdirectory is emptied before copying even during a merge.
-                    DirectoryCopy(subdir.FullName, temppath, true);
+                    // isOverwrite is passed on, so subdirectories are merged or emptied the same
+                    // way as this directory.
+                    DirectoryCopy(subdir.FullName, temppath, true, isOverwrite);
                 }
             }
         }
@@ -605,13 +605,12 @@ namespace ZENMEFEN.WebSetup.UC
                     catch (Exception ex)
                     {
                         // Only a folder this call created is removed. The rethrow reaches the
-                        // outer catch and so the IIS 7 fallback; otherwise the error is swallowed
-                        // and false is returned.
+                        // outer catch and so the IIS 7 fallback.
                         if (isDirectoryCreatedHere)
                         {
                             Directory.Delete(sPath);
-                            throw;
                         }
+                        throw;
                     }
                 }
             }
