@@ -416,8 +416,8 @@ namespace OBRILIA.ReportHelper.Base
             catch
             {
                 // Any failure while cloning or rendering leaves the original report unchanged, and
-                // that report is returned.
-                return report;
+                // the exception is passed on to the caller.
+                throw;
             }
         }
         public static StiReport GetErrorReport(Exception exp, string reportTitle, string reportSubTitle)
