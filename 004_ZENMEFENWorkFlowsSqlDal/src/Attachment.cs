@@ -112,8 +112,8 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                             AttachmentId = Convert.ToInt32(drdr["AttachmentID"] is DBNull || drdr["AttachmentID"] == null ? 0 : drdr["AttachmentID"]),
                             RequestId = Convert.ToInt32(drdr["RequestID"] is DBNull || drdr["RequestID"] == null ? 0 : drdr["RequestID"]),
                             Name = Convert.ToString(drdr["Name"]),
-                            Attachment = (byte[])drdr["Attachment"],
-                            AttachmentThu = (byte[])drdr["Attachment_thu"],
+                            Attachment = drdr["Attachment"] as byte[],
+                            AttachmentThu = drdr["Attachment_thu"] as byte[],
                             AttachmentType = Convert.ToString(drdr["Attachment_Type"])
                         };
                         ret.Add(row);
