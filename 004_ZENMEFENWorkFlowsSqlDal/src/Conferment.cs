@@ -73,9 +73,9 @@ namespace ZENMEFEN.WorkFlows.SqlDal
         {
             try
             {
-                // Matches only delegations that are not deleted and whose date range contains the
-                // current server time.
-                string sql = "SELECT * FROM Conferment c WHERE GETDATE() BETWEEN c.StartDate AND c.EndDate AND c.EmpManager="
+                // Matches only delegations that are not deleted and whose date range, the whole
+                // end day included, contains the current server time.
+                string sql = "SELECT * FROM Conferment c WHERE GETDATE() >= c.StartDate AND GETDATE() < DATEADD(day, 1, c.EndDate) AND c.EmpManager="
 + empManager + " AND c.ActionID=" + actionId + " AND c.IsDelete=0 AND c.SEC_NO=" + secNo;
 
                 return ExecuteDataRow(CommandType.Text, sql);

@@ -57,6 +57,11 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             Assert.Null(_db.Conferment.GetConferment(1002, 1, 2));
             Assert.True(_db.Conferment.Delete(1002, 1007, 2, 1));
             Assert.NotNull(_db.Conferment.GetConferment(1002, 1, 2));
+
+            // the page stores the end as a date: the delegation holds through its last day
+            Assert.True(_db.Conferment.Insert(1002, 1010, 2, 3, 1, DateTime.Today.AddDays(-1), DateTime.Today));
+            Assert.Equal(1010d, Convert.ToDouble(_db.Conferment.GetConferment(1002, 3, 2)["EMP_NO"]));
+            Assert.True(_db.Employee.GetDataByEmpNoForLogin(1010).IsConferment);
         }
     }
 }
