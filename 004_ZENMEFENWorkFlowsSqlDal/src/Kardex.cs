@@ -334,7 +334,10 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                             }
                             oldRemainedTime = (double)myTempKardex[i].Remtime;
                         }
+                        remainedTime = oldRemainedTime;
                     } 
+                    else
+                        remainedTime = esteh_saveNRow;
                 #endregion MorDay
             }
             else
@@ -458,14 +461,16 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                         .Where(c => c.SDate <= fromDate) //حذف مرخصي هاي خارج از سال جاري
                         .ToList();
 
-                    // tempValues throws if no ledger row has an SDate on or before fromDate.
+                    // If no ledger row has an SDate on or before fromDate, the opening balance is kept.
                     // isForceLeaveInNextYear picks the balance saved before the row instead of the
                     // balance after it.
-                    remainedTime = isForceLeaveInNextYear
+                    remainedTime = tempValues.Count == 0
+                        ? esteh_saveNRow
+                        : isForceLeaveInNextYear
                         ? tempValues[0].Saved.Value
                         : tempValues[0].Remtime.Value;
 
-                    double lastSDate = tempValues[0].SDate.Value;
+                    double lastSDate = tempValues.Count == 0 ? 0 : tempValues[0].SDate.Value;
                     // The loop keeps overwriting the value while the condition holds, so it ends
                     // on the last entry that is still in range. The second test compares the first
                     // entry with itself, so it is always true once the loop starts.
