@@ -121,7 +121,8 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                     {
                         // The day count is inclusive. For example, a start on the 3rd and an end
                         // on the 5th gives 3 days.
-                        reqInfo.Duration = (reqInfo.EndDate.Value.Subtract(reqInfo.StartDate).Days + 1).ToString();
+                        duration = reqInfo.EndDate.Value.Subtract(reqInfo.StartDate).Days + 1;
+                        reqInfo.Duration = duration.ToString();
                     }
 
                 }
@@ -438,7 +439,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
                     {
                         // For a negative balance the minutes take the hour's sign. For example,
                         // -1230 gives -12 hours and -30 minutes, which is -750 minutes.
-                        remainKardexMinute = remainKardexMinute * -1;
+                        remainKardexMinute = -Math.Abs(remainKardexMinute);
                         remainKardexMin = remainKardexHour * 60 + remainKardexMinute;
                     }
                     else
