@@ -46,10 +46,10 @@ namespace ZENMEFEN.WorkFlows.SqlDal
             if (!int.TryParse(requestId, NumberStyles.Integer, CultureInfo.InvariantCulture, out parsedRequestId))
                 return -1;
 
-            String cmdText = "SELECT * FROM Reviews r WHERE r.RequestID=" + requestId;
+            String cmdText = "SELECT COUNT(*) FROM Reviews r WHERE r.RequestID=" + requestId;
 
-            // ExecuteScalar gives the first column of the first row. With no matching review it
-            // returns null, and the method then returns -1.
+            // ExecuteScalar gives the number of matching reviews. If it returns null, the method
+            // then returns -1.
             var result = ExecuteScalar(System.Data.CommandType.Text, cmdText);
 
             if (result != null)
