@@ -538,8 +538,10 @@ public class WorkFlowsDatabase: IDisposable
     /// </summary>
     public void CommitTransaction()
     {
+        SqlConnection cn = this._transaction.Connection;
         this._transaction.Commit();
         this._transaction.Dispose();
+        cn.Close();
         this._transaction = null;
     }
 
@@ -549,8 +551,10 @@ public class WorkFlowsDatabase: IDisposable
     /// </summary>
     public void RollBackTransaction()
     {
+        SqlConnection cn = this._transaction.Connection;
         this._transaction.Rollback();
         this._transaction.Dispose();
+        cn.Close();
         this._transaction = null;
     }
 	
