@@ -221,10 +221,21 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
                 Assert.Matches("<option selected=\"selected\" value=\"1003\">", client.Html);
                 client.PostBack(P + "btnSaveForCards", new Dictionary<string, string> { { P + "cmbSection", "4" } });
                 Assert.Equal("4", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(SecNo AS VARCHAR(5)) FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003")));
+
+                // a section's expert moved to another section leaves the first one without him
+                client.Get("Admin/ManageParallelApprove.aspx").PostBack(null, new Dictionary<string, string>(Event(P + "rblAccessDomain$1", "")) { { P + "rblAccessDomain", "1" } });
+                client.PostBack(P + "btnSaveSectionParallelApprove", new Dictionary<string, string>
+                {
+                    { P + "ddlEmpNo", "1003" }, { P + "ddlSection", "4" }, { P + "EditFromDateSection$AnotherDate2", ShDate.CurrentDateStr() }
+                });
+                client.PostBack(null, Event(P + "grdSectionParallelApprove", "Select$" + GridRowIndex(client.Html, "grdSectionParallelApprove", ">1003<")));
+                client.PostBack(P + "btnSaveSectionParallelApprove", new Dictionary<string, string> { { P + "ddlSection", "3" } });
+                Assert.Equal("3", Convert.ToString(SiteDb.Scalar(_site, "SELECT CAST(SEC_NO AS VARCHAR(5)) FROM SECTIONS WHERE WF_ParallelApproveEmp_No = 1003")));
             }
             finally
             {
                 SiteDb.Execute(_site, "DELETE FROM WFParallelApprove WHERE CardNo = 17 AND EmpNo = 1003");
+                SiteDb.Execute(_site, "UPDATE SECTIONS SET WF_ParallelApproveEmp_No = NULL WHERE WF_ParallelApproveEmp_No = 1003");
             }
         }
 

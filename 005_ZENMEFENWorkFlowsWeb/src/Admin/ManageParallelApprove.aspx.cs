@@ -154,9 +154,9 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
             cmbEmployee.DataTextField = "EmpName";
             cmbEmployee.DataSource = WorkFlowsDatabase.Instance.EmployeeManagers.GetEmployee(Take, Skip);
             cmbEmployee.DataBind();
-            // With a Prev item the count includes it, so 49 employees plus Prev is still 50 and
-            // adds a Next marker.
-            if (cmbEmployee.Items.Count >= Take)
+            // With a Prev item the count includes it, so it is left out before comparing with
+            // Take.
+            if (cmbEmployee.Items.Count - (Skip > 0 ? 1 : 0) >= Take)
             {
 
                 cmbEmployee.Items.Add(new ListItem(Take.ToString() + " رکورد بعدی >>", "Next"));
@@ -445,6 +445,10 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
 
                     if (WorkFlowsDatabase.Instance.Sections.UpdateParallelApprove(empNo, SecNo, EditFromDateSection.Date) > 0)
                     {
+                        if (SecNoOld != SecNo)
+                        {
+                            WorkFlowsDatabase.Instance.Sections.UpdateParallelApprove(null, SecNoOld, DateTime.Now);
+                        }
                         grdSectionParallelApprove.BindDataSource();
                         lblError2.Text = "با موفقیت ثبت شد";
                     }
