@@ -61,8 +61,13 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
                 return;
             }
             // The underscores left by the input mask are stripped before parsing; an empty box
-            // throws.
-            t.RequestValidDays = System.Convert.ToInt32(text2.Text.Replace("_", ""));
+            // returns with nothing saved.
+            int requestValidDays;
+            if (!int.TryParse(text2.Text.Replace("_", ""), out requestValidDays))
+            {
+                return;
+            }
+            t.RequestValidDays = requestValidDays;
             CheckBox checkbox = GrdAction.Rows[e.RowIndex].FindControl("ChbIsPermission") as CheckBox;
             if (!(checkbox is CheckBox))
             {
@@ -80,7 +85,12 @@ namespace ZENMEFEN.WorkFlows.Web.Admin
             {
                 return;
             }
-            t.LimitCount = System.Convert.ToInt32(text3.Text.Replace("_", ""));
+            int limitCount;
+            if (!int.TryParse(text3.Text.Replace("_", ""), out limitCount))
+            {
+                return;
+            }
+            t.LimitCount = limitCount;
             checkbox = GrdAction.Rows[e.RowIndex].FindControl("EditNeedDesc") as CheckBox;
             if (!(checkbox is CheckBox))
             {
