@@ -62,9 +62,10 @@ namespace ZENMEFEN.WorkFlows.Web.Admin.UC
         protected void GrdManager_DataBound(object sender, EventArgs e)
         {
             if (GrdManager.Rows.Count < 1) return;
-            // Any index below 1, including -1 for no selection, is forced to row 0. The cell reads
-            // below therefore always hit an existing row once the row-count check has passed.
-            if (GrdManager.SelectedIndex < 1) GrdManager.SelectedIndex = 0;
+            // Any index below 1, including -1 for no selection, or past the last row is forced to
+            // row 0. The cell reads below therefore always hit an existing row once the row-count
+            // check has passed.
+            if (GrdManager.SelectedIndex < 1 || GrdManager.SelectedIndex >= GrdManager.Rows.Count) GrdManager.SelectedIndex = 0;
             // Fixed column positions: 1 is the section code, 2 the title, 3 the manager number, 4
             // the manager name, 5 and 6 the check boxes. Reordering the grid columns breaks every
             // read here.
