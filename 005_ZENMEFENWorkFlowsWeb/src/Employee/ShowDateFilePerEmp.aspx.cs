@@ -76,8 +76,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
                 dataRowView = e.Row.DataItem as DataRowView;
                 if (dataRowView == null) return;
                 // Day cells start at grid cell 2, after EmpNo and EmployeeName, so day i is
-                // Cells[i + 1]. With 31 day columns Count is 33 and i runs 1 to 30.
-                for (int i = 1; i < e.Row.Cells.Count - 2; i++)
+                // Cells[i + 1]. With 31 day columns Count is 33 and i runs 1 to 31.
+                for (int i = 1; i <= e.Row.Cells.Count - 2; i++)
                 {
                     // Days with no DFStatus value keep the default colour and get no tooltip.
                     if (string.IsNullOrEmpty(dataRowView["DFStatus" + i.ToString()].ToString())) continue;
@@ -215,6 +215,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
             // With no rows nothing is exported and the page just posts back as usual.
             if (dt != null && dt.Rows.Count > 0)
             {
+                if (maxCol > 0) GenerateCol(maxCol);
                 ExporttoExcel(dt);
             }
         }
