@@ -31,6 +31,52 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.Contains("m2 daily leave", Grid(c));
             // the seed has manager 1002 delegating section 2's daily leave to 1007 (Conferment)
             Assert.Equal(1007.0, CurEmpNo(1004, "m2 daily leave"));
+
+            // a ten-character start that is no date is refused and nothing is filed
+            c = File("1004", "Employee/DailyRequest.aspx", 1, "DailyRequest1$BtnOk", new Dictionary<string, string>
+            {
+                { "EditStartDate$AnotherDate2", Day(1).Substring(0, 5) + "13/01" }, { "EditEndDate$AnotherDate2", Day(1) }, { "EditDescription", "m2 no date" }
+            });
+            Assert.Contains("تاریخ شروع را درست وارد نمایید.", c.Html);
+            Assert.Equal(0, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests WHERE Description = @p0", "m2 no date")));
+        }
+
+        [Fact]
+        public void ManagerFilesADailyLeaveForAGroupAndStillEditsHisOwn()
+        {
+            try
+            {
+                const string page = "Employee/DailyRequest.aspx";
+                var c = File("1002", page, 1, "DailyRequest1$BtnOk", new Dictionary<string, string>
+                {
+                    { "EditStartDate$AnotherDate2", Day(13) }, { "EditEndDate$AnotherDate2", Day(13) }, { "EditDescription", "m2 own leave" }
+                });
+                int id = Convert.ToInt32(SiteDb.Scalar(_site, "SELECT RequestsID FROM Requests WHERE EMP_NO = 1002 AND Description = @p0", "m2 own leave"));
+
+                // he picks 1004 and 1005 in the group popup; opened again, it shows them ticked
+                Add(c).PostBack(null, AdminPageTests.Event(Link(c, "DailyRequest1$showModalPopup"), ""));
+                c.PostBack(null, new Dictionary<string, string>(AdminPageTests.Event(Link(c, "DailyRequest1$BtnGroupOk"), ""))
+                {
+                    { Name(c, "EditGroupEmpNo$1"), "1004" }, { Name(c, "EditGroupEmpNo$2"), "1005" }
+                });
+                c.PostBack(null, AdminPageTests.Event(Link(c, "DailyRequest1$showModalPopup"), ""));
+                Assert.Equal(2, Regex.Matches(c.Html, "<input[^>]*EditGroupEmpNo\\$\\d[^>]*checked").Count);
+                c.PostBack(null, AdminPageTests.Event(Link(c, "DailyRequest1$BtnGroupOk"), ""));
+
+                Save(c, page, "DailyRequest1$BtnOk", new Dictionary<string, string>
+                {
+                    { "EditStartDate$AnotherDate2", Day(14) }, { "EditEndDate$AnotherDate2", Day(14) }, { "EditDescription", "m2 group leave" }
+                });
+                Assert.Equal(2, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT COUNT(*) FROM Requests WHERE EMP_NO IN (1004, 1005) AND Description = @p0", "m2 group leave")));
+
+                // the group stays chosen, yet editing his own request saves the edit
+                Select(c, id).PostBack(Name(c, "DailyRequest1$BtnOk"), Fields(c, new Dictionary<string, string> { { "EditDescription", "m2 own leave edited" } }));
+                Assert.Equal("m2 own leave edited", SiteDb.Scalar(_site, "SELECT Description FROM Requests WHERE RequestsID = @p0", id));
+            }
+            finally
+            {
+                SiteDb.Execute(_site, "DELETE FROM Requests WHERE Description IN (@p0, @p1, @p2)", "m2 own leave", "m2 own leave edited", "m2 group leave");
+            }
         }
 
         [Fact]
@@ -206,6 +252,14 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         {
             Match m = Regex.Match(c.Html, "name=\"([^\"]*\\$" + Regex.Escape(suffix) + ")\"");
             Assert.True(m.Success, "no field " + suffix + " on " + c.Url);
+            return m.Groups[1].Value;
+        }
+
+        /// <summary>Event target of the link button whose name ends with the given control path.</summary>
+        private static string Link(SiteClient c, string suffix)
+        {
+            Match m = Regex.Match(c.Html, "__doPostBack\\((?:'|&#39;)([^'&]*\\$" + Regex.Escape(suffix) + ")(?:'|&#39;)");
+            Assert.True(m.Success, "no link " + suffix + " on " + c.Url);
             return m.Groups[1].Value;
         }
 

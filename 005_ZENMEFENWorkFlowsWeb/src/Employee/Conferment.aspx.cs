@@ -346,7 +346,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
 				lblErr.Text = "تاریخ شروع را وارد نمایید";
 				isValidParam = false;
 			}
-			else if (((Edit_FDate.DateSelect.Length != 10) && (!ShDate.IsDateValid(Edit_FDate.DateSelect))))
+			else if (((Edit_FDate.DateSelect.Length != 10) || (!ShDate.IsDateValid(Edit_FDate.DateSelect))))
 			{
 				lblErr.Text = "تاریخ شروع را درست وارد نمایید.";
 				isValidParam = false;
@@ -356,7 +356,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
 				lblErr.Text = "تاریخ پایان را وارد نمایید";
 				isValidParam = false;
 			}
-			else if (((Edit_TDate.DateSelect.Length != 10) && (!ShDate.IsDateValid(Edit_TDate.DateSelect))))
+			else if (((Edit_TDate.DateSelect.Length != 10) || (!ShDate.IsDateValid(Edit_TDate.DateSelect))))
 			{
 				lblErr.Text = "تاریخ پایان را درست وارد نمایید.";
 				isValidParam = false;

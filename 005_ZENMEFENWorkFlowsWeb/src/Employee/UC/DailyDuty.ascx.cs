@@ -45,7 +45,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         {
             // When a manager has picked employees in the popup, the whole save goes through
             // SaveGroup. The single-employee path and its detailed error codes are skipped.
-            if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+            if (PageMode == PageModeEnum.Add && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
             {
                 SaveGroup();
                 return;
@@ -195,10 +195,10 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     if (li.Selected)
                     {
-                        // The chosen items are moved into _licEmp and then unticked in the list.
+                        // Ticked copies of the chosen items go into _licEmp; the list is unticked.
                         // The group is kept in Mc.SelectEmp, which the next OK click reads.
                         // _licEmp itself does not last beyond this request.
-                        _licEmp.Add(li);
+                        _licEmp.Add(new ListItem(li.Text, li.Value) { Selected = true });
                         li.Selected = false;
                     }
                 }
@@ -548,7 +548,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ شروع را وارد نمایید.";
                 ret = false;
             }
-            else if (EditStartDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditStartDate.DateSelect))
+            else if (EditStartDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditStartDate.DateSelect))
             {
                 lblErr.Text = "تاریخ شروع را درست وارد نمایید.";
                 ret = false;
@@ -558,7 +558,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ پایان را وارد نمایید.";
                 ret = false;
             }
-            else if (EditEndDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditEndDate.DateSelect))
+            else if (EditEndDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditEndDate.DateSelect))
             {
                 lblErr.Text = "تاریخ پایان را درست وارد نمایید.";
                 ret = false;
@@ -629,7 +629,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ شروع را وارد نمایید.";
                 ret = false;
             }
-            else if (EditStartDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditStartDate.DateSelect))
+            else if (EditStartDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditStartDate.DateSelect))
             {
                 lblErr.Text = "تاریخ شروع را درست وارد نمایید.";
                 ret = false;
@@ -639,7 +639,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ پایان را وارد نمایید.";
                 ret = false;
             }
-            else if (EditEndDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditEndDate.DateSelect))
+            else if (EditEndDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditEndDate.DateSelect))
             {
                 lblErr.Text = "تاریخ پایان را درست وارد نمایید.";
                 ret = false;

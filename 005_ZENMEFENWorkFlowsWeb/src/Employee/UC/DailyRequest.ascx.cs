@@ -82,9 +82,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
         protected void BtnOk_Click(object sender, EventArgs e)
         {
-            // A non-empty group selection always takes the group path, whatever the page mode, and
-            // none of the single-request steps below run. SaveGroup inserts only in New mode.
-            if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+            // In New mode a non-empty group selection takes the group path, and none of the
+            // single-request steps below run. SaveGroup inserts only in New mode.
+            if (PageMode == PageModeEnum.New && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
             {
                 SaveGroup();
                 return;
@@ -381,7 +381,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ شروع را وارد نمایید.";
                 result = false;
             }
-            else if ((EditStartDate.DateSelect.Length != 10) && (!ShDate.IsDateValid(EditStartDate.DateSelect)))
+            else if ((EditStartDate.DateSelect.Length != 10) || (!ShDate.IsDateValid(EditStartDate.DateSelect)))
             {
                 lblErr.Text = "تاریخ شروع را درست وارد نمایید.";
                 result = false;
@@ -391,7 +391,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ پایان را وارد نمایید.";
                 result = false;
             }
-            else if ((EditEndDate.DateSelect.Length != 10) && (!ShDate.IsDateValid(EditEndDate.DateSelect)))
+            else if ((EditEndDate.DateSelect.Length != 10) || (!ShDate.IsDateValid(EditEndDate.DateSelect)))
             {
                 lblErr.Text = "تاریخ پایان را درست وارد نمایید.";
                 result = false;
@@ -579,7 +579,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ شروع را وارد نمایید.";
                 result = false;
             }
-            else if ((EditStartDate.DateSelect.Length != 10) && (!ShDate.IsDateValid(EditStartDate.DateSelect)))
+            else if ((EditStartDate.DateSelect.Length != 10) || (!ShDate.IsDateValid(EditStartDate.DateSelect)))
             {
                 lblErr.Text = "تاریخ شروع را درست وارد نمایید.";
                 result = false;
@@ -589,7 +589,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ پایان را وارد نمایید.";
                 result = false;
             }
-            else if ((EditEndDate.DateSelect.Length != 10) && (!ShDate.IsDateValid(EditEndDate.DateSelect)))
+            else if ((EditEndDate.DateSelect.Length != 10) || (!ShDate.IsDateValid(EditEndDate.DateSelect)))
             {
                 lblErr.Text = "تاریخ پایان را درست وارد نمایید.";
                 result = false;
@@ -674,7 +674,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     if (li.Selected)
                     {
-                        _licEmp.Add(li);
+                        _licEmp.Add(new ListItem(li.Text, li.Value) { Selected = true });
                         li.Selected = false;
                     }
                 }

@@ -218,7 +218,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         {
             if (ValidFirstForGroup())
             {
-                if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+                if (PageMode == PageModeEnum.Insert && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
                     SaveGroup();
                 else
                 {
@@ -370,7 +370,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 isValid = false;
                 lblErr.Text = "تاریخ را وارد نمایید.";
             }
-            else if (EditForgetDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditForgetDate.DateSelect))
+            else if (EditForgetDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditForgetDate.DateSelect))
             {
                 isValid = false;
                 lblErr.Text = "تاریخ را درست وارد نمایید.";
@@ -444,7 +444,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     if (o.Selected)
                     {
-                        _licEmp.Add(o);
+                        _licEmp.Add(new ListItem(o.Text, o.Value) { Selected = true });
                         o.Selected = false;
                     }
                 }

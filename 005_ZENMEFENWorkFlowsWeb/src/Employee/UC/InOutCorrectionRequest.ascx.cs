@@ -230,7 +230,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         protected void BtnOk_Click(object sender, EventArgs e)
         {
             //بررسی درخواست گروهی
-            if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+            if (PageMode == PageModeEnum.AddNew && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
             {
                 SaveGroup();
                 return;
@@ -432,7 +432,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ را وارد نمایید.";
                 val = false;
             }
-            else if (EditRequestDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditRequestDate.DateSelect))
+            else if (EditRequestDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditRequestDate.DateSelect))
             {
                 lblErr.Text = "تاریخ را درست وارد نمایید.";
                 val = false;

@@ -217,7 +217,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         {
             // When employees were picked as a group, only the group path runs. The per-request
             // checks below and the result codes are skipped.
-            if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+            if (PageMode == PageModeEnum.Add && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
             {
                 SaveGroup();
                 return;
@@ -394,7 +394,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ را وارد نمایید.";
                 IsValidate = false;
             }
-            else if (EditRequestDate.DateSelect.Length != 10 && !ZENMEFEN.Tools.ShDate.IsDateValid(EditRequestDate.DateSelect))
+            else if (EditRequestDate.DateSelect.Length != 10 || !ZENMEFEN.Tools.ShDate.IsDateValid(EditRequestDate.DateSelect))
             {
                 lblErr.Text = "تاریخ را درست وارد نمایید.";
                 IsValidate = false;

@@ -247,7 +247,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ شروع را وارد نمایید.";
                 isvalid = false;
             }
-            else if (EditStartDate.DateSelect.Length != 10 && (!ShDate.IsDateValid(EditStartDate.DateSelect)))
+            else if (EditStartDate.DateSelect.Length != 10 || (!ShDate.IsDateValid(EditStartDate.DateSelect)))
             {
                 lblErr.Text = "تاریخ شروع را درست وارد نمایید.";
                 isvalid = false;
@@ -257,7 +257,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ پایان را وارد نمایید.";
                 isvalid = false;
             }
-            else if (EditEndDate.DateSelect.Length != 10 && (!ShDate.IsDateValid(EditEndDate.DateSelect)))
+            else if (EditEndDate.DateSelect.Length != 10 || (!ShDate.IsDateValid(EditEndDate.DateSelect)))
             {
                 lblErr.Text = "تاریخ پایان را درست وارد نمایید.";
                 isvalid = false;
@@ -434,10 +434,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         /// <param name="e"></param>
         protected void BtnOk_Click(object sender, EventArgs e)
         {
-            // When a manager has picked employees in the group popup, the save goes to every
-            // selected employee and the single-employee path below is skipped entirely, including
-            // the Edit branch.
-            if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+            // When a manager has picked employees in the group popup for a new request, the save
+            // goes to every selected employee and the single-employee path below is skipped.
+            if (PageMode == PageModeEnum.Add && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
             {
                 SaveGroup();
                 return;
@@ -747,9 +746,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     if (li.Selected)
                     {
-                        // The selected item objects themselves are stored, then unticked in the
-                        // popup list, so the list is empty on its next opening.
-                        _licEmp.Add(li);
+                        // Ticked copies of the selected items are stored and the popup list is
+                        // unticked; its next opening ticks them again.
+                        _licEmp.Add(new ListItem(li.Text, li.Value) { Selected = true });
                         li.Selected = false;
                     }
                 }

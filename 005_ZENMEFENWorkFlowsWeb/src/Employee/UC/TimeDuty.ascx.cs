@@ -27,7 +27,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
         protected void BtnOk_Click(object sender, EventArgs e)
         {
-            if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+            if (PageMode == PageModeEnum.New && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
             {
                 SaveGroup();
                 return;
@@ -443,7 +443,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ درخواست را وارد نمایید.";
                 result = false;
             }
-            else if (EditRequestDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditRequestDate.DateSelect))
+            else if (EditRequestDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditRequestDate.DateSelect))
             {
                 lblErr.Text = "تاریخ درخواست را درست وارد نمایید.";
                 result = false;
@@ -647,7 +647,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     if (li.Selected)
                     {
-                        _licEmp.Add(li);
+                        _licEmp.Add(new ListItem(li.Text, li.Value) { Selected = true });
                         li.Selected = false;
                     }
                 }

@@ -283,7 +283,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
         protected void BtnOk_Click(object sender, EventArgs e)
         {
-            if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+            if (PageMode == PageModeEnum.New && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
             {
                 SaveGroup();
                 return;
@@ -506,7 +506,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     if (li.Selected)
                     {
-                        _licEmp.Add(li);
+                        _licEmp.Add(new ListItem(li.Text, li.Value) { Selected = true });
                         li.Selected = false;
                     }
                 }

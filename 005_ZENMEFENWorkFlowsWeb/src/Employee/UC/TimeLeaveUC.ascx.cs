@@ -36,7 +36,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
         /// </summary>
 		protected void BtnOk_Click(object sender, System.EventArgs e)
 		{
-			if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+			if (PageMode == PageModeEnum.New && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
 			{
 				SaveGroup(); 
 			}
@@ -498,7 +498,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 				return false;
 			}
 
-			if (EditRequestDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditRequestDate.DateSelect))
+			if (EditRequestDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditRequestDate.DateSelect))
 			{
 				lblErr.Text = "تاریخ درخواست را درست وارد نمایید.";
 				return false;
@@ -692,7 +692,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     if (li.Selected)
                     {
-                        _licEmp.Add(li);
+                        _licEmp.Add(new ListItem(li.Text, li.Value) { Selected = true });
                         li.Selected = false;
                     }
                 }
@@ -863,7 +863,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 return false;
             }
 
-            if (EditRequestDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditRequestDate.DateSelect))
+            if (EditRequestDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditRequestDate.DateSelect))
             {
                 lblErr.Text = "تاریخ درخواست را درست وارد نمایید.";
                 return false;

@@ -360,7 +360,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ شروع را وارد نمایید.";
                 valid = false;
             }
-            else if (EditRequestDate.DateSelect.Length != 10 && !ShDate.IsDateValid(EditRequestDate.DateSelect))
+            else if (EditRequestDate.DateSelect.Length != 10 || !ShDate.IsDateValid(EditRequestDate.DateSelect))
             {
                 lblErr.Text = "تاریخ شروع را درست وارد نمایید.";
                 valid = false;
@@ -412,9 +412,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             Mc.SelectEmp?.Clear();
 
             var btn = sender as LinkButton;
-            // Only BtnGroupOk rebuilds the selection. Selected flags are reset on the list items
-            // after copying, and the copied items share those objects, so the stored items keep
-            // Selected as false. The tooltip shows the count.
+            // Only BtnGroupOk rebuilds the selection. Ticked copies of the chosen items are
+            // stored and the list items are unticked. The tooltip shows the count.
             if (btn != null && btn.ID.Equals(BtnGroupOk.ID))
             {
                 if (_licEmp == null) _licEmp = new ListItemCollection();
@@ -423,7 +422,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 {
                     if (empItem.Selected)
                     {
-                        _licEmp.Add(empItem);
+                        _licEmp.Add(new ListItem(empItem.Text, empItem.Value) { Selected = true });
                         empItem.Selected = false;
                     }
                 }
