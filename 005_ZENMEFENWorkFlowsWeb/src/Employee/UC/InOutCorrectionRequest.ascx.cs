@@ -246,8 +246,17 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
 
             var cardNo = EditCards.SelectedValue;
-            var TXCA = Convert.ToInt32(EditOldTime.Text.Replace(":", ""));
-            var TXCD = Convert.ToInt32(EditNewTime.Text.Replace(":", ""));
+            int TXCA, TXCD;
+            if (!int.TryParse(EditOldTime.Text.Replace(":", ""), out TXCA))
+            {
+                lblErr.Text = "ساعت قدیم را صحیح وارد نمایید.";
+                return;
+            }
+            if (!int.TryParse(EditNewTime.Text.Replace(":", ""), out TXCD))
+            {
+                lblErr.Text = "ساعت جدید را صحیح وارد نمایید.";
+                return;
+            }
 
 
 
@@ -491,8 +500,17 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 var TXNO = 0;
                 var TXC0 = 0;
                 var cardNo = EditCards.SelectedValue;
-                var TXCA = Convert.ToInt32(EditOldTime.Text.Replace(":", ""));
-                var TXCD = Convert.ToInt32(EditNewTime.Text.Replace(":", ""));
+                int TXCA, TXCD;
+                if (!int.TryParse(EditOldTime.Text.Replace(":", ""), out TXCA) || TXCA < 1 || TXCA >= 2400 || !UtilitiesTools.ValidateTime(EditOldTime.Text))
+                {
+                    lblErr.Text = "ساعت قدیم را صحیح وارد نمایید.";
+                    return;
+                }
+                if (!int.TryParse(EditNewTime.Text.Replace(":", ""), out TXCD) || TXCD < 0 || TXCD >= 2400 || !UtilitiesTools.ValidateTime(EditNewTime.Text))
+                {
+                    lblErr.Text = "ساعت جدید را صحیح وارد نمایید.";
+                    return;
+                }
                 if (PageMode == PageModeEnum.AddNew)
                 {
                     foreach (ListItem _item in Mc.SelectEmp)
