@@ -270,7 +270,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 if (!CurrentRequest.IsFinalApproved.HasValue)
                 {
                     pageMode=PageModeEnum.EmployeeEdit;
-                    if( CurrentRequest.EmpNo != CurrentRequest.EmpNo)
+                    if( CurrentRequest.EmpNo != Mc.UserData.EmpNo)
                         pageMode=PageModeEnum.Reports;
                     
                 }
