@@ -753,9 +753,10 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             if (chbShowRemoveByPwkara.Checked)
             {
                 var dtr = WorkFlowsDatabase.Instance.Requests.GetRemoveByPwkara(Mc.UserData.EmpNo);
+                RequestRemovedByPwkara = "";
                 foreach (DataRow dr in dtr.Rows)
                 {
-                    // IDs are appended to any value already held. The trailing comma is removed
+                    // IDs are appended to a list started empty. The trailing comma is removed
                     // afterwards, for example "12,57," becomes "12,57".
                     RequestRemovedByPwkara += dr["RequestsID"]?.ToString() + ",";
                 }
