@@ -273,7 +273,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ درخواست را وارد نمایید.";
                 ret = false;
             }
-            else if ((EditRequestDate.DateSelect.Length != 10) && !ShDate.IsDateValid(EditRequestDate.DateSelect))
+            else if ((EditRequestDate.DateSelect.Length != 10) || !ShDate.IsDateValid(EditRequestDate.DateSelect))
             {
                 lblErr.Text = "تاریخ درخواست را درست وارد نمایید.";
                 ret = false;
