@@ -116,7 +116,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ شروع را وارد نمایید";
                 flag = false;
             }
-            else if (Edit_S_FDate.DateSelect.Length != 10 && !ShDate.IsDateValid(Edit_S_FDate.DateSelect))
+            else if (Edit_S_FDate.DateSelect.Length != 10 || !ShDate.IsDateValid(Edit_S_FDate.DateSelect))
             {
                 lblErr.Text = "تاریخ شروع را درست وارد نمایید.";
                 flag = false;
@@ -126,7 +126,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                 lblErr.Text = "تاریخ پایان را وارد نمایید";
                 flag = false;
             }
-            else if (Edit_S_TDate.DateSelect.Length != 10 && !ShDate.IsDateValid(Edit_S_TDate.DateSelect))
+            else if (Edit_S_TDate.DateSelect.Length != 10 || !ShDate.IsDateValid(Edit_S_TDate.DateSelect))
             {
                 lblErr.Text = "تاریخ پایان را درست وارد نمایید.";
                 flag = false;
