@@ -14,6 +14,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
 		private ListItemCollection _licEmp;
 
+		private double? _groupEmpNo;
+
 		protected void Page_Load(object sender, EventArgs e)
 		{
 			
@@ -615,6 +617,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 		{
 			get
 			{
+				if (_groupEmpNo.HasValue)
+					return _groupEmpNo.Value;
 				if (EditEmpNo.SelectedIndex < 0 || EditEmpNo.SelectedValue == "")
 					return Mc.UserData.EmpNo;
 				return Convert.ToDouble(EditEmpNo.SelectedValue);
@@ -719,16 +723,16 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             if (ValidFirstForGroup())
             {
                 // کنترل زمان شروع مجوز
-                int intStartTime = Convert.ToInt32(EditStartTime.Text.Replace(":", "").Trim());
-                if (intStartTime < 1 || intStartTime >= 2400)
+                int intStartTime;
+                if (!int.TryParse(EditStartTime.Text.Replace(":", "").Trim(), out intStartTime) || intStartTime < 1 || intStartTime >= 2400)
                 {
                     lblErr.Text = "ساعت شروع را صحیح وارد نمایید";
                     return;
                 }
 
                 // کنترل مدت مجوز
-                int intDeration = Convert.ToInt32(EditDuration.Text.Replace(":", "").Trim());
-                if (intDeration < 1 || intDeration >= 2400)
+                int intDeration;
+                if (!int.TryParse(EditDuration.Text.Replace(":", "").Trim(), out intDeration) || intDeration < 1 || intDeration >= 2400)
                 {
                     lblErr.Text = "مدت را صحیح وارد نمایید";
                     return;
@@ -786,6 +790,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     foreach (ListItem li in Mc.SelectEmp)
                     {
                         var cEmpno = Convert.ToDouble(li.Value);
+                        _groupEmpNo = cEmpno;
                         if (ValidForGroup(ref eCountAstaneh)) // اگر در استعلام مرخصی ساعتی مشکلی درخواست نداشت
                         {
                             if (this.Mc.RequestInsert(cEmpno, ZENMEFEN.Tools.Tools.ExtensionMethods.CastShort(EditCards.SelectedValue), ActionEnum.Group,
@@ -800,6 +805,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                             err = err + 1;
                     }
                 }
+                _groupEmpNo = null;
                 ShowMessage((i > 0 ? i + " درخواست با موفقیت ثبت شد<br />" : "") + (err > 0 ? err + " درخواست ناموفق ثبت شد." : ""));
             }
 
@@ -826,7 +832,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
                     // مونده کنترل نمبای
                 }
-                else
+                if (res)
                 {
                     string strEsteh = "";
                     string reasonOutLimit;
