@@ -11,10 +11,10 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
     public partial class LeaveAdditionRequest : BaseUC
     {
         /// <summary>
-        /// The value is reset to true on every request and is only refreshed inside SettingPage. On
+        /// The value is reset to false on every request and is only refreshed inside SettingPage. On
         /// postbacks it keeps its default unless SettingPage runs again.
         /// </summary>
-        private bool _isMorDay = true;
+        private bool _isMorDay = false;
         private ListItemCollection _licEmp;
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -234,10 +234,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
         protected void BtnOk_Click(object sender, EventArgs e)
         {
-            // A non-empty group selection takes priority over the single-employee path. SaveGroup
-            // runs even in Edit mode, where its insert loop is skipped and the message reports no
-            // records.
-            if (Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
+            // A non-empty group selection takes priority over the single-employee path when a new
+            // request is being added.
+            if (PageMode == PageModeEnum.AddNew && Mc.SelectEmp != null && Mc.SelectEmp.Count > 0)
             {
                 SaveGroup();
                 return;
@@ -275,7 +274,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             // stored, so the database receives packed hours and minutes, not a minute count.
             duration=duration.Replace(":", "");
             var additionType = RbAddition.Checked ? 0 : 1;
-            if (Convert.ToDouble(duration) > 0)
+            double durationValue;
+            if (double.TryParse(duration, out durationValue) && durationValue > 0)
             {
 
                 if (PageMode == PageModeEnum.AddNew)
@@ -445,10 +445,11 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
             if (ValidFirstForGroup())
             {
                 var duration = EditDuration.Visible ?EditDuration.Text.Replace(":", "") : EditDurationDaye.Text.Replace(":", "");
-                // Unlike BtnOk_Click, this uses Convert.ToInt32, so a packed value beyond Int32
-                // range throws instead of being rejected. Only a positive value reaches the insert
+                // Unlike BtnOk_Click, this parses as Int32, so a packed value beyond Int32
+                // range is rejected. Only a positive value reaches the insert
                 // loop.
-                if (System.Convert.ToInt32(duration)>0)
+                int durationValue;
+                if (int.TryParse(duration, out durationValue) && durationValue > 0)
                 {
                     int rsltRequest;
                     int type = RbAddition.Checked ? 0 : 1;
@@ -480,6 +481,9 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     // selection is empty or the mode is not AddNew, both counts stay zero and the
                     // message is empty.
                     ShowMessage((recordIsOk > 0 ? recordIsOk + " درخواست با موفقیت ثبت شد<br />" : "") +(recordErr > 0 ? recordErr + " درخواست ناموفق ثبت شد." : ""));
+                    _licEmp = null;
+                    Mc.SelectEmp = null;
+                    showModalPopup.ToolTip = "";
                     return;
                 }
                 lblErr.Text = "مدت زمان را صحیح وارد نمایید.";
