@@ -57,10 +57,12 @@ namespace Microsoft.AspNet.SignalR
     public class HubConnectionContext
     {
         private readonly string _hubName;
+        private readonly string _callerId;
 
-        public HubConnectionContext(string hubName)
+        public HubConnectionContext(string hubName, string callerId = null)
         {
             _hubName = hubName;
+            _callerId = callerId;
         }
 
         private IEnumerable<Connection> OfHub()
@@ -71,6 +73,12 @@ namespace Microsoft.AspNet.SignalR
         public dynamic All
         {
             get { return new ClientProxy(_hubName, OfHub); }
+        }
+
+        /// <summary>The connection whose call or lifetime event the hub is running.</summary>
+        public dynamic Caller
+        {
+            get { return Client(_callerId); }
         }
 
         public dynamic Client(string connectionId)
@@ -190,7 +198,7 @@ namespace Microsoft.AspNet.SignalR
             using (var hub = (Hub)Activator.CreateInstance(HubType))
             {
                 hub.Context = Context;
-                hub.Clients = new HubConnectionContext(HubName);
+                hub.Clients = new HubConnectionContext(HubName, Id);
                 lifetimeEvent(hub).Wait();
             }
         }

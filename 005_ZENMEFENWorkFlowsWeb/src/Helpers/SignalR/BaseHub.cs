@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using ZENMEFEN.Tools.Tools;
 using Microsoft.AspNet.SignalR;
 
@@ -38,21 +39,21 @@ namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
 		/// </summary>
 		protected virtual void AfterConnecting()
 		{
-			Clients.All.logMessage(Context.ConnectionId + " -- AfterConnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
+			Clients.Caller.logMessage(Context.ConnectionId + " -- AfterConnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
 		}
 		/// <summary>
 		/// After Reconnecting
 		/// </summary>
 		protected virtual void AfterReconnecting()
 		{
-			Clients.All.logMessage(Context.ConnectionId + " -- AfterReconnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
+			Clients.Caller.logMessage(Context.ConnectionId + " -- AfterReconnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
 		}
 		/// <summary>
 		/// After Disconnecting
 		/// </summary>
 		protected virtual void AfterDisconnecting()
 		{
-			Clients.All.logMessage(Context.ConnectionId + " -- AfterDisconnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
+			Clients.Caller.logMessage(Context.ConnectionId + " -- AfterDisconnecting -- " + DateTime.Now + " -- Count =" + EmpNoAndConnectionId.Count + " -- EmpNo =" + GetCurrentEmpNo());
 		}
 		public override System.Threading.Tasks.Task OnConnected()
 		{
@@ -72,10 +73,8 @@ namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
 		}
 		public override System.Threading.Tasks.Task OnDisconnected(bool stopCalled)
 		{
-			string x;
-			// Removes the entry by employee number, regardless of which connection id is stored
-			// for it.
-			EmpNoAndConnectionId.TryRemove(GetCurrentEmpNo(), out x);
+			// Removes the entry for this employee number only when it holds this connection id.
+			((ICollection<KeyValuePair<double, string>>)EmpNoAndConnectionId).Remove(new KeyValuePair<double, string>(GetCurrentEmpNo(), Context.ConnectionId));
 			AfterDisconnecting();
 			return base.OnDisconnected(stopCalled);
 		}
