@@ -735,8 +735,8 @@ public class MainCls : Page
                                 var shiftEnd = (TimeSpan)tsResult.GetValue(1);
 
                                 // Both bounds are inclusive; a window crossing midnight (start
-                                // later than end) rejects every time of day.
-                                if (DateTime.Now.TimeOfDay < shiftStart || DateTime.Now.TimeOfDay > shiftEnd)
+                                // later than end) runs from start through midnight to end.
+                                if (shiftStart <= shiftEnd ? (DateTime.Now.TimeOfDay < shiftStart || DateTime.Now.TimeOfDay > shiftEnd) : (DateTime.Now.TimeOfDay < shiftStart && DateTime.Now.TimeOfDay > shiftEnd))
                                 {
                                     BasePage.Response.Redirect(
                                         "~/NotAccess.aspx?MSG=شما مجاز به استفاده از سیستم در ساعت  " +
