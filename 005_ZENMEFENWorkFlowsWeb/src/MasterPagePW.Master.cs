@@ -45,6 +45,7 @@ namespace ZENMEFEN.WorkFlows.Web
                     if (id.Subtract(LastRequest.Value).TotalMinutes > Session.Timeout)
                     {
                         ScriptManager.RegisterClientScriptBlock(this, GetType(), "Key", "alert('ارتباط با سرور قطع شده است');", true);
+                        Response.Redirect(redirectPath);
                     }
                     else
                         Response.Redirect(redirectPath);
