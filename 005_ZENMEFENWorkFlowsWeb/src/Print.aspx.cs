@@ -329,6 +329,7 @@ namespace ZENMEFEN.WorkFlows.Web
 
         protected void btnPrint_Click(object sender, ImageClickEventArgs e)
         {
+            SetView();
             switch (PrintContanerName)
             {
                 case "tblprintOther":
@@ -347,7 +348,7 @@ namespace ZENMEFEN.WorkFlows.Web
         }
         public bool IsHaveAttachment(int requestId)
         {
-            IEnumerable<string> lstfile = Directory.GetFiles(Server.MapPath("~/Attachment")).Where(c => c.Contains(requestId + "@"));
+            IEnumerable<string> lstfile = Directory.GetFiles(Server.MapPath("~/Attachment")).Where(c => Path.GetFileName(c).StartsWith(requestId + "@", StringComparison.Ordinal));
             return lstfile.Any();
         }
     }
