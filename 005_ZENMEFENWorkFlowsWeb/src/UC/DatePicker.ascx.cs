@@ -28,7 +28,7 @@ namespace ZENMEFEN.WorkFlows.Web.UC
             }
             else 
             {
-                if (Request["__EVENTTARGET"].ToLower().Contains(this.ID.ToLower()))
+                if (Request["__EVENTTARGET"] != null && Request["__EVENTTARGET"].ToLower().Contains(this.ID.ToLower()))
                 {
                     RaiseCallbackEvent(Request["__EVENTARGUMENT"],Request["__EVENTTARGET"]);
                 }
