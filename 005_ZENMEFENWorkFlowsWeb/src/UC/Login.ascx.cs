@@ -57,11 +57,11 @@ namespace ZENMEFEN.WorkFlows.Web.UC
         {
             get
             {
-                return Convert.ToInt32(ViewState["ltc"]);
+                return Convert.ToInt32(Session["ltc"]);
             }
             set
             {
-                ViewState["ltc"] = value;
+                Session["ltc"] = value;
             }
         }
         private string PageOlderUrl
@@ -99,9 +99,11 @@ namespace ZENMEFEN.WorkFlows.Web.UC
             if (!IsPostBack)
             {
                 ViewState.Add("ltc", 0);
-                trcaptcha.Visible = false;
-                trcaptchaValue.Visible = false;
+                trcaptcha.Visible = LoginTryCount > 2;
+                trcaptchaValue.Visible = LoginTryCount > 2;
+                var ltc = Session["ltc"];
                 Session.Clear();
+                Session["ltc"] = ltc;
                 _mc.CodePlace = ((_mc.Parmfile.CodePlace ^ 19937).ToString(System.Globalization.CultureInfo.InvariantCulture));
                 if (HaveAccess(_mc.Parmfile.CodePlace ^ 19937))
                 {
@@ -226,8 +228,10 @@ namespace ZENMEFEN.WorkFlows.Web.UC
 
         protected void Btn_Login_Click(object sender, EventArgs e)
         {
-            if (trcaptcha.Visible)
+            if (trcaptcha.Visible || LoginTryCount > 2)
             {
+                trcaptcha.Visible = true;
+                trcaptchaValue.Visible = true;
                 if (!string.Equals(txtimgcode.Text, Session["CaptchaImageText"].ToString(),
                                       StringComparison.CurrentCultureIgnoreCase))
                 {
@@ -346,8 +350,15 @@ namespace ZENMEFEN.WorkFlows.Web.UC
                         }
                         else
                         {
-                            _mc.StartDate = ShDate.StrToDate(ShDate.CurrentYear().ToString() + "/" +
-                                                        UtilitiesTools.ConvertToTowDigitNumber((ShDate.CurrentMonth() - 1).ToString(System.Globalization.CultureInfo.InvariantCulture)) + "/" +
+                            var year = ShDate.CurrentYear();
+                            var month = ShDate.CurrentMonth() - 1;
+                            if (month < 1)
+                            {
+                                month = 12;
+                                year -= 1;
+                            }
+                            _mc.StartDate = ShDate.StrToDate(year.ToString() + "/" +
+                                                        UtilitiesTools.ConvertToTowDigitNumber(month.ToString(System.Globalization.CultureInfo.InvariantCulture)) + "/" +
                                                         UtilitiesTools.ConvertToTowDigitNumber(_mc.Parmfile.DayArchive.ToString(System.Globalization.CultureInfo.InvariantCulture)));
                         }
                     }
