@@ -111,7 +111,7 @@ namespace ZENMEFEN.WorkFlows.Web.UC
             }
             if (RequestID > 0)
             {
-                var allSavedFiles = Directory.GetFiles(Server.MapPath("~/" + MainUploadFolder)).Where(c => c.ToLower().Contains("thu.") && c.Contains(RequestID.ToString() + "@"));
+                var allSavedFiles = Directory.GetFiles(Server.MapPath("~/" + MainUploadFolder)).Where(c => c.ToLower().Contains("thu.") && Path.GetFileName(c).StartsWith(RequestID.ToString() + "@", StringComparison.Ordinal));
                 foreach (string file in allSavedFiles)
                 {
                     var tstr = Path.GetFileName(file);
