@@ -165,8 +165,8 @@ namespace ZENMEFEN.WorkFlows.Web.WFReports
         }
 
         /// <summary>
-        /// End date. In week mode it is PersianFromDate plus (toWeek - 1) * 7 days, or plus 7 when
-        /// that is zero; for example from week 1 and to week 3 gives day 01 plus 14.
+        /// End date. In week mode it is day 01 of the chosen month plus (toWeek - 1) * 7 days, or
+        /// plus 7 when that is zero; for example to week 3 gives day 01 plus 14.
         /// </summary>
         private string PersianToDate
         {
@@ -184,7 +184,9 @@ namespace ZENMEFEN.WorkFlows.Web.WFReports
                     var numDay = (Convert.ToInt32(EditToWeek.SelectedItem.Text) - 1) * 7;
                     if (numDay == 0)
                         numDay = 7;
-                    retVal = ShDate.AddDays(PersianFromDate, numDay);
+                    retVal = ShDate.AddDays(string.Format("{0}/{1}/01",
+                        UtilitiesTools.ConvertToTowDigitNumber(EditYearWeek.Text),
+                        UtilitiesTools.ConvertToTowDigitNumber(EditMonthWeek.Text)), numDay);
                 }
                 return retVal;
             }
