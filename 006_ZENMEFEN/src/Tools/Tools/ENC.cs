@@ -201,7 +201,7 @@ namespace ZENMEFEN.Tools.Tools
             catch (Exception ex)
             {
 
-                return ("Exception decrypting. " + ex.Message);
+                throw new CryptographicException("Exception decrypting. " + ex.Message, ex);
             }
         }
 
