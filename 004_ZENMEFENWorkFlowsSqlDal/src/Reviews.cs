@@ -48,8 +48,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
 
             String cmdText = "SELECT COUNT(*) FROM Reviews r WHERE r.RequestID=" + requestId;
 
-            // ExecuteScalar gives the number of matching reviews. If it returns null, the method
-            // then returns -1.
+            // ExecuteScalar gives the number of matching reviews, 0 when there is none.
             var result = ExecuteScalar(System.Data.CommandType.Text, cmdText);
 
             if (result != null)
