@@ -53,6 +53,9 @@ namespace ZENMEFEN.Tools.Tests
             table.Rows.Add("O'Neil");
             Assert.Single(table.Select("علی".GetFarsiAlternatesFiletr("like", "Name")));
             Assert.Single(table.Select("O'Ne".GetFarsiAlternatesFiletr("like", "Name")));
+            // any other operation compares with the keyword as a quoted literal
+            Assert.Single(table.Select("O'Neil".GetFarsiAlternatesFiletr("=", "Name", typeof(string))));
+            Assert.Equal(2, table.Select("مریم".GetFarsiAlternatesFiletr("<>", "Name")).Length);
         }
     }
 }

@@ -395,7 +395,7 @@ namespace ZENMEFEN.Tools
                     }
                     else
                     {
-                        Result += FieldName + " " + Operation + Keyword2;
+                        Result += FieldName + " " + Operation + " '" + (Keyword2 == null ? Keyword2 : Keyword2.Replace("'", "''")) + "' ";
                     }
 
                 }
@@ -408,7 +408,7 @@ namespace ZENMEFEN.Tools
                     }
                     else
                     {
-                        Result += FieldName + " " + Operation + Keyword2;
+                        Result += FieldName + " " + Operation + " '" + (Keyword2 == null ? Keyword2 : Keyword2.Replace("'", "''")) + "' ";
                     }
                 }
             }

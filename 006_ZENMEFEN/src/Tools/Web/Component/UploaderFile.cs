@@ -154,7 +154,7 @@ namespace ZENMEFEN.Tools.Web.Component
         protected virtual string GenerateUniqueFileName()
         {
             return DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day + "-" + DateTime.Now.Hour + "-" +
-                   DateTime.Now.Minute + "-" + DateTime.Now.Second;
+                   DateTime.Now.Minute + "-" + DateTime.Now.Second + "-" + Guid.NewGuid().ToString("N");
         }
 
         protected virtual string GetNewFileName()
