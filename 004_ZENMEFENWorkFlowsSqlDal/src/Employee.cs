@@ -140,7 +140,7 @@ namespace ZENMEFEN.WorkFlows.SqlDal
         public DataTable ByEmpMngr(double empMngr)
         {
             return ExecuteDataTable(CommandType.Text,
-                @"SELECT * FROM WF_GetEmployee_VI wgev ORDER BY wgev.EmpMngr DESC");
+                @"SELECT * FROM WF_GetEmployee_VI wgev WHERE wgev.EmpMngr = @EmpMngr ORDER BY wgev.EmpMngr DESC", new SqlParameter("@EmpMngr", empMngr));
         }
         public DataTable GetEmpMngr()
         {
@@ -422,7 +422,7 @@ e.FAMILY+' - '+e.[NAME]+' - '+LTRIM(str(e.EMP_NO)) FullName FROM EMPLOYEE e WHER
 
         public int UpdateAllEmpMngr(double? empMngr, bool isReset, int leave, int leaveOut, int duty)
         {
-            string query = @"UPDATE EMPLOYEE SET EmpMngr=" + (isReset ? "null" : empMngr.ToString());
+            string query = @"UPDATE EMPLOYEE SET EmpMngr=" + (isReset || !empMngr.HasValue ? "null" : empMngr.ToString());
             if (isReset)
             {
                 query += @",LEAVE = null,LeaveOut = null,DUTY = null";
@@ -433,7 +433,7 @@ e.FAMILY+' - '+e.[NAME]+' - '+LTRIM(str(e.EMP_NO)) FullName FROM EMPLOYEE e WHER
                          @",LeaveOut = " + leaveOut.ToString() +
                          @",DUTY = " + duty.ToString();
             }
-            query += "\n WHERE EMP_NO IN (SELECT e.EMP_NO FROM EMPLOYEE e  WHERE e.EmpMngr IS NULL OR e.EmpMngr=" + empMngr + " )";
+            query += "\n WHERE EMP_NO IN (SELECT e.EMP_NO FROM EMPLOYEE e  WHERE e.EmpMngr IS NULL OR e.EmpMngr=" + (empMngr.HasValue ? empMngr.ToString() : "null") + " )";
             return ExecuteNonQuery(CommandType.Text, query);
         }
 

@@ -291,7 +291,8 @@ namespace ZENMEFEN.WorkFlows.SqlDal
 
         /// <summary>
         /// The result has only SEC_NO, EmpManager and ManagerName. The sections from
-        /// WF_SectionsGetSubset come first, each followed by all its descendants.
+        /// WF_SectionsGetSubset come first, each followed by all its descendants. Manager 0 (an
+        /// admin without an employee row) has none, so the table stays empty.
         /// </summary>
         public DataTable GetSubsetSection(double managerEmpno)
         {
@@ -301,6 +302,8 @@ namespace ZENMEFEN.WorkFlows.SqlDal
             dt.Columns.Add("ManagerName",typeof(string));
 
             var childsections = GetSubsetbyManager(managerEmpno);
+            if (childsections == null)
+                return dt;
             foreach (DataRow dr in childsections.Rows)
             {
                 var newRow = dt.NewRow();

@@ -166,9 +166,12 @@ WHERE  e.AccessTimeGroupID IS NOT NULL AND e.EMP_NO=" + empNo.ToString() ;
 
                     // DecTolerance widens the window before the shift starts and IncTolerance
                     // widens it after the shift ends. For example, a 07:00 to 15:00 shift with
-                    // 00:30 on both sides allows access from 06:30 to 15:30. The check does not
-                    // wrap past midnight.
-                    if (DateTime.Now.TimeOfDay >= startTimeShift.Subtract(decTolerance) && (DateTime.Now.TimeOfDay <= endTimeShift.Add(incTolerance))) 
+                    // 00:30 on both sides allows access from 06:30 to 15:30. A night shift that
+                    // ends before it starts (22:00 to 06:00) runs past midnight, so either side
+                    // of midnight is inside it.
+                    if (endTimeShift < startTimeShift
+                        ? DateTime.Now.TimeOfDay >= startTimeShift.Subtract(decTolerance) || DateTime.Now.TimeOfDay <= endTimeShift.Add(incTolerance)
+                        : DateTime.Now.TimeOfDay >= startTimeShift.Subtract(decTolerance) && (DateTime.Now.TimeOfDay <= endTimeShift.Add(incTolerance))) 
                     {
                         result = true;
                     }
@@ -249,13 +252,13 @@ WHERE  e.AccessTimeGroupID IS NOT NULL AND e.EMP_NO=" + empNo.ToString() ;
             Double EndDate =  drParm.EndDateRamedan;
             Double StartDate =  drParm.StartDateRamedan;
 
-            // A date inside the parameter file's Ramadan range uses the RAMEZAN_* columns. The
-            // Thursday check uses the real current day, not CurrDate.
+            // A date inside the parameter file's Ramadan range uses the RAMEZAN_* columns. A
+            // Thursday CurrDate takes the Thursday end.
             if (CurrDate >= StartDate && CurrDate <= EndDate)
             {
                 row = UtilitiesTools.ConvertToFourDigitNumber(drShift["RAMEZAN_S"].ToString());
                 startShiftTime = new TimeSpan(Convert.ToInt32(row.Substring(0, 2)), Convert.ToInt32(row.Substring(2, 2)), 0);
-                if (DateTime.Now.DayOfWeek == DayOfWeek.Thursday)
+                if (DateTime.FromOADate(CurrDate).DayOfWeek == DayOfWeek.Thursday)
                 {
                     row = UtilitiesTools.ConvertToFourDigitNumber(drShift["RAMEZAN_E5"].ToString());
                     endShiftTime = new TimeSpan(Convert.ToInt32(row.Substring(0, 2)), Convert.ToInt32(row.Substring(2, 2)), 0);
@@ -271,7 +274,7 @@ WHERE  e.AccessTimeGroupID IS NOT NULL AND e.EMP_NO=" + empNo.ToString() ;
             }
             else 
             {
-                if (DateTime.Now.DayOfWeek == DayOfWeek.Thursday)
+                if (DateTime.FromOADate(CurrDate).DayOfWeek == DayOfWeek.Thursday)
                 {
                     row = UtilitiesTools.ConvertToFourDigitNumber(drShift["END5_TIME"].ToString());
                     endShiftTime = new TimeSpan(Convert.ToInt32(row.Substring(0, 2)), Convert.ToInt32(row.Substring(2, 2)), 0);

@@ -71,5 +71,14 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             Assert.Equal(new[] { 0d, 1002d }, dt.Rows.Cast<DataRow>().Select(r => System.Convert.ToDouble(r["EMP_NO"])).OrderBy(x => x));
             Assert.Contains(dt.Rows.Cast<DataRow>(), r => (string)r["FullName"] == "کریمی - مریم - 1002");
         }
+
+        [Fact]
+        public void ByEmpMngr_ListsThoseWhoReportToHim_AndAResetWithNoManagerRuns()
+        {
+            Assert.Equal(new[] { 1004d }, _db.Employee.ByEmpMngr(1002).Rows.Cast<DataRow>().Select(r => System.Convert.ToDouble(r["EMP_NO"])).OrderBy(x => x));
+
+            // the employees who report to nobody lose their quotas
+            Assert.True(_db.Employee.UpdateAllEmpMngr(null, true, 0, 0, 0) > 0);
+        }
     }
 }

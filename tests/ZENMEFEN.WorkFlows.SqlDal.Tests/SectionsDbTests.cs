@@ -31,6 +31,14 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
         }
 
         [Fact]
+        public void SubsetOfManagerZero_IsEmpty()
+        {
+            // an admin signs in without an employee row, so his employee number is 0
+            Assert.Empty(_db.Sections.GetSubsetSection(0).Rows.Cast<DataRow>());
+            Assert.Null(_db.Sections.GetSubsetEmployee(0));
+        }
+
+        [Fact]
         public void Substitute_StandsInOnlyWhileActiveAndInItsDates()
         {
             var sections = _db.Substitute.GetSubstitute(1006);

@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using Microsoft.ApplicationBlocks.Data;
 using Xunit;
 
 namespace ZENMEFEN.WorkFlows.SqlDal.Tests
@@ -49,6 +51,40 @@ namespace ZENMEFEN.WorkFlows.SqlDal.Tests
             _db.AccessTimeGroup.Update(2, "window", 3, (short)(afternoon ? 1 : 2359), (short)(afternoon ? 0 : 2358));
             Assert.False(_db.Users.GetUserAccessTimeGroup(1006));
             _db.AccessTimeGroup.Update(2, "ساعات اداری", 3, 1600, 700);
+        }
+
+        [Fact]
+        public void AccessTimeGroup_OfTheShift_LetsANightShiftInOnBothSidesOfMidnight()
+        {
+            // 1006 (group 1, shift 1 every day here) on a shift that began in an hour's time yesterday and ends in half an hour
+            string start = DateTime.Now.AddHours(1).ToString("HHmm"), end = DateTime.Now.AddMinutes(30).ToString("HHmm");
+            Sql("UPDATE SHIFTS SET START_TIME = " + start + ", End_time = " + end + ", END5_TIME = " + end + " WHERE SHIFT_NO = 1");
+            Sql("UPDATE GRP_SHIFTS SET SHIFT_NO = 1 WHERE GRP_NO = 1");
+            try
+            {
+                _db.AccessTimeGroup.Update(2, "shift", 1, 0, 0);
+                Assert.True(_db.Users.GetUserAccessTimeGroup(1006));
+            }
+            finally
+            {
+                _db.AccessTimeGroup.Update(2, "ساعات اداری", 3, 1600, 700);
+                Sql("UPDATE SHIFTS SET START_TIME = 730, End_time = 1530, END5_TIME = 1330 WHERE SHIFT_NO = 1");
+                Sql("UPDATE GRP_SHIFTS SET SHIFT_NO = 50 WHERE GRP_NO = 1 AND DAY_NO = 6");
+            }
+        }
+
+        [Fact]
+        public void ShiftEnd_IsTheThursdayEndOnThursdaysOnly()
+        {
+            // shift 1 ends at 15:30, on Thursdays at 13:30; the seed's Ramadan lies weeks ahead
+            DateTime thursday = DateTime.Today.AddDays(((int)DayOfWeek.Thursday - (int)DateTime.Today.DayOfWeek + 7) % 7);
+            Assert.Equal(new TimeSpan(13, 30, 0), _db.Users.GetStartTimeAndEndTimeByShiftNo(1, null, thursday.ToOADate())[1]);
+            Assert.Equal(new TimeSpan(15, 30, 0), _db.Users.GetStartTimeAndEndTimeByShiftNo(1, null, thursday.AddDays(1).ToOADate())[1]);
+        }
+
+        private static void Sql(string text)
+        {
+            SqlHelper.ExecuteNonQuery(SqlHelper.ConStr.ConnectionString, CommandType.Text, text);
         }
     }
 }
