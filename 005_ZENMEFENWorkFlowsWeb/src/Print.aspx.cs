@@ -69,6 +69,14 @@ namespace ZENMEFEN.WorkFlows.Web
 
         private void SetView()
         {
+            // Only a request of the lists that link here: the user's own and his staff's
+            // (Requests.ascx) or those of a print viewer (PrintViewer.aspx).
+            string idFilter = "RequestsID=" + RequestId;
+            if (WorkFlowsDatabase.Instance.Requests.GetDataBySupervisor(Mc.UserData.EmpNo).Select(idFilter).Length == 0
+                && WorkFlowsDatabase.Instance.Requests.GetPrintViewer(Mc.UserData.EmpNo).Select(idFilter).Length == 0)
+            {
+                Response.Redirect("~/NotAccess.aspx");
+            }
             var u = WorkFlowsDatabase.Instance.Requests.GetDataById(RequestId);
             MainCls m = new MainCls();
             ParallelApproveRow parllelApproveRow = null;
@@ -77,6 +85,8 @@ namespace ZENMEFEN.WorkFlows.Web
             {
                 parllelApproveRow = WorkFlowsDatabase.Instance.ParallelApprove.GetDataByCardNo(RequestId, u.Type).FirstOrDefault();
             }
+            // the signatures this print shows, which UC/ReadSignature.aspx then hands out
+            Session["PrintSignatures"] = new List<double> { u.EmpNo, u.ApprovalByManagerEmpNo, parllelApproveRow == null ? 0 : parllelApproveRow.EmpNo };
 
             DivPrintDaily.Visible = false;
             DivPrintTime.Visible = false;

@@ -80,6 +80,36 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         }
 
         [Fact]
+        public void ManagerFilesAShiftReplaceForAGroupFromEachOnesOwnGroup()
+        {
+            const string description = "ثبت جابجایی در شیفت";
+            SiteDb.Execute(_site, "UPDATE EMPLOYEE SET GRP_NO = 2 WHERE EMP_NO = 1005");
+            try
+            {
+                const string page = "Employee/ShiftReplaceRequest.aspx";
+                var c = Add(Open("1002", page, 6));
+                c.PostBack(null, AdminPageTests.Event(Link(c, "UC_ShiftReplaceRequest1$showModalPopup"), ""));
+                c.PostBack(null, new Dictionary<string, string>(AdminPageTests.Event(Link(c, "UC_ShiftReplaceRequest1$BtnGroupOk"), ""))
+                {
+                    { Name(c, "EditGroupEmpNo$1"), "1004" }, { Name(c, "EditGroupEmpNo$2"), "1005" }
+                });
+                Save(c, page, "UC_ShiftReplaceRequest1$BtnOk", new Dictionary<string, string>
+                {
+                    { "EditRequestDate$AnotherDate2", Day(15) }, { "EditDuration", "1" }, { "EditNewGroup", "2" }
+                });
+
+                // each request moves its employee from the group he is in (1004 in group 1, 1005 in group 2)
+                foreach (double empNo in new[] { 1004d, 1005d })
+                    Assert.Equal(empNo == 1004 ? 1 : 2, Convert.ToInt32(SiteDb.Scalar(_site, "SELECT StartHour FROM Requests WHERE EMP_NO = @p0 AND Description = @p1", empNo, description)));
+            }
+            finally
+            {
+                SiteDb.Execute(_site, "UPDATE EMPLOYEE SET GRP_NO = 1 WHERE EMP_NO = 1005");
+                SiteDb.Execute(_site, "DELETE FROM Requests WHERE Description = @p0", description);
+            }
+        }
+
+        [Fact]
         public void DailyLeaveOverAFridayIsFiledAndTheEditorNamesOnlyThatHoliday()
         {
             DateTime friday = DateTime.Today.AddDays(10);

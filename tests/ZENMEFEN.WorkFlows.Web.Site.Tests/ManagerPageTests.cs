@@ -306,6 +306,10 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             var c = new SiteClient(_site.BaseUrl, "1009").Get("Employee/WardenControl.aspx");
 
             Assert.Contains("title=\"انتخاب درخواست " + id + "\"", c.Html);
+
+            // a card picked under another operation no longer filters once the operation changes
+            PickCardThenOperation(c, "ctl00$ContentPlaceHolder1$UC_Control1$");
+            Assert.Contains("title=\"انتخاب درخواست " + id + "\"", c.Html);
         }
 
         [Fact]
@@ -364,6 +368,17 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.EndsWith("/Employee/PrintViewer.aspx", c.Url.AbsolutePath);
             Assert.Contains("Print.aspx?RID=1\"", c.Html);
             Assert.DoesNotContain("Print.aspx?RID=2\"", c.Html);
+
+            PickCardThenOperation(c, "ctl00$ContentPlaceHolder1$");
+            Assert.Contains("Print.aspx?RID=1\"", c.Html);
+        }
+
+        /// <summary>Picks mission (operation 3) and its hourly card 21, then leave (operation 5).</summary>
+        private static void PickCardThenOperation(SiteClient c, string p)
+        {
+            c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditOperation" }, { p + "EditOperation", "3" } });
+            c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditCardNo" }, { p + "EditCardNo", "21" } });
+            c.PostBack(null, new Dictionary<string, string> { { "__EVENTTARGET", p + "EditOperation" }, { p + "EditOperation", "5" } });
         }
 
         [Fact]
@@ -376,6 +391,12 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
             Assert.Equal("تاييد", c.TextOf("lblDailyApprovalTitle"));
             Assert.Equal("ندارد", c.TextOf("lblDailyAttachment"));
             Assert.Null(c.TextOf("DivPrintTime"));
+            Assert.StartsWith("image/jpeg", c.Get("UC/ReadSignature.aspx?EmpNo=1004").ContentType);
+
+            // a colleague opens neither the request nor the signature
+            var other = new SiteClient(_site.BaseUrl, "1005").Get("Print.aspx?RID=1");
+            Assert.EndsWith("/NotAccess.aspx", other.Url.AbsolutePath);
+            Assert.EndsWith("/NotAccess.aspx", other.Get("UC/ReadSignature.aspx?EmpNo=1004").Url.AbsolutePath);
         }
 
         private int FileHourlyLeave(double empNo, int daysAhead, string description)

@@ -19,7 +19,9 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
         form1.Controls.Add(box);
         var up = new ZENMEFEN.Tools.Web.Component.UploaderFile { ID = ""upIn"" };
         box.Controls.Add(up);
-        up.FileSelected += (s, a) => result.Text = ""selected "" + up.SelectedFileName() + "" valid "" + up.IsValidFile();
+        up.PhysicalSavePathOnServer = Server.MapPath(""~/"");
+        up.FileSelected += (s, a) => result.Text = ""selected "" + up.SelectedFileName() + "" valid "" + up.IsValidFile()
+            + "" saved apart "" + (up.UploadSelectedFile() != up.UploadSelectedFile());
     }
 </script>
 <html><body><form id=""form1"" runat=""server"" enctype=""multipart/form-data"">
@@ -42,7 +44,8 @@ namespace ZENMEFEN.WorkFlows.Web.Site.Tests
 
             client.PostFile("BtnSend", "box1$box1_upIn_File", "notes.txt", "text/plain", Encoding.UTF8.GetBytes("a note"));
 
-            Assert.Equal("selected notes.txt valid True", client.TextOf("result"));
+            // two saves in the same second keep two files
+            Assert.Equal("selected notes.txt valid True saved apart True", client.TextOf("result"));
         }
     }
 }

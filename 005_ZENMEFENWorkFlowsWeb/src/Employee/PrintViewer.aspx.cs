@@ -213,11 +213,11 @@ namespace ZENMEFEN.WorkFlows.Web.Employee
 
         protected void EditOperation_SelectedIndexChanged(object sender, EventArgs e)
         {
-            SearchWithOperationStatus();
-
             // Convert.ToInt16 throws on a value outside the short range or one that is not a
             // number; the "show all" row gives 0.
             FillEditCardNo(Convert.ToInt16(EditOperation.SelectedValue));
+
+            SearchWithOperationStatus();
         }
 
         protected void EditSections_SelectedIndexChanged(object sender, EventArgs e)

@@ -28,7 +28,8 @@ namespace ZENMEFEN.WorkFlows.Web.UC
             }
             else 
             {
-                if (Request["__EVENTTARGET"] != null && Request["__EVENTTARGET"].ToLower().Contains(this.ID.ToLower()))
+                // this picker or a control inside it, not another picker whose ID starts the same
+                if (Request["__EVENTTARGET"] != null && (Request["__EVENTTARGET"] + "$").StartsWith(this.UniqueID + "$", StringComparison.OrdinalIgnoreCase))
                 {
                     RaiseCallbackEvent(Request["__EVENTARGUMENT"],Request["__EVENTTARGET"]);
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -22,6 +23,13 @@ namespace ZENMEFEN.WorkFlows.Web.UC
                 if (mc.IsSessionActive)
                 {
                     double empNo = Convert.ToDouble(Request.QueryString["EmpNo"]);
+                    // the user's own signature, any for an admin (Admin/ManageSignature.aspx), or one
+                    // that the print the user last opened shows (Print.aspx)
+                    var printed = Session["PrintSignatures"] as List<double>;
+                    if (!mc.IsAdmin && empNo != mc.UserData.EmpNo && (printed == null || !printed.Contains(empNo)))
+                    {
+                        Response.Redirect("~/NotAccess.aspx");
+                    }
                     Response.Buffer = true;
                     Response.Charset = "";
                     Response.Cache.SetCacheability(HttpCacheability.NoCache);

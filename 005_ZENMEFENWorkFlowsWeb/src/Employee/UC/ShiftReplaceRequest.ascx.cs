@@ -413,6 +413,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                     if (PageMode == PageModeEnum.Insert)
                     {
                         double empNo;
+                        int shiftNo = 0;
                         foreach (ListItem item in Mc.SelectEmp)
                         {
                             empNo = Convert.ToDouble(item.Value);
@@ -424,7 +425,7 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
                             {
                                 if ( Mc.RequestInsert(empNo, 102, ActionEnum.Apply, EditRequestDate.Date, Mc.UserData.EmpNo,
                                                           2, dur, null, "ثبت جابجایی در شیفت",
-                                                          Convert.ToInt32(BtnOk.CommandArgument),
+                                                          WorkFlowsDatabase.Instance.Groups.FindGrpsByEmpAndDate(empNo, EditRequestDate.Date, ref shiftNo),
                                                           Convert.ToInt32(EditNewGroup.SelectedValue)) > 0)
                                     insertCnt++;
                                 else

@@ -759,8 +759,8 @@ namespace ZENMEFEN.WorkFlows.Web.Employee.UC
 
         protected void EditOperation_SelectedIndexChanged(object sender, EventArgs e)
         {
-            FillData();
             FillEditCardNo(Convert.ToInt16(EditOperation.SelectedValue));
+            FillData();
         }
 
         protected void EditStatus_SelectedIndexChanged(object sender, EventArgs e)

@@ -13,8 +13,8 @@ namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
 	public class BaseHub : Hub
 	{
 		/// <summary>
-		/// Static so it outlives each per-call hub instance. Keyed by employee number, so a second
-		/// tab or device for the same employee does not replace the first entry.
+		/// Static so it outlives each per-call hub instance. Keyed by employee number: the newest
+		/// connection of an employee (the page he opened last) replaces the earlier one.
 		/// </summary>
 		public static ConcurrentDictionary<double, string> EmpNoAndConnectionId = new ConcurrentDictionary<double, string>();
 		/// <summary>
@@ -57,9 +57,9 @@ namespace ZENMEFEN.WorkFlows.Web.Helpers.SignalR
 		}
 		public override System.Threading.Tasks.Task OnConnected()
 		{
-			// TryAdd leaves an existing entry for this employee untouched, so the first connection
-			// id is kept.
-			EmpNoAndConnectionId.TryAdd(GetCurrentEmpNo(), Context.ConnectionId);
+			// The new connection replaces the stored one, which may be a page that is closing and
+			// whose disconnect would otherwise leave the employee with no entry.
+			EmpNoAndConnectionId[GetCurrentEmpNo()] = Context.ConnectionId;
 			AfterConnecting();
 			return base.OnConnected();
 		}
