@@ -13,8 +13,22 @@ fi
 pkgs=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$pkgs/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 mapfile -t dlls < <(ls tests/*/bin/Debug/net48/*.Tests.dll)
-mono "$runner" "${dlls[@]}" -noshadow -parallel none 2>&1 | tee /tmp/xunit.out
-rc=${PIPESTATUS[0]}
+: >/tmp/xunit.out; rc=0
+for dll in "${dlls[@]}"; do
+  # Mono now and then hangs unloading a test AppDomain once its tests have finished (the timer thread is aborted
+  # in the middle of a sort): a run that prints nothing for two minutes after "Finished" is stopped and run again.
+  for try in 1 2; do
+    mono "$runner" "$dll" -noshadow -parallel none >/tmp/xunit.one 2>&1 & pid=$!
+    while kill -0 $pid 2>/dev/null; do
+      sleep 5
+      grep -q '^  Finished: ' /tmp/xunit.one && [ $(( $(date +%s) - $(stat -c %Y /tmp/xunit.one) )) -gt 120 ] && kill -9 $pid 2>/dev/null
+    done
+    wait $pid; r=$?
+    grep -q 'TEST EXECUTION SUMMARY' /tmp/xunit.one && break
+  done
+  tee -a /tmp/xunit.out </tmp/xunit.one
+  [ $r -eq 0 ] || rc=$r
+done
 [ -n "${XVFB:-}" ] && kill "$XVFB" 2>/dev/null
 total=0; failed=0; skipped=0
 while read -r t f e s; do total=$((total+t)); failed=$((failed+f+e)); skipped=$((skipped+s)); done < <(
