@@ -43,6 +43,14 @@ namespace ZENMEFEN.Tools.Tests
             Assert.Equal(shown, UtilitiesTools.ConvertMinToTimeFormat(minutes, 450));
         }
 
+        [Theory]
+        [InlineData(510, "1 روز 00:30")]
+        [InlineData(-30, "- 0 روز 00:30")]
+        public void ConvertMinutesToDayShowsTheSignOfARemainderUnderADay(int minutes, string shown)
+        {
+            Assert.Equal(shown, UtilitiesTools.ConvertMinutesToDay(minutes, 480));
+        }
+
         [Fact]
         public void FarsiFilterWithThreeArgumentsFiltersATable()
         {

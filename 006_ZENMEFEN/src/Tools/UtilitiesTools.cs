@@ -239,7 +239,9 @@ namespace ZENMEFEN.Tools
                 }
                 return FinalPassword[password.Length - 1];
             }
-            catch
+            // An empty password gives the empty string; any other failure (a user name byte plus the key past 255)
+            // is thrown, so it never gives a value that another password matches.
+            catch when (Password.Length == 0)
             {
                 return ""; ;
             }
@@ -547,7 +549,7 @@ namespace ZENMEFEN.Tools
             int hour = minRemain / 60;
             int min = minRemain % 60;
 
-            bool isDownInZero = day < 0;
+            bool isDownInZero = remainCardexValue < 0;
             String forMatedValue = string.Format("{0} {3} {1:00}:{2:00}", day, hour, min, "روز");
             if (isDownInZero)
                 forMatedValue = string.Format("- {0} {3} {1:00}:{2:00}", Math.Abs(day), Math.Abs(hour), Math.Abs(min), "روز");
